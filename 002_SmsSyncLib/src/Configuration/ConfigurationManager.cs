@@ -1,0 +1,73 @@
+namespace SmsSyncLib.Configuration
+{
+    using SmsSyncLib.Reflection;
+    using System.Collections.Specialized;
+    using System.Diagnostics.CodeAnalysis;
+    using System.IO;
+    using System.Xml;
+       
+    /// <summary>
+    /// Provides simple ConfigurationManager implementation for applications with App.Config files
+    /// </summary>
+    public static class ConfigurationManager
+    {
+        // Fields
+        private static ReadOnlyNameValueCollection appSettings;
+
+        static ConfigurationManager() {
+            NativeMethods.NagScreen();
+        }
+
+        /// <summary>
+        /// Loaded on first access from the entry assembly's CodeBase plus ".config". A missing file
+        /// gives an empty, read-only collection.
+        /// </summary>
+        public static NameValueCollection AppSettings
+        {
+            [SuppressMessage("Microsoft.Usage", "CA1806:DoNotIgnoreMethodResults", MessageId="SmsSyncLib.Configuration.ReadOnlyNameValueCollection")]
+            get
+            {
+                if (appSettings == null)
+                {
+                    lock (typeof(ConfigurationManager))
+                    {
+                        appSettings = new ReadOnlyNameValueCollection();
+                        string appConfigFilePath = AssemblyHelper.GetEntryAssembly().GetName().CodeBase + ".config";
+                        if (File.Exists(appConfigFilePath))
+                        {
+                            XmlDocument configFile = new XmlDocument();
+                            // No resolver, so loading the file fetches no external resources.
+                            configFile.XmlResolver = null;
+                            configFile.Load(appConfigFilePath);
+                            // A file without configuration/appSettings leaves the collection empty
+                            // instead of throwing.
+                            try
+                            {
+                                foreach (XmlNode setting in configFile["configuration"]["appSettings"].ChildNodes)
+                                {
+                                    // Entries without a key or value attribute are skipped one by
+                                    // one.
+                                    try
+                                    {
+                                        string key = setting.Attributes["key"].Value;
+                                        string value = setting.Attributes["value"].Value;
+                                        appSettings.Add(key, value);
+                                    }
+                                    catch
+                                    {
+                                    }
+                                }
+                            }
+                            catch
+                            {
+                            }
+                        }
+                        // Locked after loading, so callers cannot change the shared settings.
+                        appSettings.IsReadOnly = true;
+                    }
+                }
+                return appSettings;
+            }
+        }
+    }
+}
