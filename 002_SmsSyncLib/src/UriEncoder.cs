@@ -37,14 +37,9 @@ namespace SmsSyncLib
                 return "";
             }
 
-            StringBuilder builder = new StringBuilder();
-            int index = 0;
-            for (; value.Length > index + ChunkSize; index += ChunkSize)
-            {
-                builder.Append(Uri.UnescapeDataString(value.Substring(index, ChunkSize)));
-            }
-            builder.Append(Uri.UnescapeDataString(value.Substring(index)));
-            return builder.ToString();
+            // Decoded whole: unescaping has no length limit, and a cut at a fixed offset could
+            // split a %XX sequence or a multi-byte character.
+            return Uri.UnescapeDataString(value);
         }
     }
 }

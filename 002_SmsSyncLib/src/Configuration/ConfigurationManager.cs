@@ -32,7 +32,7 @@ namespace SmsSyncLib.Configuration
                     lock (typeof(ConfigurationManager))
                     {
                         appSettings = new ReadOnlyNameValueCollection();
-                        string appConfigFilePath = AssemblyHelper.GetEntryAssembly().GetName().CodeBase + ".config";
+                        string appConfigFilePath = new System.Uri(AssemblyHelper.GetEntryAssembly().GetName().CodeBase).LocalPath + ".config";
                         if (File.Exists(appConfigFilePath))
                         {
                             XmlDocument configFile = new XmlDocument();

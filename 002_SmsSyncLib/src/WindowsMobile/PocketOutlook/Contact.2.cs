@@ -91,6 +91,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 		Mms          = 279117855,
 		MobileTelephoneNumber = 9830431,
 		Nickname     = 8781855,
+		Notification = 268501011,
 		OfficeLocation = 9306143,
 		OtherAddress = 283115551,
 		OtherAddressCity = 14811167,

@@ -34,7 +34,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             try
             {
                 for (int i = 0; i < values.Length; i++)
-                    values[i].ToHGlobal(new IntPtr(buffer.ToInt32() + i * PropertyValueSize), buffer);
+                    values[i].ToHGlobal(new IntPtr(buffer.ToInt64() + i * PropertyValueSize), buffer);
                 item.SetProps(values.Length, buffer, 0);
             }
             finally

@@ -96,7 +96,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             }
         }
 
-        protected override void WndProc(ref Message m)
+        protected override void WndProc(ref Microsoft.WindowsCE.Forms.Message m)
         {
             int s;
             PimItemEventArgs pimeventargs;

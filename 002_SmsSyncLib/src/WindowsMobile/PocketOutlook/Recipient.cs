@@ -85,17 +85,17 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             }
             if (!string.IsNullOrEmpty(this.name))
             {
-                new PropertyValue(0x3001001f, this.name).ToHGlobal((IntPtr) (((int) pMoreMem) + (count * 0x10)), pMoreMem);
+                new PropertyValue(0x3001001f, this.name).ToHGlobal((IntPtr) (((long) pMoreMem) + (count * 0x10)), pMoreMem);
                 count++;
             }
             
             PropertyValue value2 = new PropertyValue(0xc150003, (int) type);
             PropertyValue value3 = new PropertyValue(0x3002001f, addresstype);
-            new PropertyValue(0x3003001f, this.address).ToHGlobal((IntPtr) (((int) pMoreMem) + (count * 0x10)), pMoreMem);
+            new PropertyValue(0x3003001f, this.address).ToHGlobal((IntPtr) (((long) pMoreMem) + (count * 0x10)), pMoreMem);
             count++;
-            value3.ToHGlobal((IntPtr) (((int) pMoreMem) + (count * 0x10)), pMoreMem);
+            value3.ToHGlobal((IntPtr) (((long) pMoreMem) + (count * 0x10)), pMoreMem);
             count++;
-            value2.ToHGlobal((IntPtr) (((int) pMoreMem) + (count * 0x10)), pMoreMem);
+            value2.ToHGlobal((IntPtr) (((long) pMoreMem) + (count * 0x10)), pMoreMem);
             count++;
             return pMoreMem;
         }

@@ -142,7 +142,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 
                 // Entries lie PropertyValueSize bytes apart from the start of the buffer. For
                 // example, entry 2 is read 2 * 16 = 32 bytes in.
-                PropertyValue value = PropertyValue.FromHGlobal((IntPtr)(propertyValues.ToInt32() + (i * PropertyValueSize)));
+                PropertyValue value = PropertyValue.FromHGlobal((IntPtr)(propertyValues.ToInt64() + (i * PropertyValueSize)));
 
 
                 switch (value.ID)

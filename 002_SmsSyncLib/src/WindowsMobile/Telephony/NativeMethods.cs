@@ -77,6 +77,9 @@ namespace SmsSyncLib.WindowsMobile.Telephony
         [DllImport("coredll.dll", EntryPoint = "lineShutdown", SetLastError = true)]
         internal static extern int lineShutdown(nint hLineApp);
 
+        [DllImport("coredll.dll", EntryPoint = "LocalFree", CharSet = CharSet.Unicode)]
+        internal static extern IntPtr LocalFree(IntPtr hMem);
+
         [DllImport("phone.dll", EntryPoint = "PhoneCloseCallLog")]
         internal static extern int PhoneCloseCallLog(int handle);
         [DllImport("phone.dll", EntryPoint = "PhoneGetCallLogEntry")]

@@ -1,0 +1,13 @@
+namespace SmsSyncLib.Data.WindowsCE
+{
+    /// <summary>
+    /// Where a seek in a Windows CE database starts from.
+    /// </summary>
+    internal enum CEDB_SEEK
+    {
+        CEOID = 0x00000001,
+        BEGINNING = 0x00000002,
+        END = 0x00000004,
+        CURRENT = 0x00000008
+    }
+}

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+namespace SmsSyncLib.WindowsMobile.PocketOutlook
+{
+	/// <summary>
+	/// The sub-folders of a folder, as its hierarchy table lists them. Subclasses enumerate them
+	/// as folders of their own kind.
+	/// </summary>
+	public abstract class MessageFolderCollection
+	{
+		#region Member Variables
+
+		/// <summary>
+		/// The folder whose sub-folders these are.
+		/// </summary>
+		internal IMAPIFolder folder;
+		internal Account account;
+
+		#endregion
+
+		#region Constructor
+
+		/// <summary>
+		/// The account's top-level folders: those of the store's IPM subtree.
+		/// </summary>
+		internal MessageFolderCollection(Account account)
+		{
+			this.account = account;
+			byte[] entryid = (byte[])account.Properties[InternalProperty.IpmSubtreeEntryID];
+			int objectType;
+			IntPtr unknown;
+			((IMsgStore)account.messageStore).OpenEntry(entryid.Length, entryid, 0, 0x10, out objectType, out unknown);
+			this.folder = (IMAPIFolder)Marshal.GetObjectForIUnknown(unknown);
+			Marshal.Release(unknown);
+		}
+
+		internal MessageFolderCollection(Account account, MessageFolder parentFolder)
+		{
+			this.account = account;
+			this.folder = parentFolder.folder;
+		}
+
+		#endregion
+
+		#region Methods
+
+		/// <summary>
+		/// The hierarchy table with PR_ENTRYID as its only column. The caller releases it.
+		/// </summary>
+		internal IMAPITable GetTable()
+		{
+			IMAPITable table;
+			folder.GetHierarchyTable(0, out table);
+			table.SetColumns(new int[] { 1, (int)InternalProperty.EntryID }, 0);
+			return table;
+		}
+
+		/// <summary>
+		/// The entry ids of the sub-folders, in table order.
+		/// </summary>
+		internal IEnumerable<byte[]> EntryIds()
+		{
+			IMAPITable table = GetTable();
+			try
+			{
+				for (PropertyValue[] row = Utilities.GetSingleRow(table); row.Length > 0; row = Utilities.GetSingleRow(table))
+					yield return (byte[])row[0].Value;
+			}
+			finally
+			{
+				Marshal.ReleaseComObject(table);
+			}
+		}
+
+		/// <summary>
+		/// Deletes the sub-folder with this id, with its messages and sub-folders.
+		/// </summary>
+		internal void DeleteFolder(ItemId id)
+		{
+			// DEL_FOLDERS | DEL_MESSAGES
+			folder.DeleteFolder(id.entryId.Length, id.entryId, 0, 0, 0x0C);
+		}
+
+		#endregion
+
+		#region Properties
+
+		/// <summary>
+		/// Gets the number of folders in the collection.
+		/// </summary>
+		public int Count
+		{
+			get
+			{
+				IMAPITable table = GetTable();
+				int count;
+				table.GetRowCount(0, out count);
+				Marshal.ReleaseComObject(table);
+				return count;
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,32 @@
+using System;
+
+namespace SmsSyncLib.WindowsMobile.Telephony
+{
+	/// <summary>
+	/// A TAPI line device, read through the TelephonyLineCollection that found it.
+	/// </summary>
+	public class TelephonyLine
+	{
+		IntPtr lineApp;
+		int deviceId;
+
+		internal TelephonyLine(IntPtr lineApp, int deviceId)
+		{
+			this.lineApp = lineApp;
+			this.deviceId = deviceId;
+		}
+
+		/// <summary>
+		/// Gets the line's first address: for the cellular line, the phone's own number.
+		/// </summary>
+		public string Address
+		{
+			get
+			{
+				byte[] caps = TelephonyLineCollection.GetStructure(delegate(byte[] buffer) { return NativeMethods.lineGetAddressCaps(lineApp, deviceId, 0, TelephonyLineCollection.ApiVersion, 0, buffer); });
+				// LINEADDRESSCAPS: dwAddressSize at 16, dwAddressOffset at 20.
+				return TelephonyLineCollection.GetString(caps, 16);
+			}
+		}
+	}
+}

@@ -1,0 +1,40 @@
+// Stand-in for the .NET Compact Framework's Microsoft.WindowsCE.Forms.Message: a window message as
+// MessageWindow receives and posts it.
+using System;
+
+namespace Microsoft.WindowsCE.Forms
+{
+    /// <summary>
+    /// A window message.
+    /// </summary>
+    public struct Message
+    {
+        /// <summary>The window the message is for.</summary>
+        public IntPtr HWnd { get; set; }
+
+        /// <summary>The message number.</summary>
+        public int Msg { get; set; }
+
+        /// <summary>The message's first parameter.</summary>
+        public IntPtr WParam { get; set; }
+
+        /// <summary>The message's second parameter.</summary>
+        public IntPtr LParam { get; set; }
+
+        /// <summary>The value returned to whoever sent the message.</summary>
+        public IntPtr Result { get; set; }
+
+        /// <summary>
+        /// Makes a message from its window, number and parameters.
+        /// </summary>
+        public static Message Create(IntPtr hWnd, int msg, IntPtr wparam, IntPtr lparam)
+        {
+            Message m = new Message();
+            m.HWnd = hWnd;
+            m.Msg = msg;
+            m.WParam = wparam;
+            m.LParam = lparam;
+            return m;
+        }
+    }
+}

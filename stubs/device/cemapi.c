@@ -1,0 +1,1214 @@
+/* Stand-in for Windows Mobile's cemapi.dll (MAPI): MAPIInitialize, MAPILogonEx, the MAPI buffer
+ * functions and the COM objects IMAPISession, IMAPITable, IMsgStore, IMAPIFolder, IMessage and
+ * IStream, as C structs whose first member is the vtable (Windows SDK order, mapidefs.h).
+ *
+ * State: one message store "SMS" kept as plain files under the device folder ($SMSSYNC_DEVICE,
+ * default $HOME/.smssync-device), read again on every access and written on SaveChanges, moves and
+ * deletes, so what one run stores the next run finds.
+ *   sms/                        the store's root folder (PR_IPM_SUBTREE_ENTRYID)
+ *   sms/<Folder>/               a folder; "Inbox", "Outbox", "Deleted Items", "Sent Items" and
+ *                               "Drafts" are made at logon; CreateFolder adds subdirectories
+ *   sms/<Folder>/<id>.msg       a message; <id> names it uniquely across all folders (new messages
+ *                               get the next free number) and gives its entry id, which therefore
+ *                               stays the same when the message moves to another folder
+ * A .msg file is UTF-8 text, one property per line: "<tag> <value>". <tag> is the MAPI property
+ * tag as 8 hex digits (e.g. 0037001F) or one of these names:
+ *   subject 0037001F (an SMS's text)   class 001A001F (e.g. IPM.SMSText)   body 1000001F
+ *   from 0C1F001F (sender's number)    sender 0C1A001F (sender's name)     status 0E170003
+ *   time 0E060040 (delivery time)      flags 0E070003 (1 = read)           name 3001001F
+ *   address 3003001F   addrtype 3002001F   type 0C150003 (recipient type: 1 To, 2 Cc, 3 Bcc)
+ * <value> by the tag's type (its last 4 hex digits): 001F/001E text with \n, \r, \t and \\
+ * escapes; 0040 a UTC time "YYYY-MM-DD HH:MM:SS" (optionally ".fffffff") or a FILETIME in
+ * decimal; 0102 hex bytes; 0002/0003/000B/0014 integers; 0005 a decimal number. A line
+ * "recipient" starts a recipient; the lines after it are that recipient's properties. Empty lines
+ * and lines starting with # are skipped. A received and read SMS, sms/Inbox/1.msg:
+ *   class IPM.SMSText
+ *   subject See you at 8\nBring the map
+ *   from +15550001
+ *   time 2024-05-01 18:30:00
+ *   flags 1
+ * A sent one, sms/Sent Items/2.msg, names its recipient instead of "from":
+ *   subject Sure
+ *   time 2024-05-01 18:31:00
+ *   flags 1
+ *   recipient
+ *   address +15550001
+ *   addrtype SMS
+ *   type 1
+ * Entry ids: 4 zero flag bytes, "SMS", then 'S' (the store), 'F' + folder path below sms/ (the
+ * root is empty) or 'M' + message id, in UTF-8. */
+#define _GNU_SOURCE
+#include "device.h"
+#include <dirent.h>
+#include <ftw.h>
+#include <time.h>
+#include <unistd.h>
+
+typedef uint32_t ULONG;
+#define S_OK 0
+#define E_NOINTERFACE ((HRESULT)0x80004002)
+#define E_OUTOFMEMORY ((HRESULT)0x8007000E)
+#define MAPI_E_NO_SUPPORT ((HRESULT)0x80040102)
+#define MAPI_E_INVALID_ENTRYID ((HRESULT)0x80040107)
+#define MAPI_E_NOT_FOUND ((HRESULT)0x8004010F)
+#define MAPI_E_INVALID_BOOKMARK ((HRESULT)0x80040405)
+#define MAPI_E_COLLISION ((HRESULT)0x80040604)
+#define MAPI_E_CALL_FAILED ((HRESULT)0x80004005)
+#define MAPI_W_ERRORS_RETURNED ((HRESULT)0x00040380)
+#define MAPI_W_PARTIAL_COMPLETION ((HRESULT)0x00040680)
+
+#define PROP_TYPE(t) ((t) & 0xFFFF)
+#define PROP_ID(t) ((t) >> 16)
+#define IS_STR(t) (PROP_TYPE(t) == 0x1E || PROP_TYPE(t) == 0x1F)
+#define PR_ENTRYID 0x0FFF0102
+#define PR_PARENT_ENTRYID 0x0E090102
+#define PR_DISPLAY_NAME 0x3001001F
+#define PR_MESSAGE_FLAGS 0x0E070003
+#define PR_ROWID 0x30000003
+#define PR_CONTENT_COUNT 0x36020003
+#define PR_SUBFOLDERS 0x360A000B
+#define PR_ATTACH_NUM 0x0E210003
+#define MAPI_UNICODE 0x80000000
+
+/* 64-bit layouts of the shared contract (RULES.md): a binary's count sits in SPropValue's pad. */
+typedef struct { ULONG tag, cb; union { int16_t i; int32_t l; uint64_t u; void *p; } v; } SPropValue;
+typedef struct { ULONG pad, n; SPropValue *props; } SRow;  /* also ADRENTRY */
+typedef struct { ULONG n, pad; SRow rows[]; } SRowSet;     /* also ADRLIST */
+typedef struct { ULONG cb, pad; uint8_t *lpb; } SBinary;
+typedef struct { ULONG n, pad; SBinary *bins; } ENTRYLIST;
+
+/* ---- MAPI buffers: each block has a header; children hang on their root's chain. ---- */
+typedef struct blk { struct blk *root, *next; } blk;  /* 16 bytes keep the data 16-aligned */
+
+HRESULT MAPIAllocateBuffer(ULONG size, void **out)
+{
+	blk *b = calloc(1, sizeof(blk) + size);
+	if (!b)
+		return E_OUTOFMEMORY;
+	b->root = b;
+	*out = b + 1;
+	return S_OK;
+}
+
+HRESULT MAPIAllocateMore(ULONG size, void *parent, void **out)
+{
+	blk *r = ((blk *)parent - 1)->root, *b = calloc(1, sizeof(blk) + size);
+	if (!b)
+		return E_OUTOFMEMORY;
+	b->root = r;
+	b->next = r->next;
+	r->next = b;
+	*out = b + 1;
+	return S_OK;
+}
+
+ULONG MAPIFreeBuffer(void *p)
+{
+	blk *b = p ? (blk *)p - 1 : NULL;
+	if (b && b->root == b)  /* a child goes with its root */
+		while (b) {
+			blk *n = b->next;
+			free(b);
+			b = n;
+		}
+	return 0;
+}
+
+void FreeProws(SRowSet *rows)
+{
+	for (ULONG i = 0; rows && i < rows->n; i++)
+		MAPIFreeBuffer(rows->rows[i].props);
+	MAPIFreeBuffer(rows);
+}
+
+HRESULT MAPIInitialize(void *init) { return S_OK; }
+void MAPIUninitialize(void) {}
+
+/* ---- Property lists: strings and binaries keep their bytes (cb) plus two zero bytes. ---- */
+typedef struct { ULONG tag, cb; uint64_t u; uint8_t *p; } prop;
+typedef struct { int n; prop *v; } plist;
+
+static prop mkbin(ULONG tag, const void *data, size_t cb)
+{
+	prop p = { tag, cb, 0, calloc(1, cb + 2) };
+	memcpy(p.p, data, cb);
+	return p;
+}
+
+/* A string property from UTF-8 text, held as UTF-16 for PT_UNICODE. */
+static prop mkstr(ULONG tag, const char *s, size_t n)
+{
+	if (PROP_TYPE(tag) == 0x1E)
+		return mkbin(tag, s, n);
+	size_t u;
+	WCHAR16 *w = device_utf8_to_utf16(s, n, &u);
+	prop p = { tag, u * 2, 0, (uint8_t *)w };
+	return p;
+}
+
+/* A copy of p as the type of tag (0 = as stored); strings convert between UTF-16 and UTF-8. */
+static prop as_type(const prop *p, ULONG tag)
+{
+	ULONG t = PROP_TYPE(tag) ? PROP_TYPE(tag) : PROP_TYPE(p->tag), to = (p->tag & 0xFFFF0000) | t;
+	if (t == 0x1E && PROP_TYPE(p->tag) == 0x1F) {
+		char *s = device_utf16_to_utf8((WCHAR16 *)p->p, p->cb / 2);
+		prop r = mkbin(to, s, strlen(s));
+		free(s);
+		return r;
+	}
+	if (t == 0x1F && PROP_TYPE(p->tag) == 0x1E)
+		return mkstr(to, (char *)p->p, p->cb);
+	prop r = *p;
+	if (p->p)
+		r = mkbin(p->tag, p->p, p->cb);
+	return r;
+}
+
+static prop *pl_find(plist *l, ULONG tag)
+{
+	for (int i = 0; i < l->n; i++) {
+		ULONG a = PROP_TYPE(l->v[i].tag), b = PROP_TYPE(tag);
+		if (PROP_ID(l->v[i].tag) == PROP_ID(tag) && (a == b || !b || (IS_STR(a) && IS_STR(b))))
+			return &l->v[i];
+	}
+	return NULL;
+}
+
+/* Sets p (taking its bytes), replacing a property of the same id. */
+static void pl_put(plist *l, prop p)
+{
+	for (int i = 0; i < l->n; i++)
+		if (PROP_ID(l->v[i].tag) == PROP_ID(p.tag)) {
+			free(l->v[i].p);
+			l->v[i] = p;
+			return;
+		}
+	l->v = realloc(l->v, (l->n + 1) * sizeof(prop));
+	l->v[l->n++] = p;
+}
+
+static void pl_del(plist *l, ULONG tag)
+{
+	for (int i = 0; i < l->n; i++)
+		if (PROP_ID(l->v[i].tag) == PROP_ID(tag)) {
+			free(l->v[i].p);
+			l->v[i--] = l->v[--l->n];
+		}
+}
+
+static void pl_free(plist *l)
+{
+	for (int i = 0; i < l->n; i++)
+		free(l->v[i].p);
+	free(l->v);
+	*l = (plist){ 0 };
+}
+
+static void free_rows(plist *rows, int n)
+{
+	while (n > 0)
+		pl_free(&rows[--n]);
+	free(rows);
+}
+
+static plist pl_dup(const plist *l)
+{
+	plist r = { 0 };
+	for (int i = 0; i < l->n; i++)
+		pl_put(&r, as_type(&l->v[i], 0));
+	return r;
+}
+
+/* Reads a caller's SPropValue; 0 for types this store does not keep. */
+static int sv_get(const SPropValue *s, prop *d)
+{
+	*d = (prop){ s->tag, 0, 0, NULL };
+	switch (PROP_TYPE(s->tag)) {
+	case 0x02: case 0x0B: d->u = s->v.i; return 1;
+	case 0x03: d->u = s->v.l; return 1;
+	case 0x05: case 0x14: case 0x40: d->u = s->v.u; return 1;
+	case 0x1E: *d = mkbin(s->tag, s->v.p, strlen(s->v.p)); return 1;
+	case 0x1F: *d = mkbin(s->tag, s->v.p, 2 * wlen16(s->v.p)); return 1;
+	case 0x102: *d = mkbin(s->tag, s->v.p, s->cb); return 1;
+	}
+	return 0;
+}
+
+/* A new MAPI buffer with the values of tags (count first; NULL = all of l), missing ones as
+ * PT_ERROR MAPI_E_NOT_FOUND; pointers go into MAPIAllocateMore blocks of the same buffer. */
+static HRESULT props_out(plist *l, const ULONG *tags, ULONG *count, SPropValue **out)
+{
+	int n = tags ? (int)tags[0] : l->n;
+	HRESULT hr = S_OK;
+	SPropValue *v;
+	if (MAPIAllocateBuffer(sizeof(SPropValue) * (n ? n : 1), (void **)&v))
+		return E_OUTOFMEMORY;
+	for (int i = 0; i < n; i++) {
+		prop *s = tags ? pl_find(l, tags[i + 1]) : &l->v[i];
+		if (!s) {
+			v[i].tag = (tags[i + 1] & 0xFFFF0000) | 0x0A;
+			v[i].v.l = MAPI_E_NOT_FOUND;
+			hr = MAPI_W_ERRORS_RETURNED;
+			continue;
+		}
+		prop c = as_type(s, tags ? tags[i + 1] : 0);
+		v[i].tag = c.tag;
+		switch (PROP_TYPE(c.tag)) {
+		case 0x02: case 0x0B: v[i].v.i = c.u; break;
+		case 0x03: v[i].v.l = c.u; break;
+		case 0x1E: case 0x1F: case 0x102:
+			MAPIAllocateMore(c.cb + 2, v, &v[i].v.p);
+			memcpy(v[i].v.p, c.p, c.cb);
+			if (PROP_TYPE(c.tag) == 0x102)
+				v[i].cb = c.cb;
+			break;
+		default: v[i].v.u = c.u;
+		}
+		free(c.p);
+	}
+	*count = n;
+	*out = v;
+	return hr;
+}
+
+/* ---- The message file format (see the top of this file). ---- */
+static const struct { const char *name; ULONG tag; } names[] = {
+	{ "subject", 0x0037001F }, { "class", 0x001A001F }, { "body", 0x1000001F },
+	{ "from", 0x0C1F001F }, { "sender", 0x0C1A001F }, { "time", 0x0E060040 }, { "status", 0x0E170003 },
+	{ "flags", 0x0E070003 }, { "name", 0x3001001F }, { "address", 0x3003001F },
+	{ "addrtype", 0x3002001F }, { "type", 0x0C150003 },
+};
+#define FT_UNIX 116444736000000000ULL  /* FILETIME of 1970-01-01 */
+
+static int parse_line(char *line, prop *p)
+{
+	char *val = strchr(line, ' ');
+	ULONG tag = 0;
+	if (val)
+		*val++ = 0;
+	else
+		val = line + strlen(line);
+	for (size_t i = 0; i < sizeof names / sizeof *names; i++)
+		if (!strcasecmp(line, names[i].name))
+			tag = names[i].tag;
+	if (!tag)
+		tag = strtoul(line, NULL, 16);
+	*p = (prop){ tag, 0, 0, NULL };
+	switch (PROP_TYPE(tag)) {
+	case 0x1E: case 0x1F: {
+		char *o = val;
+		for (char *s = val; *s; s++)
+			*o++ = *s != '\\' || !s[1] ? *s : *++s == 'n' ? '\n' : *s == 'r' ? '\r' : *s == 't' ? '\t' : *s;
+		*p = mkstr(tag, val, o - val);
+		return 1;
+	}
+	case 0x102: {
+		*p = mkbin(tag, "", 0);
+		p->p = realloc(p->p, strlen(val) / 2 + 2);
+		for (int b, used; sscanf(val, " %2x%n", &b, &used) == 1; val += used)
+			p->p[p->cb++] = b;
+		p->p[p->cb] = p->p[p->cb + 1] = 0;
+		return 1;
+	}
+	case 0x40: {
+		struct tm tm = { 0 };
+		char *frac = strchr(val, '.');
+		if (!strchr(val, '-')) {
+			p->u = strtoull(val, NULL, 10);
+			return 1;
+		}
+		sscanf(val, "%d-%d-%d %d:%d:%d", &tm.tm_year, &tm.tm_mon, &tm.tm_mday, &tm.tm_hour, &tm.tm_min, &tm.tm_sec);
+		tm.tm_year -= 1900;
+		tm.tm_mon -= 1;
+		p->u = (uint64_t)timegm(&tm) * 10000000 + FT_UNIX;
+		for (int i = 0, d = 1000000; frac && i < 7 && frac[i + 1] >= '0' && frac[i + 1] <= '9'; i++, d /= 10)
+			p->u += (frac[i + 1] - '0') * d;
+		return 1;
+	}
+	case 0x05: {
+		double d = strtod(val, NULL);
+		memcpy(&p->u, &d, 8);
+		return 1;
+	}
+	case 0x02: case 0x03: case 0x0B: case 0x14:
+		p->u = strtoll(val, NULL, 0);
+		return 1;
+	}
+	return 0;
+}
+
+static void put_line(FILE *f, const prop *p)
+{
+	const char *name = NULL;
+	for (size_t i = 0; i < sizeof names / sizeof *names; i++)
+		if (names[i].tag == p->tag)
+			name = names[i].name;
+	if (name)
+		fprintf(f, "%s ", name);
+	else
+		fprintf(f, "%08X ", p->tag);
+	switch (PROP_TYPE(p->tag)) {
+	case 0x1E: case 0x1F: {
+		char *s = PROP_TYPE(p->tag) == 0x1F ? device_utf16_to_utf8((WCHAR16 *)p->p, p->cb / 2) : strdup((char *)p->p);
+		for (char *c = s; *c; c++)
+			if (*c == '\\' || *c == '\n' || *c == '\r' || *c == '\t')
+				fprintf(f, "\\%c", *c == '\\' ? '\\' : *c == '\n' ? 'n' : *c == '\r' ? 'r' : 't');
+			else
+				fputc(*c, f);
+		free(s);
+		break;
+	}
+	case 0x102:
+		for (ULONG i = 0; i < p->cb; i++)
+			fprintf(f, "%02x", p->p[i]);
+		break;
+	case 0x40: {
+		time_t t = (time_t)(p->u / 10000000) - (time_t)(FT_UNIX / 10000000);
+		struct tm tm;
+		gmtime_r(&t, &tm);
+		fprintf(f, "%04d-%02d-%02d %02d:%02d:%02d", tm.tm_year + 1900, tm.tm_mon + 1, tm.tm_mday, tm.tm_hour, tm.tm_min, tm.tm_sec);
+		if (p->u % 10000000)
+			fprintf(f, ".%07u", (unsigned)(p->u % 10000000));
+		break;
+	}
+	case 0x05: {
+		double d;
+		memcpy(&d, &p->u, 8);
+		fprintf(f, "%.17g", d);
+		break;
+	}
+	case 0x02: fprintf(f, "%d", (int16_t)p->u); break;
+	case 0x03: fprintf(f, "%d", (int32_t)p->u); break;
+	default: fprintf(f, "%lld", (long long)p->u);
+	}
+	fputc('\n', f);
+}
+
+/* ---- Folders and message files under $SMSSYNC_DEVICE/sms. rel = folder path below sms/. ---- */
+static char *fpath(char *buf, const char *rel, const char *file)
+{
+	size_t n = strlen(device_path(buf, 4096, "sms"));
+	snprintf(buf + n, 4096 - n, "%s%s%s%s", *rel ? "/" : "", rel, file ? "/" : "", file ? file : "");
+	return buf;
+}
+
+static void join(char *out, const char *rel, const char *name)
+{
+	snprintf(out, 1024, "%s%s%s", rel, *rel ? "/" : "", name);
+}
+
+static int cmp_names(const void *a, const void *b)
+{
+	return strverscmp(*(char **)a, *(char **)b);
+}
+
+/* Sorted ids of the messages (dirs == 0) or names of the subfolders (dirs == 1) of folder rel. */
+static int list(const char *rel, int dirs, char ***out)
+{
+	char path[4096], full[8192];
+	DIR *d = opendir(fpath(path, rel, NULL));
+	struct dirent *e;
+	int n = 0;
+	*out = NULL;
+	while (d && (e = readdir(d))) {
+		size_t l = strlen(e->d_name);
+		int msg = l > 4 && !strcmp(e->d_name + l - 4, ".msg");
+		struct stat st;
+		if (e->d_name[0] == '.' || msg == dirs)
+			continue;
+		snprintf(full, sizeof full, "%s/%s", path, e->d_name);
+		if (dirs && e->d_type != DT_DIR && (stat(full, &st) || !S_ISDIR(st.st_mode)))
+			continue;
+		*out = realloc(*out, (n + 1) * sizeof(char *));
+		(*out)[n++] = strndup(e->d_name, dirs ? l : l - 4);
+	}
+	if (d)
+		closedir(d);
+	qsort(*out, n, sizeof(char *), cmp_names);
+	return n;
+}
+
+static void freelist(char **v, int n)
+{
+	while (n--)
+		free(v[n]);
+	free(v);
+}
+
+/* Finds the folder holding message id in rel or below it. */
+static int find_msg(const char *rel, const char *id, char *found)
+{
+	char path[4096], file[1100], sub[1024], **dirs;
+	snprintf(file, sizeof file, "%s.msg", id);
+	if (!access(fpath(path, rel, file), F_OK)) {
+		strcpy(found, rel);
+		return 1;
+	}
+	int n = list(rel, 1, &dirs), ok = 0;
+	for (int i = 0; i < n && !ok; i++) {
+		join(sub, rel, dirs[i]);
+		ok = find_msg(sub, id, found);
+	}
+	freelist(dirs, n);
+	return ok;
+}
+
+static uint64_t max_id(const char *rel)
+{
+	char **v, sub[1024], *end;
+	uint64_t m = 0;
+	int n = list(rel, 0, &v);
+	for (int i = 0; i < n; i++) {
+		uint64_t x = strtoull(v[i], &end, 10);
+		if (!*end && x > m)
+			m = x;
+	}
+	freelist(v, n);
+	n = list(rel, 1, &v);
+	for (int i = 0; i < n; i++) {
+		join(sub, rel, v[i]);
+		uint64_t x = max_id(sub);
+		if (x > m)
+			m = x;
+	}
+	freelist(v, n);
+	return m;
+}
+
+static int msg_load(const char *rel, const char *id, plist *props, plist **recs, int *nrec)
+{
+	char path[4096], file[1100], *line = NULL;
+	size_t cap = 0;
+	ssize_t len;
+	snprintf(file, sizeof file, "%s.msg", id);
+	FILE *f = fopen(fpath(path, rel, file), "r");
+	plist *cur = props;
+	if (!f)
+		return 0;
+	while ((len = getline(&line, &cap, f)) >= 0) {
+		prop p;
+		while (len && (line[len - 1] == '\n' || line[len - 1] == '\r'))
+			line[--len] = 0;
+		if (!*line || *line == '#')
+			continue;
+		if (!strcmp(line, "recipient")) {
+			*recs = realloc(*recs, (*nrec + 1) * sizeof(plist));
+			cur = &(*recs)[(*nrec)++];
+			*cur = (plist){ 0 };
+			pl_put(cur, (prop){ PR_ROWID, 0, *nrec - 1, NULL });
+		} else if (parse_line(line, &p))
+			pl_put(cur, p);
+	}
+	free(line);
+	fclose(f);
+	return 1;
+}
+
+static HRESULT msg_write(const char *rel, const char *id, plist *props, plist *recs, int nrec)
+{
+	char path[4096], tmp[4096], file[1100];
+	snprintf(file, sizeof file, ".%s.tmp", id);
+	FILE *f = fopen(fpath(tmp, rel, file), "w");
+	if (!f)
+		return MAPI_E_CALL_FAILED;
+	for (int i = 0; i < props->n; i++)
+		put_line(f, &props->v[i]);
+	for (int r = 0; r < nrec; r++) {
+		fputs("recipient\n", f);
+		for (int i = 0; i < recs[r].n; i++)
+			if (recs[r].v[i].tag != PR_ROWID)
+				put_line(f, &recs[r].v[i]);
+	}
+	fclose(f);
+	snprintf(file, sizeof file, "%s.msg", id);
+	return rename(tmp, fpath(path, rel, file)) ? MAPI_E_CALL_FAILED : S_OK;
+}
+
+/* ---- Entry ids. ---- */
+static prop eid_prop(ULONG tag, char kind, const char *name)
+{
+	char e[1100] = { 0, 0, 0, 0, 'S', 'M', 'S', kind };
+	size_t n = strlen(name);
+	memcpy(e + 8, name, n);
+	return mkbin(tag, e, 8 + n);
+}
+
+/* The kind ('S', 'F', 'M') of an entry id of this store, its name into name; 0 when not ours. */
+static char eid_parse(ULONG cb, const uint8_t *e, char *name)
+{
+	if (!e || cb < 8 || cb > 1000 || memcmp(e, "\0\0\0\0SMS", 7))
+		return 0;
+	memcpy(name, e + 8, cb - 8);
+	name[cb - 8] = 0;
+	return e[7];
+}
+
+/* ---- COM objects: one struct for every kind, the vtable first. ---- */
+enum { K_SESSION, K_TABLE, K_STORE, K_FOLDER, K_MESSAGE, K_STREAM };
+typedef struct obj {
+	void **vt;
+	int refs, kind;
+	char name[1024];            /* folder: path below sms/; message: its id */
+	char home[1024];            /* message: the folder it was last seen in */
+	plist props;                /* message: its own properties */
+	plist *rows;                /* message: recipients; table: rows */
+	int nrows, pos;
+	ULONG *cols;                /* table: columns, count first */
+	struct obj *parent;         /* stream: the object whose property it is */
+	ULONG tag;
+	uint8_t *buf;
+	size_t len, at;
+} obj;
+
+static void *session_vt[], *table_vt[], *store_vt[], *folder_vt[], *message_vt[], *stream_vt[];
+
+static obj *new_obj(int kind)
+{
+	static void **vts[] = { session_vt, table_vt, store_vt, folder_vt, message_vt, stream_vt };
+	obj *o = calloc(1, sizeof(obj));
+	o->vt = vts[kind];
+	o->kind = kind;
+	o->refs = 1;
+	return o;
+}
+
+/* Unimplemented methods: MAPI_E_NO_SUPPORT whatever the parameters (x86_64 callers clean up). */
+static HRESULT nosup(void) { return MAPI_E_NO_SUPPORT; }
+#define NS ((void *)nosup)
+
+static HRESULT QueryInterface(obj *o, const uint8_t *iid, void **out)
+{
+	static const ULONG known[][3] = { [K_SESSION] = { 0x00020300 }, [K_TABLE] = { 0x00020301 },
+		[K_STORE] = { 0x00020303, 0x00020306 }, [K_FOLDER] = { 0x00020303, 0x0002030B, 0x0002030C },
+		[K_MESSAGE] = { 0x00020303, 0x00020307 }, [K_STREAM] = { 0x0000000C, 0x0C733A30 } };
+	ULONG d1;
+	memcpy(&d1, iid, 4);
+	int ole = !memcmp(iid + 4, "\0\0\0\0\xC0\0\0\0\0\0\0\x46", 12), hit = ole && !d1;  /* IUnknown */
+	for (int i = 0; i < 3; i++)  /* ISequentialStream 0C733A30-2A1C-11CE-ADE5-00AA0044773D by its first part */
+		hit |= known[o->kind][i] && d1 == known[o->kind][i] && (ole || d1 == 0x0C733A30);
+	*out = hit ? o : NULL;
+	if (!hit)
+		return E_NOINTERFACE;
+	__atomic_add_fetch(&o->refs, 1, __ATOMIC_SEQ_CST);
+	return S_OK;
+}
+
+static ULONG AddRef(obj *o)
+{
+	return __atomic_add_fetch(&o->refs, 1, __ATOMIC_SEQ_CST);
+}
+
+static ULONG Release(obj *o)
+{
+	int r = __atomic_sub_fetch(&o->refs, 1, __ATOMIC_SEQ_CST);
+	if (r)
+		return r;
+	pl_free(&o->props);
+	free_rows(o->rows, o->nrows);
+	free(o->cols);
+	free(o->buf);
+	if (o->parent)
+		Release(o->parent);
+	free(o);
+	return 0;
+}
+
+/* ---- Property views: a message's own properties plus the computed ones. ---- */
+static const struct { ULONG tag; const char *name; } std_folders[] = {
+	{ 0x81030102, "Inbox" }, { 0x35E20102, "Outbox" }, { 0x35E30102, "Deleted Items" },
+	{ 0x35E40102, "Sent Items" }, { 0x81040102, "Drafts" },
+};
+
+/* The folder where message m is now (it may have been moved through another object). */
+static const char *where(obj *m)
+{
+	char path[4096], file[1100], found[1024];
+	snprintf(file, sizeof file, "%s.msg", m->name);
+	if (access(fpath(path, m->home, file), F_OK) && find_msg("", m->name, found))
+		strcpy(m->home, found);
+	return m->home;
+}
+
+static void folder_view(const char *rel, plist *l)
+{
+	const char *slash = strrchr(rel, '/'), *name = !*rel ? "Root" : slash ? slash + 1 : rel;
+	char parent[1024] = "", **v;
+	pl_put(l, eid_prop(PR_ENTRYID, 'F', rel));
+	pl_put(l, mkstr(PR_DISPLAY_NAME, name, strlen(name)));
+	if (*rel) {
+		snprintf(parent, sizeof parent, "%.*s", slash ? (int)(slash - rel) : 0, rel);
+		pl_put(l, eid_prop(PR_PARENT_ENTRYID, 'F', parent));
+	}
+	int n = list(rel, 0, &v);
+	freelist(v, n);
+	pl_put(l, (prop){ PR_CONTENT_COUNT, 0, n, NULL });
+	n = list(rel, 1, &v);
+	freelist(v, n);
+	pl_put(l, (prop){ PR_SUBFOLDERS, 0, n > 0, NULL });
+}
+
+static void store_view(plist *l)
+{
+	pl_put(l, eid_prop(PR_ENTRYID, 'S', ""));
+	pl_put(l, mkstr(PR_DISPLAY_NAME, "SMS", 3));
+	pl_put(l, eid_prop(0x35E00102, 'F', ""));  /* PR_IPM_SUBTREE_ENTRYID */
+	for (size_t i = 0; i < sizeof std_folders / sizeof *std_folders; i++)
+		pl_put(l, eid_prop(std_folders[i].tag, 'F', std_folders[i].name));
+}
+
+static void msg_ids(plist *l, const char *id, const char *rel)
+{
+	pl_put(l, eid_prop(PR_ENTRYID, 'M', id));
+	pl_put(l, eid_prop(PR_PARENT_ENTRYID, 'F', rel));
+}
+
+static plist view(obj *o)
+{
+	plist l = { 0 };
+	if (o->kind == K_STORE)
+		store_view(&l);
+	else if (o->kind == K_FOLDER)
+		folder_view(o->name, &l);
+	else {
+		l = pl_dup(&o->props);
+		msg_ids(&l, o->name, where(o));
+	}
+	return l;
+}
+
+/* ---- IMAPIProp (shared by IMsgStore, IMAPIFolder and IMessage). ---- */
+static HRESULT SaveChanges(obj *o, ULONG flags)
+{
+	return o->kind == K_MESSAGE ? msg_write(where(o), o->name, &o->props, o->rows, o->nrows) : S_OK;
+}
+
+static HRESULT GetProps(obj *o, const ULONG *tags, ULONG flags, ULONG *count, SPropValue **out)
+{
+	plist l = view(o);
+	HRESULT hr = props_out(&l, tags, count, out);
+	pl_free(&l);
+	return hr;
+}
+
+static HRESULT GetPropList(obj *o, ULONG flags, ULONG **out)
+{
+	plist l = view(o);
+	if (!MAPIAllocateBuffer(4 * (l.n + 1), (void **)out)) {
+		(*out)[0] = l.n;
+		for (int i = 0; i < l.n; i++)
+			(*out)[i + 1] = l.v[i].tag;
+	}
+	pl_free(&l);
+	return S_OK;
+}
+
+static HRESULT SetProps(obj *o, ULONG n, const SPropValue *v, void **problems)
+{
+	prop p;
+	if (problems)
+		*problems = NULL;
+	if (o->kind != K_MESSAGE)
+		return MAPI_E_NO_SUPPORT;
+	for (ULONG i = 0; i < n; i++)
+		if (sv_get(&v[i], &p))
+			pl_put(&o->props, p);
+	return S_OK;
+}
+
+static HRESULT DeleteProps(obj *o, const ULONG *tags, void **problems)
+{
+	if (problems)
+		*problems = NULL;
+	if (o->kind != K_MESSAGE)
+		return MAPI_E_NO_SUPPORT;
+	for (ULONG i = 0; i < tags[0]; i++)
+		pl_del(&o->props, tags[i + 1]);
+	return S_OK;
+}
+
+/* A stream over a string or binary property; flags MAPI_CREATE (2) starts a missing one empty. */
+static HRESULT OpenProperty(obj *o, ULONG tag, const void *iid, ULONG options, ULONG flags, obj **out)
+{
+	*out = NULL;
+	if (!IS_STR(tag) && PROP_TYPE(tag) != 0x102)
+		return MAPI_E_NO_SUPPORT;
+	plist l = view(o);
+	prop *p = pl_find(&l, tag), c = p ? as_type(p, tag) : mkbin(tag, "", 0);
+	pl_free(&l);
+	if (!p && !(flags & 2)) {
+		free(c.p);
+		return MAPI_E_NOT_FOUND;
+	}
+	obj *s = new_obj(K_STREAM);
+	s->parent = o;
+	AddRef(o);
+	s->tag = tag;
+	s->buf = c.p;
+	s->len = c.cb;
+	*out = s;
+	return S_OK;
+}
+
+#define PROP_SLOTS (void *)QueryInterface, (void *)AddRef, (void *)Release, NS, (void *)SaveChanges, \
+	(void *)GetProps, (void *)GetPropList, (void *)OpenProperty, (void *)SetProps, (void *)DeleteProps, \
+	NS, NS, NS, NS  /* CopyTo, CopyProps, GetNamesFromIDs, GetIDsFromNames */
+
+/* ---- IStream. ---- */
+static HRESULT Read(obj *s, void *pv, ULONG cb, ULONG *done)
+{
+	size_t n = s->at < s->len ? s->len - s->at : 0;
+	if (n > cb)
+		n = cb;
+	memcpy(pv, s->buf + s->at, n);
+	s->at += n;
+	if (done)
+		*done = n;
+	return S_OK;
+}
+
+static void stream_size(obj *s, size_t size)
+{
+	s->buf = realloc(s->buf, size + 2);
+	if (size > s->len)
+		memset(s->buf + s->len, 0, size - s->len);
+	s->buf[size] = s->buf[size + 1] = 0;
+	s->len = size;
+}
+
+static HRESULT Write(obj *s, const void *pv, ULONG cb, ULONG *done)
+{
+	if (s->at + cb > s->len)
+		stream_size(s, s->at + cb);
+	memcpy(s->buf + s->at, pv, cb);
+	s->at += cb;
+	if (done)
+		*done = cb;
+	return S_OK;
+}
+
+static HRESULT Seek(obj *s, int64_t move, ULONG origin, uint64_t *pos)
+{
+	s->at = (origin == 0 ? 0 : origin == 1 ? s->at : s->len) + move;
+	if (pos)
+		*pos = s->at;
+	return S_OK;
+}
+
+static HRESULT SetSize(obj *s, uint64_t size)
+{
+	stream_size(s, size);
+	return S_OK;
+}
+
+/* Writes the bytes back to the property (trailing NULs of a string dropped). */
+static HRESULT Commit(obj *s, ULONG flags)
+{
+	size_t n = s->len, w = PROP_TYPE(s->tag) == 0x1F ? 2 : 1;
+	while (IS_STR(s->tag) && n >= w && !s->buf[n - 1] && !s->buf[n - w])
+		n -= w;
+	if (s->parent->kind != K_MESSAGE)
+		return MAPI_E_NO_SUPPORT;
+	pl_put(&s->parent->props, mkbin(s->tag, s->buf, n));
+	return S_OK;
+}
+
+static HRESULT Stat(obj *s, uint8_t *st, ULONG flags)
+{
+	memset(st, 0, 80);  /* STATSTG: type @8 (STGTY_STREAM 2), cbSize @16 */
+	*(ULONG *)(st + 8) = 2;
+	*(uint64_t *)(st + 16) = s->len;
+	return S_OK;
+}
+
+static void *stream_vt[] = { (void *)QueryInterface, (void *)AddRef, (void *)Release, (void *)Read,
+	(void *)Write, (void *)Seek, (void *)SetSize, NS /* CopyTo */, (void *)Commit, NS /* Revert */,
+	NS /* LockRegion */, NS /* UnlockRegion */, (void *)Stat, NS /* Clone */ };
+
+/* ---- IMAPITable: rows taken when the table is made. ---- */
+static ULONG *dup_cols(const ULONG *cols)
+{
+	ULONG *c = malloc(4 * (cols[0] + 1));
+	memcpy(c, cols, 4 * (cols[0] + 1));
+	return c;
+}
+
+static obj *new_table(const ULONG *cols)
+{
+	obj *t = new_obj(K_TABLE);
+	t->cols = dup_cols(cols);
+	return t;
+}
+
+static plist *add_row(obj *t)
+{
+	t->rows = realloc(t->rows, (t->nrows + 1) * sizeof(plist));
+	t->rows[t->nrows] = (plist){ 0 };
+	return &t->rows[t->nrows++];
+}
+
+static HRESULT SetColumns(obj *t, const ULONG *cols, ULONG flags)
+{
+	free(t->cols);
+	t->cols = dup_cols(cols);
+	return S_OK;
+}
+
+static HRESULT QueryColumns(obj *t, ULONG flags, ULONG **out)
+{
+	if (MAPIAllocateBuffer(4 * (t->cols[0] + 1), (void **)out))
+		return E_OUTOFMEMORY;
+	memcpy(*out, t->cols, 4 * (t->cols[0] + 1));
+	return S_OK;
+}
+
+static HRESULT GetRowCount(obj *t, ULONG flags, ULONG *n)
+{
+	*n = t->nrows;
+	return S_OK;
+}
+
+/* bookmark (a BOOKMARK, pointer-sized): BOOKMARK_BEGINNING 0, BOOKMARK_CURRENT 1, BOOKMARK_END 2. */
+static HRESULT SeekRow(obj *t, uintptr_t bookmark, int32_t rows, int32_t *sought)
+{
+	if (bookmark > 2)
+		return MAPI_E_INVALID_BOOKMARK;
+	int base = bookmark == 0 ? 0 : bookmark == 1 ? t->pos : t->nrows, to = base + rows;
+	to = to < 0 ? 0 : to > t->nrows ? t->nrows : to;
+	if (sought)
+		*sought = to - base;
+	t->pos = to;
+	return S_OK;
+}
+
+static HRESULT QueryPosition(obj *t, ULONG *row, ULONG *num, ULONG *denom)
+{
+	*row = *num = t->pos;
+	*denom = t->nrows;
+	return S_OK;
+}
+
+/* rowCount < 0 reads backwards; flags TBL_NOADVANCE (1) keeps the position. */
+static HRESULT QueryRows(obj *t, int32_t count, ULONG flags, SRowSet **out)
+{
+	int from = count < 0 ? (t->pos + count < 0 ? 0 : t->pos + count) : t->pos;
+	int n = count < 0 ? t->pos - from : (count < t->nrows - t->pos ? count : t->nrows - t->pos);
+	SRowSet *rs;
+	if (MAPIAllocateBuffer(sizeof(SRowSet) + n * sizeof(SRow), (void **)&rs))
+		return E_OUTOFMEMORY;
+	rs->n = n;
+	for (int i = 0; i < n; i++)
+		props_out(&t->rows[from + i], t->cols, &rs->rows[i].n, &rs->rows[i].props);
+	if (!(flags & 1))
+		t->pos = count < 0 ? from : from + n;
+	*out = rs;
+	return S_OK;
+}
+
+static void *table_vt[] = { (void *)QueryInterface, (void *)AddRef, (void *)Release,
+	NS, NS, NS, NS,  /* GetLastError, Advise, Unadvise, GetStatus */
+	(void *)SetColumns, (void *)QueryColumns, (void *)GetRowCount, (void *)SeekRow,
+	NS /* SeekRowApprox */, (void *)QueryPosition,
+	NS, NS, NS, NS, NS, NS,  /* FindRow, Restrict, CreateBookmark, FreeBookmark, SortTable, QuerySortOrder */
+	(void *)QueryRows,
+	NS, NS, NS, NS, NS, NS };  /* Abort, ExpandRow, CollapseRow, WaitForCompletion, Get/SetCollapseState */
+
+/* ---- Opening entries (IMAPISession, IMsgStore and IMAPIFolder OpenEntry). ---- */
+static obj *open_msg(const char *rel, const char *id)
+{
+	obj *m = new_obj(K_MESSAGE);
+	strcpy(m->name, id);
+	strcpy(m->home, rel);
+	msg_load(rel, id, &m->props, &m->rows, &m->nrows);
+	return m;
+}
+
+/* objType: MAPI_STORE 1, MAPI_FOLDER 3, MAPI_MESSAGE 5. An empty entry id is the root folder. */
+static HRESULT OpenEntry(obj *self, ULONG cb, const uint8_t *eid, const void *iid, ULONG flags, ULONG *type, obj **out)
+{
+	char name[1024] = "", path[4096], rel[1024];
+	char kind = cb ? eid_parse(cb, eid, name) : 'F';
+	struct stat st;
+	*out = NULL;
+	if (kind == 'S')
+		*out = new_obj(K_STORE);
+	else if (kind == 'F') {
+		if (stat(fpath(path, name, NULL), &st) || !S_ISDIR(st.st_mode))
+			return MAPI_E_NOT_FOUND;
+		*out = new_obj(K_FOLDER);
+		strcpy((*out)->name, name);
+	} else if (kind == 'M') {
+		if (!find_msg("", name, rel))
+			return MAPI_E_NOT_FOUND;
+		*out = open_msg(rel, name);
+	} else
+		return MAPI_E_INVALID_ENTRYID;
+	if (type)
+		*type = kind == 'S' ? 1 : kind == 'F' ? 3 : 5;
+	return S_OK;
+}
+
+static HRESULT CompareEntryIDs(obj *self, ULONG cb1, const uint8_t *e1, ULONG cb2, const uint8_t *e2, ULONG flags, ULONG *result)
+{
+	*result = cb1 == cb2 && !memcmp(e1, e2, cb1);
+	return S_OK;
+}
+
+/* ---- IMsgStore. ---- */
+static void *store_vt[] = { PROP_SLOTS, NS, NS, /* Advise, Unadvise */
+	(void *)CompareEntryIDs, (void *)OpenEntry,
+	NS, NS, NS, NS, NS, NS, NS, NS, NS };
+	/* SetReceiveFolder, GetReceiveFolder, GetReceiveFolderTable, StoreLogoff, AbortSubmit,
+	 * GetOutgoingQueue, SetLockState, FinishedMsg, NotifyNewMail */
+
+/* ---- IMAPIFolder. ---- */
+static HRESULT GetContentsTable(obj *f, ULONG flags, obj **out)
+{
+	static const ULONG cols[] = { 1, PR_ENTRYID };
+	obj *t = new_table(cols);
+	char **ids;
+	int n = list(f->name, 0, &ids);
+	for (int i = 0; i < n; i++) {
+		plist *row = add_row(t), *recs = NULL;
+		int nrec = 0;
+		msg_load(f->name, ids[i], row, &recs, &nrec);
+		msg_ids(row, ids[i], f->name);
+		free_rows(recs, nrec);
+	}
+	freelist(ids, n);
+	*out = t;
+	return S_OK;
+}
+
+static HRESULT GetHierarchyTable(obj *f, ULONG flags, obj **out)
+{
+	static const ULONG cols[] = { 2, PR_ENTRYID, PR_DISPLAY_NAME };
+	obj *t = new_table(cols);
+	char **v, rel[1024];
+	int n = list(f->name, 1, &v);
+	for (int i = 0; i < n; i++) {
+		join(rel, f->name, v[i]);
+		folder_view(rel, add_row(t));
+	}
+	freelist(v, n);
+	*out = t;
+	return S_OK;
+}
+
+/* The new message gets its id now and exists in the folder once SaveChanges is called. */
+static HRESULT CreateMessage(obj *f, const void *iid, ULONG flags, obj **out)
+{
+	static uint64_t last;
+	uint64_t m = max_id("");
+	last = m > last ? m : last;
+	obj *msg = new_obj(K_MESSAGE);
+	snprintf(msg->name, sizeof msg->name, "%llu", (unsigned long long)++last);
+	strcpy(msg->home, f->name);
+	*out = msg;
+	return S_OK;
+}
+
+static HRESULT outcome(ULONG failed, ULONG n)
+{
+	return !failed ? S_OK : failed == n ? MAPI_E_NOT_FOUND : MAPI_W_PARTIAL_COMPLETION;
+}
+
+/* Moves (flags MESSAGE_MOVE 1, same ids) or copies (new ids) messages into dest. */
+static HRESULT CopyMessages(obj *f, const ENTRYLIST *l, const void *iid, obj *dest, uintptr_t ui, void *progress, ULONG flags)
+{
+	char id[1024], rel[1024], from[4096], to[4096], file[1100];
+	ULONG failed = 0;
+	for (ULONG i = 0; i < l->n; i++) {
+		if (eid_parse(l->bins[i].cb, l->bins[i].lpb, id) != 'M' || !find_msg("", id, rel)) {
+			failed++;
+			continue;
+		}
+		snprintf(file, sizeof file, "%s.msg", id);
+		if (flags & 1) {
+			failed += rename(fpath(from, rel, file), fpath(to, dest->name, file)) != 0;
+			continue;
+		}
+		obj *src = open_msg(rel, id), *copy;
+		CreateMessage(dest, NULL, 0, &copy);
+		msg_write(dest->name, copy->name, &src->props, src->rows, src->nrows);
+		Release(src);
+		Release(copy);
+	}
+	return outcome(failed, l->n);
+}
+
+static HRESULT DeleteMessages(obj *f, const ENTRYLIST *l, uintptr_t ui, void *progress, ULONG flags)
+{
+	char id[1024], rel[1024], path[4096], file[1100];
+	ULONG failed = 0;
+	for (ULONG i = 0; i < l->n; i++) {
+		if (eid_parse(l->bins[i].cb, l->bins[i].lpb, id) != 'M' || !find_msg("", id, rel)) {
+			failed++;
+			continue;
+		}
+		snprintf(file, sizeof file, "%s.msg", id);
+		failed += unlink(fpath(path, rel, file)) != 0;
+	}
+	return outcome(failed, l->n);
+}
+
+/* name is UTF-16 with flags MAPI_UNICODE, else 8-bit; OPEN_IF_EXISTS (1) opens an existing one. */
+static HRESULT CreateFolder(obj *f, ULONG type, const void *name, const void *comment, const void *iid, ULONG flags, obj **out)
+{
+	char *n = flags & MAPI_UNICODE ? device_utf16_to_utf8(name, (size_t)-1) : strdup(name), rel[1024], path[4096];
+	join(rel, f->name, n);
+	free(n);
+	*out = NULL;
+	if (mkdir(fpath(path, rel, NULL), 0755) && !(flags & 1))
+		return MAPI_E_COLLISION;
+	*out = new_obj(K_FOLDER);
+	strcpy((*out)->name, rel);
+	return S_OK;
+}
+
+static int remove_one(const char *path, const struct stat *st, int type, struct FTW *ftw)
+{
+	return remove(path);
+}
+
+/* Removes the folder with its messages and subfolders. */
+static HRESULT DeleteFolder(obj *f, ULONG cb, const uint8_t *eid, uintptr_t ui, void *progress, ULONG flags)
+{
+	char rel[1024], path[4096];
+	if (eid_parse(cb, eid, rel) != 'F' || !*rel)
+		return MAPI_E_INVALID_ENTRYID;
+	return nftw(fpath(path, rel, NULL), remove_one, 16, FTW_DEPTH | FTW_PHYS) ? MAPI_E_NOT_FOUND : S_OK;
+}
+
+static void *folder_vt[] = { PROP_SLOTS,
+	(void *)GetContentsTable, (void *)GetHierarchyTable, (void *)OpenEntry, NS, NS, /* Set/GetSearchCriteria */
+	(void *)CreateMessage, (void *)CopyMessages, (void *)DeleteMessages, (void *)CreateFolder,
+	NS /* CopyFolder */, (void *)DeleteFolder,
+	NS, NS, NS, NS, NS };  /* SetReadFlags, GetMessageStatus, SetMessageStatus, SaveContentsSort, EmptyFolder */
+
+/* ---- IMessage. ---- */
+static HRESULT GetAttachmentTable(obj *m, ULONG flags, obj **out)
+{
+	static const ULONG cols[] = { 1, PR_ATTACH_NUM };
+	*out = new_table(cols);
+	return S_OK;
+}
+
+static HRESULT GetRecipientTable(obj *m, ULONG flags, obj **out)
+{
+	static const ULONG cols[] = { 5, PR_ROWID, PR_DISPLAY_NAME, 0x3002001F, 0x3003001F, 0x0C150003 };
+	obj *t = new_table(cols);
+	for (int i = 0; i < m->nrows; i++)
+		*add_row(t) = pl_dup(&m->rows[i]);
+	*out = t;
+	return S_OK;
+}
+
+/* flags: MODRECIP_ADD 2, MODRECIP_MODIFY 4, MODRECIP_REMOVE 8 (by PR_ROWID); 0 replaces all. */
+static HRESULT ModifyRecipients(obj *m, ULONG flags, const SRowSet *list)
+{
+	prop p;
+	if (!flags) {
+		while (m->nrows)
+			pl_free(&m->rows[--m->nrows]);
+	}
+	for (ULONG e = 0; list && e < list->n; e++) {
+		plist in = { 0 };
+		for (ULONG i = 0; i < list->rows[e].n; i++)
+			if (sv_get(&list->rows[e].props[i], &p))
+				pl_put(&in, p);
+		prop *rowid = pl_find(&in, PR_ROWID);
+		int at = -1;
+		uint64_t next = 0;
+		for (int r = 0; r < m->nrows; r++) {
+			uint64_t id = pl_find(&m->rows[r], PR_ROWID)->u;
+			if (rowid && id == rowid->u)
+				at = r;
+			next = id >= next ? id + 1 : next;
+		}
+		if (flags & (4 | 8)) {
+			if (at >= 0) {
+				pl_free(&m->rows[at]);
+				if (flags & 8)
+					memmove(&m->rows[at], &m->rows[at + 1], (--m->nrows - at) * sizeof(plist));
+				else
+					m->rows[at] = in, in = (plist){ 0 };
+			}
+			pl_free(&in);
+			continue;
+		}
+		pl_put(&in, (prop){ PR_ROWID, 0, next, NULL });
+		m->rows = realloc(m->rows, (m->nrows + 1) * sizeof(plist));
+		m->rows[m->nrows++] = in;
+	}
+	return S_OK;
+}
+
+/* Sets MSGFLAG_READ, or clears it with CLEAR_READ_FLAG (4); a stored message changes at once. */
+static void set_read(plist *l, ULONG flags)
+{
+	prop *f = pl_find(l, PR_MESSAGE_FLAGS);
+	uint64_t v = f ? f->u : 0;
+	pl_put(l, (prop){ PR_MESSAGE_FLAGS, 0, flags & 4 ? v & ~1ULL : v | 1, NULL });
+}
+
+static HRESULT SetReadFlag(obj *m, ULONG flags)
+{
+	plist disk = { 0 }, *recs = NULL;
+	int nrec = 0;
+	const char *rel = where(m);
+	set_read(&m->props, flags);
+	if (msg_load(rel, m->name, &disk, &recs, &nrec)) {
+		set_read(&disk, flags);
+		msg_write(rel, m->name, &disk, recs, nrec);
+	}
+	pl_free(&disk);
+	free_rows(recs, nrec);
+	return S_OK;
+}
+
+static void *message_vt[] = { PROP_SLOTS,
+	(void *)GetAttachmentTable, NS, NS, NS, /* OpenAttach, CreateAttach, DeleteAttach */
+	(void *)GetRecipientTable, (void *)ModifyRecipients, NS /* SubmitMessage */, (void *)SetReadFlag };
+
+/* ---- IMAPISession and logon. ---- */
+static HRESULT GetMsgStoresTable(obj *s, ULONG flags, obj **out)
+{
+	static const ULONG cols[] = { 2, PR_ENTRYID, PR_DISPLAY_NAME };
+	obj *t = new_table(cols);
+	store_view(add_row(t));
+	*out = t;
+	return S_OK;
+}
+
+static HRESULT OpenMsgStore(obj *s, uintptr_t ui, ULONG cb, const uint8_t *eid, const void *iid, ULONG flags, obj **out)
+{
+	char name[1024];
+	*out = NULL;
+	if (eid_parse(cb, eid, name) != 'S')
+		return MAPI_E_NOT_FOUND;
+	*out = new_obj(K_STORE);
+	return S_OK;
+}
+
+static HRESULT Logoff(obj *s, uintptr_t ui, ULONG flags, ULONG reserved)
+{
+	return S_OK;
+}
+
+static void *session_vt[] = { (void *)QueryInterface, (void *)AddRef, (void *)Release,
+	NS, (void *)GetMsgStoresTable, (void *)OpenMsgStore, /* GetLastError */
+	NS, NS, NS, /* OpenAddressBook, OpenProfileSection, GetStatusTable */
+	(void *)OpenEntry, (void *)CompareEntryIDs,
+	NS, NS, NS, NS, NS, NS, /* Advise, Unadvise, MessageOptions, QueryDefaultMessageOpt, EnumAdrTypes, QueryIdentity */
+	(void *)Logoff, NS, NS, NS, NS };  /* SetDefaultStore, AdminServices, ShowForm, PrepareForm */
+
+/* Makes the store's folders when missing and returns a session. */
+HRESULT MAPILogonEx(uintptr_t ui, WCHAR16 *profile, WCHAR16 *password, ULONG flags, obj **out)
+{
+	char path[4096];
+	mkdir(fpath(path, "", NULL), 0755);
+	for (size_t i = 0; i < sizeof std_folders / sizeof *std_folders; i++)
+		mkdir(fpath(path, std_folders[i].name, NULL), 0755);
+	*out = new_obj(K_SESSION);
+	return S_OK;
+}

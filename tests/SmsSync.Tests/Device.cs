@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using System.Text;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SmsSync.Tests
+{
+    /// <summary>
+    /// The device stand-in keeps its state under the folder that SMSSYNC_DEVICE names and reads it
+    /// again on every access. Tests share one device for the process, emptied of messages for each.
+    /// </summary>
+    internal sealed class Device : IDisposable
+    {
+        internal const string PhoneNumber = "+15550100";
+
+        internal static readonly string Folder = Path.Combine(Path.GetTempPath(), "smssync-device-" + Guid.NewGuid().ToString("N"));
+
+        internal Device()
+        {
+            Directory.CreateDirectory(Folder);
+            File.WriteAllText(Path.Combine(Folder, "phone-number"), PhoneNumber + "\n");
+            Environment.SetEnvironmentVariable("SMSSYNC_DEVICE", Folder);
+            Clear();
+        }
+
+        private static void Clear()
+        {
+            foreach (string file in Directory.GetFiles(Folder, "*.msg", SearchOption.AllDirectories))
+                File.Delete(file);
+        }
+
+        /// <summary>Puts a message file on the device the way the README tells a user to.</summary>
+        internal void PutMessage(string folder, int id, string text)
+        {
+            string path = Path.Combine(Folder, "sms", folder);
+            Directory.CreateDirectory(path);
+            File.WriteAllText(Path.Combine(path, id + ".msg"), text, new UTF8Encoding(false));
+        }
+
+        internal string[] MessageFiles(string folder)
+        {
+            string path = Path.Combine(Folder, "sms", folder);
+            return Directory.Exists(path) ? Directory.GetFiles(path, "*.msg") : new string[0];
+        }
+
+        public void Dispose()
+        {
+            Clear();
+        }
+    }
+}
