@@ -112,6 +112,7 @@ namespace SmsSync2
             this.newFileTextBox.Size = new System.Drawing.Size(232, 30);
             this.newFileTextBox.TabIndex = 1;
             this.newFileTextBox.Visible = false;
+            this.newFileTextBox.TextChanged += new System.EventHandler(this.newFileTextBox_TextChanged);
             // 
             // filesComboBox
             // 

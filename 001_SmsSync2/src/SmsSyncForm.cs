@@ -243,6 +243,12 @@ namespace SmsSync2
             UpdateFilesCombo();
         }
 
+        private void newFileTextBox_TextChanged(object sender, EventArgs e)
+        {
+            // Backup is offered only while there is a file name.
+            UpdateActionItemState();
+        }
+
         private void loginLink_Click(object sender, EventArgs e)
         {
             OnlineAccountForm form = new OnlineAccountForm(false);
