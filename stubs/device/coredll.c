@@ -139,7 +139,11 @@ int32_t GetModuleFileName(void *hModule, WCHAR16 *lpFilename, uint32_t nSize)
 		fclose(f);
 	}
 	args[len] = 0;
-	for (char *arg = args; arg < args + len; arg += strlen(arg) + 1) {
+	/* SMSSYNC_PROGRAM names the running program where the process is a host that runs the
+	 * program's classes (a test runner); otherwise it is the first .exe argument given to mono. */
+	if (getenv("SMSSYNC_PROGRAM") != NULL)
+		snprintf(path, sizeof path, "%s", getenv("SMSSYNC_PROGRAM"));
+	for (char *arg = args; path[0] == 0 && arg < args + len; arg += strlen(arg) + 1) {
 		size_t n = strlen(arg);
 		if (n >= 4 && strcasecmp(arg + n - 4, ".exe") == 0) {
 			if (arg[0] == '/' || getcwd(cwd, sizeof cwd) == NULL)

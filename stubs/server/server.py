@@ -83,6 +83,9 @@ def handle(f):
 
 
 class Handler(BaseHTTPRequestHandler):
+    def log_message(self, *args):
+        pass  # one line a request would bury the test output
+
     def do_POST(self):
         body = self.rfile.read(int(self.headers.get("Content-Length", 0))).decode("utf-8")
         fields = {k: v[0] for k, v in urllib.parse.parse_qs(body, keep_blank_values=True).items()}

@@ -16,6 +16,13 @@ namespace SmsSync.Tests
 
         internal static readonly string Folder = Path.Combine(Path.GetTempPath(), "smssync-device-" + Guid.NewGuid().ToString("N"));
 
+        static Device()
+        {
+            // The device runs the program: its GetModuleFileName names SmsSync2.exe, whose
+            // SmsSync2.exe.config the library's ConfigurationManager reads.
+            Environment.SetEnvironmentVariable("SMSSYNC_PROGRAM", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SmsSync2.exe"));
+        }
+
         internal Device()
         {
             Directory.CreateDirectory(Folder);

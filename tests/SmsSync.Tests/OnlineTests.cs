@@ -1,0 +1,201 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using SmsSync2;
+using SmsSyncLib;
+using Xunit;
+
+namespace SmsSync.Tests
+{
+    /// <summary>The online storage stand-in, on the port that the program's settings name.</summary>
+    public sealed class OnlineServer : IDisposable
+    {
+        internal readonly string Data = Path.Combine(Path.GetTempPath(), "smssync-server-" + Guid.NewGuid().ToString("N"));
+        private readonly Process process;
+
+        public OnlineServer()
+        {
+            new Device().Dispose();
+            int port = new Uri(SmsSyncLib.Configuration.ConfigurationManager.AppSettings["OnlineStorageUrl"]).Port;
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "stubs/server/server.py")))
+                root = Path.GetDirectoryName(root);
+            process = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(root, "stubs/server/server.py") + "\" " + port + " \"" + Data + "\"") { UseShellExecute = false });
+            for (int tries = 0; ; tries++)
+            {
+                try
+                {
+                    using (new TcpClient("127.0.0.1", port))
+                        break;
+                }
+                catch (SocketException)
+                {
+                    if (tries == 100)
+                        throw;
+                    Thread.Sleep(100);
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            process.Kill();
+            process.WaitForExit();
+            Directory.Delete(Data, true);
+        }
+    }
+
+    public class OnlineTests : IClassFixture<OnlineServer>, IDisposable
+    {
+        private readonly OnlineServer server;
+        private readonly Device device = new Device();
+        private readonly SmsSyncForm form = new SmsSyncForm();
+        private readonly string email = Guid.NewGuid().ToString("N") + "@example.com";
+
+        public OnlineTests(OnlineServer server)
+        {
+            this.server = server;
+            form.Show();
+            Ui.Get<ComboBox>(form, "backupLocationCombo").SelectedIndex = 2;
+        }
+
+        public void Dispose()
+        {
+            form.Dispose();
+            device.Dispose();
+        }
+
+        private MenuItem Action
+        {
+            get { return Ui.Get<MenuItem>(form, "actionItemMenu"); }
+        }
+
+        private ComboBox Files
+        {
+            get { return Ui.Get<ComboBox>(form, "filesComboBox"); }
+        }
+
+        /// <summary>
+        /// Answers the account dialog that the link opens; returns whether the dialog refused with
+        /// a message and stayed open (it is then cancelled).
+        /// </summary>
+        private bool UseAccountDialog(string link, string password)
+        {
+            bool refused = false;
+            Ui.WhenShown(f => f is OnlineAccountForm, dialog =>
+            {
+                Ui.Get<TextBox>(dialog, "emailTextBox").Text = email;
+                Ui.Get<TextBox>(dialog, "passwordTextBox").Text = password;
+                bool shown = false;
+                using (Ui.WhenShown(Ui.IsMessageBox, box => { shown = true; box.Close(); }))
+                    Ui.Get<MenuItem>(dialog, "okMenu").PerformClick();
+                refused = shown && dialog.Visible && dialog.DialogResult == DialogResult.None;
+                if (refused)
+                    Ui.Get<MenuItem>(dialog, "cancelMenu").PerformClick();
+            });
+            Ui.Call(form, link);
+            return refused;
+        }
+
+        [Fact]
+        public void CreatedAccountIsShownAndTheSameEmailIsRefusedAgain()
+        {
+            Assert.False(UseAccountDialog("createLink_Click", "secret"));
+            Assert.Equal(email, Ui.Get<Label>(form, "onlineAccountLabel").Text);
+
+            Assert.True(UseAccountDialog("createLink_Click", "other"));
+        }
+
+        [Fact]
+        public void LoginShowsTheAccountAndItsBackupsAndAWrongPasswordIsRefused()
+        {
+            OnlineStorageAccount account = new OnlineStorageAccount();
+            Assert.True(account.RegisterAccount(email, "secret"));
+            account.UploadBackup("Old, \"first\" backup", "Folder,Number,Time,Read,Body\r\n");
+
+            Assert.True(UseAccountDialog("loginLink_Click", "wrong"));
+            Assert.NotEqual(email, Ui.Get<Label>(form, "onlineAccountLabel").Text);
+
+            Assert.False(UseAccountDialog("loginLink_Click", "secret"));
+            Assert.Equal(email, Ui.Get<Label>(form, "onlineAccountLabel").Text);
+            Ui.Get<ComboBox>(form, "actionComboBox").SelectedIndex = 1;
+            Assert.Equal("Old, \"first\" backup", Files.Text);
+            Assert.True(Action.Enabled);
+        }
+
+        [Fact]
+        public void ForgotPasswordIsRecordedByTheServer()
+        {
+            Ui.WhenShown(f => f is OnlineAccountForm, dialog =>
+            {
+                Ui.Get<TextBox>(dialog, "emailTextBox").Text = email;
+                using (Ui.WhenShown(Ui.IsMessageBox, box => box.Close()))
+                    Ui.Call(dialog, "forgotLink_Click");
+                Ui.Get<MenuItem>(dialog, "cancelMenu").PerformClick();
+            });
+            Ui.Call(form, "loginLink_Click");
+
+            Assert.Contains(email, File.ReadAllLines(Path.Combine(server.Data, "forgotten.txt")));
+        }
+
+        [Fact]
+        public void BackupOnlineAppearsInTheAccountsList()
+        {
+            device.PutMessage("Inbox", 1, "subject Hi\nfrom +15550001\ntime 2024-05-01 18:30:00\n");
+            Assert.False(UseAccountDialog("createLink_Click", "secret"));
+            Ui.Get<TextBox>(form, "newFileTextBox").Text = "Phone backup";
+            Action.PerformClick();
+            Assert.Equal("OK", Action.Text);
+
+            OnlineStorageAccount again = new OnlineStorageAccount();
+            Assert.True(again.Login(email, "secret"));
+            Assert.Contains("Phone backup", again.FilesOnAccount);
+            Assert.Contains(",Hi\r\n", again.GetBackup("Phone backup"));
+        }
+
+        [Fact]
+        public void RestoreOnlineStoresEveryMessageOfALongBackup()
+        {
+            StringBuilder csv = new StringBuilder("Folder,Number,Time,Read,Body\r\n");
+            for (int i = 0; i < 300; i++)
+                csv.Append("Inbox,+1555000" + (i % 10) + ",2024-05-01 18:30:00,True,\"Caf\u00e9, n\u00b0" + i + " \"\"quoted\"\" " + new string('x', 60) + "\"\r\n");
+            OnlineStorageAccount account = new OnlineStorageAccount();
+            Assert.True(account.RegisterAccount(email, "secret"));
+            account.UploadBackup("Long", csv.ToString());
+            Assert.True(UriEncoder.UrlEncode(csv.ToString()).Length > 30000);
+
+            Assert.False(UseAccountDialog("loginLink_Click", "secret"));
+            Ui.Get<ComboBox>(form, "actionComboBox").SelectedIndex = 1;
+            Files.SelectedItem = "Long";
+            Action.PerformClick();
+
+            Assert.Equal("OK", Action.Text);
+            Assert.Equal(300, device.MessageFiles("Inbox").Length);
+            Assert.Contains(InboxBodies(), m => m == "Caf\u00e9, n\u00b0299 \"quoted\" " + new string('x', 60));
+        }
+
+        private static string[] InboxBodies()
+        {
+            return SmsSyncLib.WindowsMobile.PocketOutlook.Utilities.MessageStore.SmsAccount.Inbox.Select(m => m.Body).ToArray();
+        }
+
+        [Fact]
+        public void BeforeLoginTheOnlineLocationIsNotOffered()
+        {
+            typeof(SmsSyncForm).GetField("onlineAccount", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new OnlineStorageAccount());
+            Ui.Get<ComboBox>(form, "backupLocationCombo").SelectedIndex = 0;
+            Ui.Get<ComboBox>(form, "backupLocationCombo").SelectedIndex = 2;
+            Assert.Equal("<Not Logged In>", Ui.Get<TextBox>(form, "newFileTextBox").Text);
+            Assert.False(Action.Enabled);
+            Ui.Get<ComboBox>(form, "actionComboBox").SelectedIndex = 1;
+            Assert.Equal("<Not Logged In>", Files.Text);
+            Assert.False(Action.Enabled);
+        }
+    }
+}
