@@ -32,7 +32,9 @@ namespace SmsSync.Tests
                 try
                 {
                     using (new TcpClient("127.0.0.1", port))
-                        break;
+                        if (!process.HasExited)
+                            break;
+                    throw new InvalidOperationException("Port " + port + " is taken by another server.");
                 }
                 catch (SocketException)
                 {
