@@ -162,11 +162,26 @@ namespace SmsSync.Tests
         }
 
         [Fact]
+        public void BackupOnlineThatTheServerRefusesEndsWithTheError()
+        {
+            WindowsMobileSmsSync.SyncLib.StatusChangedEventArgs last = null;
+            WindowsMobileSmsSync.SyncLib.MessageBackup backup = new WindowsMobileSmsSync.SyncLib.MessageBackup();
+            backup.StatusChanged += (sender, e) => last = e;
+            OnlineStorageAccount stranger = new OnlineStorageAccount();
+            backup.BackupOnline(stranger, "Phone backup");
+
+            Assert.True(last.isComplete);
+            Assert.StartsWith("Backup failed", last.status);
+            Assert.Empty(stranger.FilesOnAccount);
+        }
+
+        [Fact]
         public void RestoreOnlineStoresEveryMessageOfALongBackup()
         {
             StringBuilder csv = new StringBuilder("Folder,Number,Time,Read,Body\r\n");
-            for (int i = 0; i < 300; i++)
-                csv.Append("Inbox,+1555000" + (i % 10) + ",2024-05-01 18:30:00,True,\"Caf\u00e9, n\u00b0" + i + " \"\"quoted\"\" " + new string('x', 60) + "\"\r\n");
+            string[] bodies = Enumerable.Range(0, 300).Select(i => "n\u00b0" + i + ", \"quoted\" " + new string('\u00e9', 50)).ToArray();
+            foreach (string body in bodies)
+                csv.Append("Inbox,+15550001,2024-05-01 18:30:00,True,\"" + body.Replace("\"", "\"\"") + "\"\r\n");
             OnlineStorageAccount account = new OnlineStorageAccount();
             Assert.True(account.RegisterAccount(email, "secret"));
             account.UploadBackup("Long", csv.ToString());
@@ -178,13 +193,7 @@ namespace SmsSync.Tests
             Action.PerformClick();
 
             Assert.Equal("OK", Action.Text);
-            Assert.Equal(300, device.MessageFiles("Inbox").Length);
-            Assert.Contains(InboxBodies(), m => m == "Caf\u00e9, n\u00b0299 \"quoted\" " + new string('x', 60));
-        }
-
-        private static string[] InboxBodies()
-        {
-            return SmsSyncLib.WindowsMobile.PocketOutlook.Utilities.MessageStore.SmsAccount.Inbox.Select(m => m.Body).ToArray();
+            Assert.Equal(bodies.OrderBy(b => b), SmsSyncLib.WindowsMobile.PocketOutlook.Utilities.MessageStore.SmsAccount.Inbox.Select(m => m.Body).OrderBy(b => b));
         }
 
         [Fact]
