@@ -70,7 +70,8 @@ typedef uint32_t ULONG;
 #define PR_ATTACH_NUM 0x0E210003
 #define MAPI_UNICODE 0x80000000
 
-/* 64-bit layouts of the shared contract (RULES.md): a binary's count sits in SPropValue's pad. */
+/* 64-bit layouts agreed with the library: SPropValue keeps the 16 bytes of the 32-bit device, so a
+ * binary's count sits in its pad. */
 typedef struct { ULONG tag, cb; union { int16_t i; int32_t l; uint64_t u; void *p; } v; } SPropValue;
 typedef struct { ULONG pad, n; SPropValue *props; } SRow;  /* also ADRENTRY */
 typedef struct { ULONG n, pad; SRow rows[]; } SRowSet;     /* also ADRLIST */

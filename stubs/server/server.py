@@ -5,15 +5,13 @@ It speaks the same protocol (form-encoded POSTs with an "action" field), listens
 and keeps accounts and backups as files in a data folder, so what one run stores the next finds.
 No mail goes out: forgotten-password requests are appended to forgotten.txt in the data folder.
 
-Usage: server.py [port [data-folder]]   (or SMSSYNC_SERVER_PORT / SMSSYNC_SERVER_DATA; default
-port 8767, folder data/ beside this file)
+Usage: server.py [port [data-folder]]   (default port 8767, folder data/ beside this file)
 """
 import hashlib, json, os, sys, threading, urllib.parse
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 
-PORT = int(sys.argv[1] if len(sys.argv) > 1 else os.environ.get("SMSSYNC_SERVER_PORT", "8767"))
-DATA = sys.argv[2] if len(sys.argv) > 2 else os.environ.get(
-    "SMSSYNC_SERVER_DATA", os.path.join(os.path.dirname(os.path.abspath(__file__)), "data"))
+PORT = int(sys.argv[1]) if len(sys.argv) > 1 else 8767
+DATA = sys.argv[2] if len(sys.argv) > 2 else os.path.join(os.path.dirname(os.path.abspath(__file__)), "data")
 LOCK = threading.Lock()
 
 

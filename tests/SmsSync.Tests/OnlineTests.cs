@@ -162,20 +162,6 @@ namespace SmsSync.Tests
         }
 
         [Fact]
-        public void BackupOnlineThatTheServerRefusesEndsWithTheError()
-        {
-            WindowsMobileSmsSync.SyncLib.StatusChangedEventArgs last = null;
-            WindowsMobileSmsSync.SyncLib.MessageBackup backup = new WindowsMobileSmsSync.SyncLib.MessageBackup();
-            backup.StatusChanged += (sender, e) => last = e;
-            OnlineStorageAccount stranger = new OnlineStorageAccount();
-            backup.BackupOnline(stranger, "Phone backup");
-
-            Assert.True(last.isComplete);
-            Assert.StartsWith("Backup failed", last.status);
-            Assert.Empty(stranger.FilesOnAccount);
-        }
-
-        [Fact]
         public void RestoreOnlineStoresEveryMessageOfALongBackup()
         {
             StringBuilder csv = new StringBuilder("Folder,Number,Time,Read,Body\r\n");

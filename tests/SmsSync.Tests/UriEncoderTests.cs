@@ -9,8 +9,8 @@ namespace SmsSync.Tests
         [Fact]
         public void LongTextSurvivesEncodeAndDecode()
         {
-            // Characters that escape to three or more bytes put %XX sequences across the
-            // 30,000-character boundaries of the escaped text.
+            // The escaped text is longer than 30,000 characters and mostly %XX sequences, so
+            // cutting it at fixed offsets for decoding would split one.
             const string sample = "a,\u00e9 \"x\"\r\n";
             StringBuilder text = new StringBuilder();
             for (int i = 0; i < 12000; i++)

@@ -39,7 +39,7 @@ namespace WindowsMobileSmsSync.SyncLib
                 // The first row is the header.
                 maximum = Math.Max(rows.Count - 1, 0);
                 SmsAccount sms = Utilities.MessageStore.SmsAccount;
-                SmsMessageFolder[] folders = { sms.Inbox, sms.SentItems, sms.Drafts, sms.Outbox, sms.DeletedItems };
+                SmsMessageFolder[] folders = { sms.Inbox, sms.SentItems };
 
                 for (int i = 1; i < rows.Count; i++)
                 {

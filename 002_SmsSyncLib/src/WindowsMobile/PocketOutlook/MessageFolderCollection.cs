@@ -1,12 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace SmsSyncLib.WindowsMobile.PocketOutlook
 {
 	/// <summary>
-	/// The sub-folders of a folder, as its hierarchy table lists them. Subclasses enumerate them
-	/// as folders of their own kind.
+	/// The sub-folders of a folder, as its hierarchy table lists them.
 	/// </summary>
 	public abstract class MessageFolderCollection
 	{
@@ -55,23 +53,6 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 			folder.GetHierarchyTable(0, out table);
 			table.SetColumns(new int[] { 1, (int)InternalProperty.EntryID }, 0);
 			return table;
-		}
-
-		/// <summary>
-		/// The entry ids of the sub-folders, in table order.
-		/// </summary>
-		internal IEnumerable<byte[]> EntryIds()
-		{
-			IMAPITable table = GetTable();
-			try
-			{
-				for (PropertyValue[] row = Utilities.GetSingleRow(table); row.Length > 0; row = Utilities.GetSingleRow(table))
-					yield return (byte[])row[0].Value;
-			}
-			finally
-			{
-				Marshal.ReleaseComObject(table);
-			}
 		}
 
 		/// <summary>

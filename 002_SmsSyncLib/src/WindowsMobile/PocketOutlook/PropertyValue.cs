@@ -5,8 +5,9 @@ using System.Text;
 namespace SmsSyncLib.WindowsMobile.PocketOutlook
 {
     /// <summary>
-    /// One MAPI SPropValue: the tag and its value. Natively 16 bytes: tag at 0, a binary's byte
-    /// count at 4, and the value (or a pointer to strings and binaries) at 8.
+    /// One MAPI SPropValue: the tag and its value. 16 bytes, as the device's 32-bit layout has
+    /// them: tag at 0, a binary's byte count at 4, and the value (or a pointer to strings and
+    /// binaries) at 8.
     /// </summary>
     internal sealed class PropertyValue
     {
@@ -29,21 +30,12 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             object value = null;
             switch ((VarEnum)(tag & 0xFFFF))
             {
-                case VarEnum.VT_I2:
-                    value = Marshal.ReadInt16(ptr, 8);
-                    break;
                 case VarEnum.VT_I4:
                 case VarEnum.VT_ERROR:
                     value = Marshal.ReadInt32(ptr, 8);
                     break;
                 case VarEnum.VT_BOOL:
                     value = Marshal.ReadInt16(ptr, 8) != 0;
-                    break;
-                case VarEnum.VT_I8:
-                    value = Marshal.ReadInt64(ptr, 8);
-                    break;
-                case VarEnum.VT_R8:
-                    value = BitConverter.Int64BitsToDouble(Marshal.ReadInt64(ptr, 8));
                     break;
                 case VarEnum.VT_FILETIME:
                     value = DateTime.FromFileTime(Marshal.ReadInt64(ptr, 8));
@@ -76,20 +68,11 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             byte[] data = null;
             switch (Type)
             {
-                case VarEnum.VT_I2:
-                    Marshal.WriteInt16(dest, 8, Convert.ToInt16(value));
-                    break;
                 case VarEnum.VT_I4:
                     Marshal.WriteInt32(dest, 8, Convert.ToInt32(value));
                     break;
                 case VarEnum.VT_BOOL:
                     Marshal.WriteInt16(dest, 8, (short)(Convert.ToBoolean(value) ? 1 : 0));
-                    break;
-                case VarEnum.VT_I8:
-                    Marshal.WriteInt64(dest, 8, Convert.ToInt64(value));
-                    break;
-                case VarEnum.VT_R8:
-                    Marshal.WriteInt64(dest, 8, BitConverter.DoubleToInt64Bits(Convert.ToDouble(value)));
                     break;
                 case VarEnum.VT_FILETIME:
                     Marshal.WriteInt64(dest, 8, ((DateTime)value).ToFileTime());

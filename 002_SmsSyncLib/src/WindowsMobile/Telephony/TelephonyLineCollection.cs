@@ -32,8 +32,6 @@ namespace SmsSyncLib.WindowsMobile.Telephony
 		{
 			get
 			{
-				if (lineApp == IntPtr.Zero)
-					throw new ObjectDisposedException("TelephonyLineCollection");
 				for (int id = 0; id < deviceCount; id++)
 				{
 					byte[] caps = GetStructure(delegate(byte[] buffer) { return NativeMethods.lineGetDevCaps(lineApp, id, ApiVersion, 0, buffer); });
