@@ -19,9 +19,9 @@
  *   address 3003001F   addrtype 3002001F   type 0C150003 (recipient type: 1 To, 2 Cc, 3 Bcc)
  * <value> by the tag's type (its last 4 hex digits): 001F/001E text with \n, \r, \t and \\
  * escapes; 0040 a UTC time "YYYY-MM-DD HH:MM:SS" (optionally ".fffffff") or a FILETIME in
- * decimal; 0102 hex bytes; 0002/0003/000B/0014 integers; 0005 a decimal number. A line
- * "recipient" starts a recipient; the lines after it are that recipient's properties. Empty lines
- * and lines starting with # are skipped. A received and read SMS, sms/Inbox/1.msg:
+ * decimal; 0102 hex bytes; 0003/000B integers. A line "recipient" starts a recipient; the lines
+ * after it are that recipient's properties. Empty lines and lines starting with # are skipped. A
+ * received and read SMS, sms/Inbox/1.msg:
  *   class IPM.SMSText
  *   subject See you at 8\nBring the map
  *   from +15550001
@@ -51,7 +51,6 @@ typedef uint32_t ULONG;
 #define MAPI_E_NO_SUPPORT ((HRESULT)0x80040102)
 #define MAPI_E_INVALID_ENTRYID ((HRESULT)0x80040107)
 #define MAPI_E_NOT_FOUND ((HRESULT)0x8004010F)
-#define MAPI_E_INVALID_BOOKMARK ((HRESULT)0x80040405)
 #define MAPI_E_COLLISION ((HRESULT)0x80040604)
 #define MAPI_E_CALL_FAILED ((HRESULT)0x80004005)
 #define MAPI_W_ERRORS_RETURNED ((HRESULT)0x00040380)
@@ -63,12 +62,9 @@ typedef uint32_t ULONG;
 #define PR_ENTRYID 0x0FFF0102
 #define PR_PARENT_ENTRYID 0x0E090102
 #define PR_DISPLAY_NAME 0x3001001F
-#define PR_MESSAGE_FLAGS 0x0E070003
-#define PR_ROWID 0x30000003
 #define PR_CONTENT_COUNT 0x36020003
 #define PR_SUBFOLDERS 0x360A000B
 #define PR_ATTACH_NUM 0x0E210003
-#define MAPI_UNICODE 0x80000000
 
 /* 64-bit layouts agreed with the library: SPropValue keeps the 16 bytes of the 32-bit device, so a
  * binary's count sits in its pad. */
@@ -225,9 +221,9 @@ static int sv_get(const SPropValue *s, prop *d)
 {
 	*d = (prop){ s->tag, 0, 0, NULL };
 	switch (PROP_TYPE(s->tag)) {
-	case 0x02: case 0x0B: d->u = s->v.i; return 1;
+	case 0x0B: d->u = s->v.i; return 1;
 	case 0x03: d->u = s->v.l; return 1;
-	case 0x05: case 0x14: case 0x40: d->u = s->v.u; return 1;
+	case 0x40: d->u = s->v.u; return 1;
 	case 0x1E: *d = mkbin(s->tag, s->v.p, strlen(s->v.p)); return 1;
 	case 0x1F: *d = mkbin(s->tag, s->v.p, 2 * wlen16(s->v.p)); return 1;
 	case 0x102: *d = mkbin(s->tag, s->v.p, s->cb); return 1;
@@ -255,7 +251,7 @@ static HRESULT props_out(plist *l, const ULONG *tags, ULONG *count, SPropValue *
 		prop c = as_type(s, tags ? tags[i + 1] : 0);
 		v[i].tag = c.tag;
 		switch (PROP_TYPE(c.tag)) {
-		case 0x02: case 0x0B: v[i].v.i = c.u; break;
+		case 0x0B: v[i].v.i = c.u; break;
 		case 0x03: v[i].v.l = c.u; break;
 		case 0x1E: case 0x1F: case 0x102:
 			MAPIAllocateMore(c.cb + 2, v, &v[i].v.p);
@@ -326,12 +322,7 @@ static int parse_line(char *line, prop *p)
 			p->u += (frac[i + 1] - '0') * d;
 		return 1;
 	}
-	case 0x05: {
-		double d = strtod(val, NULL);
-		memcpy(&p->u, &d, 8);
-		return 1;
-	}
-	case 0x02: case 0x03: case 0x0B: case 0x14:
+	case 0x03: case 0x0B:
 		p->u = strtoll(val, NULL, 0);
 		return 1;
 	}
@@ -372,13 +363,6 @@ static void put_line(FILE *f, const prop *p)
 			fprintf(f, ".%07u", (unsigned)(p->u % 10000000));
 		break;
 	}
-	case 0x05: {
-		double d;
-		memcpy(&d, &p->u, 8);
-		fprintf(f, "%.17g", d);
-		break;
-	}
-	case 0x02: fprintf(f, "%d", (int16_t)p->u); break;
 	case 0x03: fprintf(f, "%d", (int32_t)p->u); break;
 	default: fprintf(f, "%lld", (long long)p->u);
 	}
@@ -496,7 +480,6 @@ static int msg_load(const char *rel, const char *id, plist *props, plist **recs,
 			*recs = realloc(*recs, (*nrec + 1) * sizeof(plist));
 			cur = &(*recs)[(*nrec)++];
 			*cur = (plist){ 0 };
-			pl_put(cur, (prop){ PR_ROWID, 0, *nrec - 1, NULL });
 		} else if (parse_line(line, &p))
 			pl_put(cur, p);
 	}
@@ -517,8 +500,7 @@ static HRESULT msg_write(const char *rel, const char *id, plist *props, plist *r
 	for (int r = 0; r < nrec; r++) {
 		fputs("recipient\n", f);
 		for (int i = 0; i < recs[r].n; i++)
-			if (recs[r].v[i].tag != PR_ROWID)
-				put_line(f, &recs[r].v[i]);
+			put_line(f, &recs[r].v[i]);
 	}
 	fclose(f);
 	snprintf(file, sizeof file, "%s.msg", id);
@@ -691,18 +673,6 @@ static HRESULT GetProps(obj *o, const ULONG *tags, ULONG flags, ULONG *count, SP
 	return hr;
 }
 
-static HRESULT GetPropList(obj *o, ULONG flags, ULONG **out)
-{
-	plist l = view(o);
-	if (!MAPIAllocateBuffer(4 * (l.n + 1), (void **)out)) {
-		(*out)[0] = l.n;
-		for (int i = 0; i < l.n; i++)
-			(*out)[i + 1] = l.v[i].tag;
-	}
-	pl_free(&l);
-	return S_OK;
-}
-
 static HRESULT SetProps(obj *o, ULONG n, const SPropValue *v, void **problems)
 {
 	prop p;
@@ -751,7 +721,7 @@ static HRESULT OpenProperty(obj *o, ULONG tag, const void *iid, ULONG options, U
 }
 
 #define PROP_SLOTS (void *)QueryInterface, (void *)AddRef, (void *)Release, NS, (void *)SaveChanges, \
-	(void *)GetProps, (void *)GetPropList, (void *)OpenProperty, (void *)SetProps, (void *)DeleteProps, \
+	(void *)GetProps, NS /* GetPropList */, (void *)OpenProperty, (void *)SetProps, (void *)DeleteProps, \
 	NS, NS, NS, NS  /* CopyTo, CopyProps, GetNamesFromIDs, GetIDsFromNames */
 
 /* ---- IStream. ---- */
@@ -813,17 +783,9 @@ static HRESULT Commit(obj *s, ULONG flags)
 	return S_OK;
 }
 
-static HRESULT Stat(obj *s, uint8_t *st, ULONG flags)
-{
-	memset(st, 0, 80);  /* STATSTG: type @8 (STGTY_STREAM 2), cbSize @16 */
-	*(ULONG *)(st + 8) = 2;
-	*(uint64_t *)(st + 16) = s->len;
-	return S_OK;
-}
-
 static void *stream_vt[] = { (void *)QueryInterface, (void *)AddRef, (void *)Release, (void *)Read,
 	(void *)Write, (void *)Seek, (void *)SetSize, NS /* CopyTo */, (void *)Commit, NS /* Revert */,
-	NS /* LockRegion */, NS /* UnlockRegion */, (void *)Stat, NS /* Clone */ };
+	NS /* LockRegion */, NS /* UnlockRegion */, NS /* Stat */, NS /* Clone */ };
 
 /* ---- IMAPITable: rows taken when the table is made. ---- */
 static ULONG *dup_cols(const ULONG *cols)
@@ -854,61 +816,42 @@ static HRESULT SetColumns(obj *t, const ULONG *cols, ULONG flags)
 	return S_OK;
 }
 
-static HRESULT QueryColumns(obj *t, ULONG flags, ULONG **out)
-{
-	if (MAPIAllocateBuffer(4 * (t->cols[0] + 1), (void **)out))
-		return E_OUTOFMEMORY;
-	memcpy(*out, t->cols, 4 * (t->cols[0] + 1));
-	return S_OK;
-}
-
 static HRESULT GetRowCount(obj *t, ULONG flags, ULONG *n)
 {
 	*n = t->nrows;
 	return S_OK;
 }
 
-/* bookmark (a BOOKMARK, pointer-sized): BOOKMARK_BEGINNING 0, BOOKMARK_CURRENT 1, BOOKMARK_END 2. */
+/* bookmark (pointer-sized): only BOOKMARK_BEGINNING (0), the one the library uses. */
 static HRESULT SeekRow(obj *t, uintptr_t bookmark, int32_t rows, int32_t *sought)
 {
-	if (bookmark > 2)
-		return MAPI_E_INVALID_BOOKMARK;
-	int base = bookmark == 0 ? 0 : bookmark == 1 ? t->pos : t->nrows, to = base + rows;
-	to = to < 0 ? 0 : to > t->nrows ? t->nrows : to;
+	if (bookmark)
+		return MAPI_E_NO_SUPPORT;
+	t->pos = rows < 0 ? 0 : rows > t->nrows ? t->nrows : rows;
 	if (sought)
-		*sought = to - base;
-	t->pos = to;
+		*sought = t->pos;
 	return S_OK;
 }
 
-static HRESULT QueryPosition(obj *t, ULONG *row, ULONG *num, ULONG *denom)
-{
-	*row = *num = t->pos;
-	*denom = t->nrows;
-	return S_OK;
-}
-
-/* rowCount < 0 reads backwards; flags TBL_NOADVANCE (1) keeps the position. */
+/* Reads up to count (> 0) rows forward from the position, which moves past them. */
 static HRESULT QueryRows(obj *t, int32_t count, ULONG flags, SRowSet **out)
 {
-	int from = count < 0 ? (t->pos + count < 0 ? 0 : t->pos + count) : t->pos;
-	int n = count < 0 ? t->pos - from : (count < t->nrows - t->pos ? count : t->nrows - t->pos);
+	int n = count < t->nrows - t->pos ? count : t->nrows - t->pos;
 	SRowSet *rs;
 	if (MAPIAllocateBuffer(sizeof(SRowSet) + n * sizeof(SRow), (void **)&rs))
 		return E_OUTOFMEMORY;
 	rs->n = n;
 	for (int i = 0; i < n; i++)
-		props_out(&t->rows[from + i], t->cols, &rs->rows[i].n, &rs->rows[i].props);
-	if (!(flags & 1))
-		t->pos = count < 0 ? from : from + n;
+		props_out(&t->rows[t->pos + i], t->cols, &rs->rows[i].n, &rs->rows[i].props);
+	t->pos += n;
 	*out = rs;
 	return S_OK;
 }
 
 static void *table_vt[] = { (void *)QueryInterface, (void *)AddRef, (void *)Release,
 	NS, NS, NS, NS,  /* GetLastError, Advise, Unadvise, GetStatus */
-	(void *)SetColumns, (void *)QueryColumns, (void *)GetRowCount, (void *)SeekRow,
-	NS /* SeekRowApprox */, (void *)QueryPosition,
+	(void *)SetColumns, NS /* QueryColumns */, (void *)GetRowCount, (void *)SeekRow,
+	NS, NS, /* SeekRowApprox, QueryPosition */
 	NS, NS, NS, NS, NS, NS,  /* FindRow, Restrict, CreateBookmark, FreeBookmark, SortTable, QuerySortOrder */
 	(void *)QueryRows,
 	NS, NS, NS, NS, NS, NS };  /* Abort, ExpandRow, CollapseRow, WaitForCompletion, Get/SetCollapseState */
@@ -948,15 +891,9 @@ static HRESULT OpenEntry(obj *self, ULONG cb, const uint8_t *eid, const void *ii
 	return S_OK;
 }
 
-static HRESULT CompareEntryIDs(obj *self, ULONG cb1, const uint8_t *e1, ULONG cb2, const uint8_t *e2, ULONG flags, ULONG *result)
-{
-	*result = cb1 == cb2 && !memcmp(e1, e2, cb1);
-	return S_OK;
-}
-
 /* ---- IMsgStore. ---- */
-static void *store_vt[] = { PROP_SLOTS, NS, NS, /* Advise, Unadvise */
-	(void *)CompareEntryIDs, (void *)OpenEntry,
+static void *store_vt[] = { PROP_SLOTS, NS, NS, NS, /* Advise, Unadvise, CompareEntryIDs */
+	(void *)OpenEntry,
 	NS, NS, NS, NS, NS, NS, NS, NS, NS };
 	/* SetReceiveFolder, GetReceiveFolder, GetReceiveFolderTable, StoreLogoff, AbortSubmit,
 	 * GetOutgoingQueue, SetLockState, FinishedMsg, NotifyNewMail */
@@ -1013,7 +950,7 @@ static HRESULT outcome(ULONG failed, ULONG n)
 	return !failed ? S_OK : failed == n ? MAPI_E_NOT_FOUND : MAPI_W_PARTIAL_COMPLETION;
 }
 
-/* Moves (flags MESSAGE_MOVE 1, same ids) or copies (new ids) messages into dest. */
+/* Moves messages into dest, keeping their ids (the library always passes MESSAGE_MOVE). */
 static HRESULT CopyMessages(obj *f, const ENTRYLIST *l, const void *iid, obj *dest, uintptr_t ui, void *progress, ULONG flags)
 {
 	char id[1024], rel[1024], from[4096], to[4096], file[1100];
@@ -1024,15 +961,7 @@ static HRESULT CopyMessages(obj *f, const ENTRYLIST *l, const void *iid, obj *de
 			continue;
 		}
 		snprintf(file, sizeof file, "%s.msg", id);
-		if (flags & 1) {
-			failed += rename(fpath(from, rel, file), fpath(to, dest->name, file)) != 0;
-			continue;
-		}
-		obj *src = open_msg(rel, id), *copy;
-		CreateMessage(dest, NULL, 0, &copy);
-		msg_write(dest->name, copy->name, &src->props, src->rows, src->nrows);
-		Release(src);
-		Release(copy);
+		failed += rename(fpath(from, rel, file), fpath(to, dest->name, file)) != 0;
 	}
 	return outcome(failed, l->n);
 }
@@ -1052,14 +981,14 @@ static HRESULT DeleteMessages(obj *f, const ENTRYLIST *l, uintptr_t ui, void *pr
 	return outcome(failed, l->n);
 }
 
-/* name is UTF-16 with flags MAPI_UNICODE, else 8-bit; OPEN_IF_EXISTS (1) opens an existing one. */
+/* name is UTF-16 (the library passes MAPI_UNICODE); an existing folder is a collision. */
 static HRESULT CreateFolder(obj *f, ULONG type, const void *name, const void *comment, const void *iid, ULONG flags, obj **out)
 {
-	char *n = flags & MAPI_UNICODE ? device_utf16_to_utf8(name, (size_t)-1) : strdup(name), rel[1024], path[4096];
+	char *n = device_utf16_to_utf8(name, (size_t)-1), rel[1024], path[4096];
 	join(rel, f->name, n);
 	free(n);
 	*out = NULL;
-	if (mkdir(fpath(path, rel, NULL), 0755) && !(flags & 1))
+	if (mkdir(fpath(path, rel, NULL), 0755))
 		return MAPI_E_COLLISION;
 	*out = new_obj(K_FOLDER);
 	strcpy((*out)->name, rel);
@@ -1096,7 +1025,7 @@ static HRESULT GetAttachmentTable(obj *m, ULONG flags, obj **out)
 
 static HRESULT GetRecipientTable(obj *m, ULONG flags, obj **out)
 {
-	static const ULONG cols[] = { 5, PR_ROWID, PR_DISPLAY_NAME, 0x3002001F, 0x3003001F, 0x0C150003 };
+	static const ULONG cols[] = { 4, PR_DISPLAY_NAME, 0x3002001F, 0x3003001F, 0x0C150003 };
 	obj *t = new_table(cols);
 	for (int i = 0; i < m->nrows; i++)
 		*add_row(t) = pl_dup(&m->rows[i]);
@@ -1104,72 +1033,26 @@ static HRESULT GetRecipientTable(obj *m, ULONG flags, obj **out)
 	return S_OK;
 }
 
-/* flags: MODRECIP_ADD 2, MODRECIP_MODIFY 4, MODRECIP_REMOVE 8 (by PR_ROWID); 0 replaces all. */
+/* Replaces all recipients (flags 0, all the library passes) with those of list. */
 static HRESULT ModifyRecipients(obj *m, ULONG flags, const SRowSet *list)
 {
 	prop p;
-	if (!flags) {
-		while (m->nrows)
-			pl_free(&m->rows[--m->nrows]);
-	}
-	for (ULONG e = 0; list && e < list->n; e++) {
+	while (m->nrows)
+		pl_free(&m->rows[--m->nrows]);
+	for (ULONG e = 0; e < list->n; e++) {
 		plist in = { 0 };
 		for (ULONG i = 0; i < list->rows[e].n; i++)
 			if (sv_get(&list->rows[e].props[i], &p))
 				pl_put(&in, p);
-		prop *rowid = pl_find(&in, PR_ROWID);
-		int at = -1;
-		uint64_t next = 0;
-		for (int r = 0; r < m->nrows; r++) {
-			uint64_t id = pl_find(&m->rows[r], PR_ROWID)->u;
-			if (rowid && id == rowid->u)
-				at = r;
-			next = id >= next ? id + 1 : next;
-		}
-		if (flags & (4 | 8)) {
-			if (at >= 0) {
-				pl_free(&m->rows[at]);
-				if (flags & 8)
-					memmove(&m->rows[at], &m->rows[at + 1], (--m->nrows - at) * sizeof(plist));
-				else
-					m->rows[at] = in, in = (plist){ 0 };
-			}
-			pl_free(&in);
-			continue;
-		}
-		pl_put(&in, (prop){ PR_ROWID, 0, next, NULL });
 		m->rows = realloc(m->rows, (m->nrows + 1) * sizeof(plist));
 		m->rows[m->nrows++] = in;
 	}
 	return S_OK;
 }
 
-/* Sets MSGFLAG_READ, or clears it with CLEAR_READ_FLAG (4); a stored message changes at once. */
-static void set_read(plist *l, ULONG flags)
-{
-	prop *f = pl_find(l, PR_MESSAGE_FLAGS);
-	uint64_t v = f ? f->u : 0;
-	pl_put(l, (prop){ PR_MESSAGE_FLAGS, 0, flags & 4 ? v & ~1ULL : v | 1, NULL });
-}
-
-static HRESULT SetReadFlag(obj *m, ULONG flags)
-{
-	plist disk = { 0 }, *recs = NULL;
-	int nrec = 0;
-	const char *rel = where(m);
-	set_read(&m->props, flags);
-	if (msg_load(rel, m->name, &disk, &recs, &nrec)) {
-		set_read(&disk, flags);
-		msg_write(rel, m->name, &disk, recs, nrec);
-	}
-	pl_free(&disk);
-	free_rows(recs, nrec);
-	return S_OK;
-}
-
 static void *message_vt[] = { PROP_SLOTS,
 	(void *)GetAttachmentTable, NS, NS, NS, /* OpenAttach, CreateAttach, DeleteAttach */
-	(void *)GetRecipientTable, (void *)ModifyRecipients, NS /* SubmitMessage */, (void *)SetReadFlag };
+	(void *)GetRecipientTable, (void *)ModifyRecipients, NS, NS };  /* SubmitMessage, SetReadFlag */
 
 /* ---- IMAPISession and logon. ---- */
 static HRESULT GetMsgStoresTable(obj *s, ULONG flags, obj **out)
@@ -1191,17 +1074,12 @@ static HRESULT OpenMsgStore(obj *s, uintptr_t ui, ULONG cb, const uint8_t *eid, 
 	return S_OK;
 }
 
-static HRESULT Logoff(obj *s, uintptr_t ui, ULONG flags, ULONG reserved)
-{
-	return S_OK;
-}
-
 static void *session_vt[] = { (void *)QueryInterface, (void *)AddRef, (void *)Release,
 	NS, (void *)GetMsgStoresTable, (void *)OpenMsgStore, /* GetLastError */
 	NS, NS, NS, /* OpenAddressBook, OpenProfileSection, GetStatusTable */
-	(void *)OpenEntry, (void *)CompareEntryIDs,
+	(void *)OpenEntry, NS, /* CompareEntryIDs */
 	NS, NS, NS, NS, NS, NS, /* Advise, Unadvise, MessageOptions, QueryDefaultMessageOpt, EnumAdrTypes, QueryIdentity */
-	(void *)Logoff, NS, NS, NS, NS };  /* SetDefaultStore, AdminServices, ShowForm, PrepareForm */
+	NS, NS, NS, NS, NS };  /* Logoff, SetDefaultStore, AdminServices, ShowForm, PrepareForm */
 
 /* Makes the store's folders when missing and returns a session. */
 HRESULT MAPILogonEx(uintptr_t ui, WCHAR16 *profile, WCHAR16 *password, ULONG flags, obj **out)
