@@ -256,3 +256,45 @@ int32_t SetForegroundWindow(intptr_t hWnd)
 {
 	return 0;
 }
+
+/* ---- Database volumes and the process heap, for the Pocket Outlook store. ---- */
+#include <errno.h>
+
+/* A volume is a folder of the device folder, named by the last part of the path; flags 1, 2
+ * and 4 (CREATE_NEW, CREATE_ALWAYS, OPEN_ALWAYS) make it, others need it to exist. The GUID
+ * names the folder by its inode. */
+int32_t CeMountDBVol(uint32_t *pceguid, const WCHAR16 *lpszVol, uint32_t dwFlags)
+{
+	char *vol = device_utf16_to_utf8(lpszVol, (size_t)-1), path[4096], *name = vol;
+	struct stat st;
+	for (char *c = vol; *c; c++)
+		if (*c == '\\' || *c == '/')
+			name = c + 1;
+	device_path(path, sizeof path, name);
+	free(vol);
+	uint32_t how = dwFlags & 0xFF;
+	if (how == 1 || how == 2 || how == 4)
+		mkdir(path, 0755);
+	if (stat(path, &st) || !S_ISDIR(st.st_mode)) {
+		errno = 2;  /* ERROR_FILE_NOT_FOUND */
+		return 0;
+	}
+	pceguid[0] = (uint32_t)st.st_ino;
+	pceguid[1] = (uint32_t)((uint64_t)st.st_ino >> 32);
+	pceguid[2] = (uint32_t)st.st_dev;
+	pceguid[3] = 0;
+	return 1;
+}
+
+int32_t CeUnmountDBVol(const uint32_t *pceguid)
+{
+	return 1;
+}
+
+/* One heap: GetProps blocks are plain malloc memory that the library frees with free. */
+static int process_heap;
+
+void *GetProcessHeap(void)
+{
+	return &process_heap;
+}

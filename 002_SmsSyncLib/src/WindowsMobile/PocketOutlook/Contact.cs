@@ -1213,6 +1213,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 // Opens the picture property for writing. The Picture getter reads the same
                 // property id with a different flag value. This needs this.item, which GetItem
                 // fills from the wrapped contact.
+                if (this.item == null) this.GetItem();
                 this.item.OpenProperty(16711780, 0x40000000, out stream);
                 // A null stream means the property could not be opened, and the file is then left
                 // unread.
@@ -2568,6 +2569,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                     SmsSyncLib.Runtime.InteropServices.ComTypes.IStream stream;
                     // Same property id as SetPicture, opened with the flag value used for reading
                     // here.
+                    if (this.item == null) this.GetItem();
                     this.item.OpenProperty(16711780, 0x80000000u, out stream);
                     if (stream == null)
                     {

@@ -347,7 +347,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 // SourceIdChanged.
                 if (Utilities.IsMagneto)
                 {
-                    this.Properties[ContactProperty.SourceId] = value;
+                    this.Properties[ContactProperty.SourceId] = (uint)value;
                     if (EventList[("SourceIdChanged")] != null)
                         ((EventHandler)EventList[("SourceIdChanged")])(this, EventArgs.Empty);
                 }

@@ -39,19 +39,22 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
         internal abstract PimItem Wrap(object item);
 
         /// <summary>
+        /// Adds a new item to the folder and saves it.
+        /// </summary>
+        /// <param name="item">An item made with its class's public constructor.</param>
+        public void Add(PimItem item)
+        {
+            // From here on the item's Update saves it, and the first save gives it its id.
+            item.isAdded = true;
+            item.Update();
+        }
+
+        /// <summary>
         /// Returns an enumerator over the items of the folder, each wrapped in its managed class.
         /// </summary>
         public IEnumerator GetEnumerator()
         {
-            int count;
-            collection.get_Count(out count);
-            // The native collection counts from 1.
-            for (int i = 1; i <= count; i++)
-            {
-                object item;
-                collection.Item(i, out item);
-                yield return Wrap(item);
-            }
+            return new PimItemCollectionEnumerator(this);
         }
 
         // Called by the store's message window when a notification for this folder arrives.

@@ -202,7 +202,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                         PimPropertySet.PropertyType type2 = (PimPropertySet.PropertyType)(intProp & 0xFFFF);
                         // The value starts 8 bytes into the returned structure, after the header
                         // that starts with the 4-byte tag.
-                        IntPtr ptr = new IntPtr((ppPropVals.ToInt32() + 8));
+                        IntPtr ptr = new IntPtr((ppPropVals.ToInt64() + 8));
                         switch (type2)
                         {
                             case PimPropertySet.PropertyType.AutoI4:
@@ -211,7 +211,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                             case PimPropertySet.PropertyType.Int16:
                                 return (Marshal.ReadInt16(ptr));
                             case PimPropertySet.PropertyType.Blob:
-                                // A blob holds a byte count at +0 and a data pointer at +4. A
+                                // A blob holds a byte count at +0 and a data pointer at +8. A
                                 // count of zero gives null, not an empty array.
                                 int count = Marshal.ReadInt32(ptr);
                                 if (count == 0)
@@ -219,14 +219,14 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                                 else
                                 {
                                     byte[] destination = new byte[count];
-                                    IntPtr ptr3 = (IntPtr)Marshal.ReadInt32(ptr, 4);
+                                    IntPtr ptr3 = Marshal.ReadIntPtr(ptr, 8);
                                     Marshal.Copy(ptr3, destination, 0, count);
                                     return (destination);
                                 }
                             case PimPropertySet.PropertyType.Double:
                                 return ((double)Marshal.PtrToStructure(ptr, typeof(double)));
                             case PimPropertySet.PropertyType.String:
-                                return (Marshal.PtrToStringUni(ptr));
+                                return (Marshal.PtrToStringUni(Marshal.ReadIntPtr(ptr)));
                             case PimPropertySet.PropertyType.DateTime:
                                 // The FILETIME is stored as a low and a high 32-bit part.
                                 int num2 = Marshal.ReadInt32(ptr);
@@ -275,12 +275,25 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 }
                 // Create a SPropVal Structure
                 IntPtr pProp;
-                // 16 bytes is the size of the native VARIANT that GetNativeVariantForObject fills.
-                pProp = Marshal.AllocHGlobal(16);
+                // 24 bytes hold a CEPROPVAL and the native VARIANT that GetNativeVariantForObject
+                // fills; both keep the value at +8.
+                pProp = Marshal.AllocHGlobal(24);
+                IntPtr blob = IntPtr.Zero;
                 // First, Get the MAPI Variant via MarshalNativeVariant for
                 // anything, but especially strings where the ValueType is not
-                // particularly clear from the Generic pProp Value.
-                Marshal.GetNativeVariantForObject(value, pProp);
+                // particularly clear from the Generic pProp Value. A date is a FILETIME and
+                // a blob a count with a data pointer, which a VARIANT does not give.
+                if (value is DateTime)
+                    Marshal.WriteInt64(pProp, 8, ((DateTime)value).ToFileTimeUtc());
+                else if (value is byte[])
+                {
+                    blob = Marshal.AllocHGlobal(((byte[])value).Length);
+                    Marshal.Copy((byte[])value, 0, blob, ((byte[])value).Length);
+                    Marshal.WriteInt32(pProp, 8, ((byte[])value).Length);
+                    Marshal.WriteIntPtr(pProp, 16, blob);
+                }
+                else
+                    Marshal.GetNativeVariantForObject(value, pProp);
                 // Marshaled out Value Types have a null reference for dwPropTag
                 // so, write dwPropTag to the object only after the GetNativeVariant
                 // call.
@@ -293,6 +306,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 {
                     // Freed even when SetProps throws.
                     Marshal.FreeHGlobal(pProp);
+                    Marshal.FreeHGlobal(blob);
                 }
             }
         }

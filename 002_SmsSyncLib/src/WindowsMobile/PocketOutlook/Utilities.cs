@@ -217,7 +217,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                     ? c.BusinessAddressStreet + ", " + c.BusinessAddressCity + ", " + c.BusinessAddressState + " " + c.BusinessAddressPostalCode + ", " + c.BusinessAddressCountry
                     : c.HomeAddressStreet + ", " + c.HomeAddressCity + ", " + c.HomeAddressState + " " + c.HomeAddressPostalCode + ", " + c.HomeAddressCountry;
             }
-            Process.Start("http://maps.live.com/?q=" + Uri.EscapeDataString(place));
+            Process.Start("iexplore.exe", "http://maps.live.com/?q=" + Uri.EscapeDataString(place));
         }
     }
 }

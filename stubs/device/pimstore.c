@@ -1,0 +1,907 @@
+/* Stand-in for Windows Mobile's pimstore.dll, the Pocket Outlook object model: the application
+ * (IPOutlookApp), folders (IFolder), item collections (IPOutlookItemCollection), contacts
+ * (IContact with IItem) and property streams (IStream), as C structs whose first member is the
+ * vtable, slots in the order of the library's declarations (dual interfaces: the four IDispatch
+ * slots come before the first member, which is slot 7). Built into lib/libpimstore.so; ole32.c's
+ * CoCreateInstance loads it (dlopen) for the CPOutlookApp class and calls PimCreateApp.
+ *
+ * State: plain files under the device folder ($SMSSYNC_DEVICE), in the volume pim.vol:
+ *   pim.vol/Contacts/<oid>.item   a contact; <oid> (a number unique across the folders) is its
+ *   pim.vol/Calendar/<oid>.item   ItemId; new items get the next free number when first saved
+ *   pim.vol/Tasks/<oid>.item
+ *   pim.vol/names                 named properties (GetIDsFromNames): "<tag> <name>" a line
+ * An item file is UTF-8 text, one property a line, "<tag> <value>", as in cemapi.c: <tag> is the
+ * property id of pimstore.h as 8 hex digits (the library's ContactProperty gives them), e.g.
+ * 0082001F first name, 0084001F last name, 0096001F mobile phone, 0090001F e-mail. <value> by the
+ * tag's type (last 4 hex digits): 001F text with \n, \r, \t and \\ escapes; 0040 a UTC time
+ * "YYYY-MM-DD HH:MM:SS"; 0041 and 0064 hex bytes; 0005 a number; other types integers.
+ * Each item keeps one property store keyed by tag: the dedicated accessors (get_FirstName ...) and
+ * IItem::GetProps/SetProps read and write the same values.
+ *
+ * The device's own UI is recorded: dialogs (Display, Edit) as lines "display|edit <type> <oid>"
+ * in $SMSSYNC_DEVICE/dialogs; items beamed (AddItemToInfraredFolder, SendToInfrared) in
+ * $SMSSYNC_DEVICE/infrared, each as "beam <type> <oid>" followed by its item file's lines.
+ *
+ * Accessors: a table of rows (interface, slot, tag, kind) says what each accessor slot reads or
+ * writes; slot_fn[n] is a generated function for vtable slot n that looks its row up. A new
+ * interface (IAppointment, ITask, IRecipient, IRecurrencePattern) needs its rows, its IID in
+ * iids[], its fixed methods in make_vtables(), and an object kind whose props() give the store. */
+#include "device.h"
+#include <dirent.h>
+#include <stddef.h>
+#include <time.h>
+#include <unistd.h>
+
+typedef uint32_t ULONG;
+#define S_OK 0
+#define E_NOINTERFACE ((HRESULT)0x80004002)
+#define E_NOTIMPL ((HRESULT)0x80004001)
+#define E_FAIL ((HRESULT)0x80004005)
+#define E_INVALIDARG ((HRESULT)0x80070057)
+#define PROP_TYPE(t) ((t) & 0xFFFF)
+#define CEDB_PROPNOTFOUND 0x0400
+#define CEDB_PROPDELETE 0x0800
+#define PIM_CREATE 0x10000
+#define TAG_CATEGORIES 0x101D001F
+#define NO_DATE 949998.0             /* DATE of 1 January 4501, the store's "no date" */
+#define FT_DAY 864000000000LL
+#define FT_UNIX 11644473600LL        /* seconds from 1601 to 1970 */
+
+/* ---- Property stores: values keyed by tag; strings (UTF-16) and bytes in p, the rest in u. ---- */
+typedef struct { ULONG tag, cb; uint64_t u; uint8_t *p; } prop;
+typedef struct { int n; prop *v; } plist;
+
+static prop *pl_find(plist *l, ULONG tag)
+{
+	for (int i = 0; i < l->n; i++)
+		if (l->v[i].tag == tag)
+			return &l->v[i];
+	return NULL;
+}
+
+static void pl_del(plist *l, ULONG tag)
+{
+	prop *p = pl_find(l, tag);
+	if (p) {
+		free(p->p);
+		*p = l->v[--l->n];
+	}
+}
+
+/* Sets p, taking its bytes. */
+static void pl_put(plist *l, prop p)
+{
+	pl_del(l, p.tag);
+	l->v = realloc(l->v, (l->n + 1) * sizeof(prop));
+	l->v[l->n++] = p;
+}
+
+static prop mkbytes(ULONG tag, const void *data, size_t cb)
+{
+	prop p = { tag, cb, 0, calloc(1, cb + 2) };
+	if (cb)
+		memcpy(p.p, data, cb);
+	return p;
+}
+
+static prop mkstr(ULONG tag, const WCHAR16 *s)
+{
+	return mkbytes(tag, s, 2 * wlen16(s));
+}
+
+static void pl_free(plist *l)
+{
+	for (int i = 0; i < l->n; i++)
+		free(l->v[i].p);
+	free(l->v);
+	*l = (plist){ 0 };
+}
+
+static void pl_copy(plist *to, const plist *from)
+{
+	for (int i = 0; i < from->n; i++) {
+		prop p = from->v[i];
+		if (p.p)
+			p = mkbytes(p.tag, p.p, p.cb);
+		pl_put(to, p);
+	}
+}
+
+static int is_bytes(ULONG tag)
+{
+	ULONG t = PROP_TYPE(tag);
+	return t == 0x1F || t == 0x41 || t == 0x64;
+}
+
+/* ---- Files. ---- */
+static const char *folder_dir(int itemtype)
+{
+	return itemtype == 1 ? "Calendar" : itemtype == 2 ? "Contacts" : itemtype == 3 ? "Tasks" : NULL;
+}
+
+static const char *type_name(int itemtype)
+{
+	return itemtype == 1 ? "appointment" : itemtype == 2 ? "contact" : "task";
+}
+
+static char *vol_path(char *buf, const char *dir, const char *file)
+{
+	char name[512];
+	snprintf(name, sizeof name, "pim.vol%s%s%s%s", dir ? "/" : "", dir ? dir : "", file ? "/" : "", file ? file : "");
+	return (char *)device_path(buf, 4096, name);
+}
+
+static void make_dirs(void)
+{
+	char path[4096];
+	mkdir(vol_path(path, NULL, NULL), 0755);
+	for (int t = 1; t <= 3; t++)
+		mkdir(vol_path(path, folder_dir(t), NULL), 0755);
+}
+
+static int cmp_int(const void *a, const void *b)
+{
+	return *(const int *)a - *(const int *)b;
+}
+
+/* The sorted oids of the items of a folder. */
+static int list_oids(int itemtype, int **out)
+{
+	char path[4096], *end;
+	DIR *d = opendir(vol_path(path, folder_dir(itemtype), NULL));
+	struct dirent *e;
+	int n = 0;
+	*out = NULL;
+	while (d && (e = readdir(d))) {
+		long oid = strtol(e->d_name, &end, 10);
+		if (oid > 0 && !strcmp(end, ".item")) {
+			*out = realloc(*out, (n + 1) * sizeof(int));
+			(*out)[n++] = oid;
+		}
+	}
+	if (d)
+		closedir(d);
+	qsort(*out, n, sizeof(int), cmp_int);
+	return n;
+}
+
+static void put_value(FILE *f, const prop *p)
+{
+	fprintf(f, "%08X ", p->tag);
+	switch (PROP_TYPE(p->tag)) {
+	case 0x1F: {
+		char *s = device_utf16_to_utf8((WCHAR16 *)p->p, p->cb / 2);
+		for (char *c = s; *c; c++)
+			if (*c == '\\' || *c == '\n' || *c == '\r' || *c == '\t')
+				fprintf(f, "\\%c", *c == '\\' ? '\\' : *c == '\n' ? 'n' : *c == '\r' ? 'r' : 't');
+			else
+				fputc(*c, f);
+		free(s);
+		break;
+	}
+	case 0x41: case 0x64:
+		for (ULONG i = 0; i < p->cb; i++)
+			fprintf(f, "%02x", p->p[i]);
+		break;
+	case 0x40: {
+		int64_t s = (int64_t)(p->u / 10000000) - FT_UNIX;
+		time_t t = s;
+		struct tm tm;
+		gmtime_r(&t, &tm);
+		fprintf(f, "%04d-%02d-%02d %02d:%02d:%02d", tm.tm_year + 1900, tm.tm_mon + 1, tm.tm_mday, tm.tm_hour, tm.tm_min, tm.tm_sec);
+		if (p->u % 10000000)
+			fprintf(f, ".%07u", (unsigned)(p->u % 10000000));
+		break;
+	}
+	case 0x05: {
+		double d;
+		memcpy(&d, &p->u, 8);
+		fprintf(f, "%.17g", d);
+		break;
+	}
+	default: fprintf(f, "%lld", (long long)(int32_t)p->u);
+	}
+	fputc('\n', f);
+}
+
+static int parse_value(char *line, prop *p)
+{
+	char *val = strchr(line, ' ');
+	ULONG tag = strtoul(line, NULL, 16);
+	val = val ? val + 1 : line + strlen(line);
+	*p = (prop){ tag, 0, 0, NULL };
+	if (!tag)
+		return 0;
+	switch (PROP_TYPE(tag)) {
+	case 0x1F: {
+		char *o = val;
+		for (char *s = val; *s; s++)
+			*o++ = *s != '\\' || !s[1] ? *s : *++s == 'n' ? '\n' : *s == 'r' ? '\r' : *s == 't' ? '\t' : *s;
+		size_t u;
+		WCHAR16 *w = device_utf8_to_utf16(val, o - val, &u);
+		*p = (prop){ tag, u * 2, 0, (uint8_t *)w };
+		break;
+	}
+	case 0x41: case 0x64:
+		*p = mkbytes(tag, "", strlen(val) / 2);
+		p->cb = 0;
+		for (int b, used; sscanf(val, " %2x%n", &b, &used) == 1; val += used)
+			p->p[p->cb++] = b;
+		break;
+	case 0x40: {
+		struct tm tm = { 0 };
+		char *frac = strchr(val, '.');
+		sscanf(val, "%d-%d-%d %d:%d:%d", &tm.tm_year, &tm.tm_mon, &tm.tm_mday, &tm.tm_hour, &tm.tm_min, &tm.tm_sec);
+		tm.tm_year -= 1900;
+		tm.tm_mon -= 1;
+		p->u = (uint64_t)((int64_t)timegm(&tm) + FT_UNIX) * 10000000;
+		for (int i = 0, d = 1000000; frac && i < 7 && frac[i + 1] >= '0' && frac[i + 1] <= '9'; i++, d /= 10)
+			p->u += (frac[i + 1] - '0') * d;
+		break;
+	}
+	case 0x05: {
+		double d = strtod(val, NULL);
+		memcpy(&p->u, &d, 8);
+		break;
+	}
+	default: p->u = (uint32_t)strtoll(val, NULL, 0);
+	}
+	return 1;
+}
+
+static void read_file(const char *path, plist *l)
+{
+	FILE *f = fopen(path, "r");
+	char *line = NULL;
+	size_t cap = 0;
+	ssize_t len;
+	prop p;
+	while (f && (len = getline(&line, &cap, f)) >= 0) {
+		while (len && (line[len - 1] == '\n' || line[len - 1] == '\r'))
+			line[--len] = 0;
+		if (*line != '#' && parse_value(line, &p))
+			pl_put(l, p);
+	}
+	free(line);
+	if (f)
+		fclose(f);
+}
+
+static void write_props(FILE *f, const plist *l)
+{
+	for (int i = 0; i < l->n; i++)
+		put_value(f, &l->v[i]);
+}
+
+/* Appends a line (and an item's properties when l is given) to a record file of the device. */
+static void record(const char *file, const char *what, int itemtype, int oid, const plist *l)
+{
+	char path[4096];
+	FILE *f = fopen(device_path(path, sizeof path, file), "a");
+	if (!f)
+		return;
+	fprintf(f, "%s %s %d\n", what, type_name(itemtype), oid);
+	if (l)
+		write_props(f, l);
+	fclose(f);
+}
+
+/* ---- COM objects: one struct for every kind; vt first, vt_item (IItem) second. ---- */
+enum { K_APP, K_FOLDER, K_ITEMS, K_ITEM, K_STREAM };
+typedef struct obj {
+	void **vt;
+	void **vt_item;             /* item: its IItem face */
+	int refs, kind;
+	int type;                   /* folder, collection and item: the item type (1, 2, 3; 0 infrared) */
+	int oid;                    /* item: 0 until first saved */
+	plist props;                /* item: its property store */
+	struct obj *owner;          /* stream: the item whose property it is */
+	ULONG tag;                  /* stream: the property */
+	size_t at;                  /* stream: position; its bytes are in props (one property) */
+	struct obj **queue;         /* infrared folder: items to beam */
+	int nqueue;
+} obj;
+
+#define ITEM(p) ((obj *)((char *)(p) - offsetof(obj, vt_item)))
+static void **vt_of[5], **vt_typed[4], *vt_item[17];  /* by kind; items by type */
+static void make_vtables(void);
+
+static obj *new_obj(int kind, int type)
+{
+	obj *o = calloc(1, sizeof(obj));
+	make_vtables();
+	o->vt = kind == K_ITEM ? vt_typed[type] : vt_of[kind];
+	o->vt_item = vt_item;
+	o->kind = kind;
+	o->type = type;
+	o->refs = 1;
+	return o;
+}
+
+static ULONG AddRef(obj *o)
+{
+	return __atomic_add_fetch(&o->refs, 1, __ATOMIC_SEQ_CST);
+}
+
+static ULONG Release(obj *o)
+{
+	int r = __atomic_sub_fetch(&o->refs, 1, __ATOMIC_SEQ_CST);
+	if (r)
+		return r;
+	pl_free(&o->props);
+	if (o->owner)
+		Release(o->owner);
+	while (o->nqueue)
+		Release(o->queue[--o->nqueue]);
+	free(o->queue);
+	free(o);
+	return 0;
+}
+
+/* Interfaces by IID; which of them each kind answers, and with which face. */
+enum { I_UNKNOWN, I_DISPATCH, I_APP, I_FOLDER, I_ITEMS, I_ITEM, I_STREAM, I_APPOINTMENT, I_CONTACT, I_TASK };
+static const char *iids[] = {
+	"00000000-0000-0000-C000-000000000046", "00020400-0000-0000-C000-000000000046",
+	"203CF477-20BE-11D2-8F18-0000F87A4335", "05058F20-20BE-11D2-8F18-0000F87A4335",
+	"F06748C0-21A5-11D2-8F18-0000F87A4335", "FB8998D0-38F0-4D12-AC56-4EC8FCE9F3D5",
+	"0000000C-0000-0000-C000-000000000046", "5B43F691-202C-11D2-8F18-0000F87A4335",
+	"7F804E40-2010-11D2-8F18-0000F87A4335", "37C78CE0-202C-11D2-8F18-0000F87A4335",
+};
+
+/* The typed interface of an item (I_APPOINTMENT + type - 1) or of another kind. */
+static int own_iface(obj *o)
+{
+	static const int by_kind[] = { I_APP, I_FOLDER, I_ITEMS, 0, I_STREAM };
+	return o->kind == K_ITEM ? I_APPOINTMENT + o->type - 1 : by_kind[o->kind];
+}
+
+static HRESULT QueryInterface(obj *o, const uint8_t *g, void **out)
+{
+	char s[40];
+	int i = 0;
+	snprintf(s, sizeof s, "%02X%02X%02X%02X-%02X%02X-%02X%02X-%02X%02X-%02X%02X%02X%02X%02X%02X",
+		g[3], g[2], g[1], g[0], g[5], g[4], g[7], g[6], g[8], g[9], g[10], g[11], g[12], g[13], g[14], g[15]);
+	while (i < (int)(sizeof iids / sizeof *iids) && strcmp(s, iids[i]))
+		i++;
+	*out = NULL;
+	if (i == I_UNKNOWN || i == own_iface(o) || (i == I_DISPATCH && o->kind != K_APP && o->kind != K_STREAM))
+		*out = o;
+	else if (i == I_ITEM && o->kind == K_ITEM)
+		*out = &o->vt_item;
+	if (!*out)
+		return E_NOINTERFACE;
+	AddRef(o);
+	return S_OK;
+}
+
+static HRESULT notimpl(void) { return E_NOTIMPL; }
+#define NI ((void *)notimpl)
+
+/* ---- Items. ---- */
+static plist *props(obj *o)
+{
+	return o->owner ? &o->owner->props : &o->props;
+}
+
+static obj *load_item(int itemtype, int oid)
+{
+	char path[4096], file[32];
+	snprintf(file, sizeof file, "%d.item", oid);
+	if (!vt_typed[itemtype] || access(vol_path(path, folder_dir(itemtype), file), R_OK))
+		return NULL;
+	obj *o = new_obj(K_ITEM, itemtype);
+	o->oid = oid;
+	read_file(path, &o->props);
+	return o;
+}
+
+
+/* Writes the item's file; a new item first gets the next free oid. */
+static HRESULT Save(obj *o)
+{
+	char path[4096], tmp[4096], file[32];
+	int top = 0;
+	make_dirs();
+	for (int t = 1; t <= 3 && !o->oid; t++) {  /* the number after the highest oid of all folders */
+		int *v, n = list_oids(t, &v);
+		top = n && v[n - 1] > top ? v[n - 1] : top;
+		free(v);
+		if (t == 3)
+			o->oid = top + 1;
+	}
+	snprintf(file, sizeof file, ".%d.tmp", o->oid);
+	FILE *f = fopen(vol_path(tmp, folder_dir(o->type), file), "w");
+	if (!f)
+		return E_FAIL;
+	write_props(f, &o->props);
+	fclose(f);
+	snprintf(file, sizeof file, "%d.item", o->oid);
+	return rename(tmp, vol_path(path, folder_dir(o->type), file)) ? E_FAIL : S_OK;
+}
+
+static HRESULT Delete(obj *o)
+{
+	char path[4096], file[32];
+	snprintf(file, sizeof file, "%d.item", o->oid);
+	return o->oid && !unlink(vol_path(path, folder_dir(o->type), file)) ? S_OK : E_FAIL;
+}
+
+/* The copy is a new item of the same folder, saved at once. */
+static obj *copy_item(obj *o)
+{
+	obj *c = new_obj(K_ITEM, o->type);
+	pl_copy(&c->props, &o->props);
+	Save(c);
+	return c;
+}
+
+static HRESULT Copy(obj *o, obj **out)
+{
+	*out = copy_item(o);
+	return S_OK;
+}
+
+static HRESULT get_Oid(obj *o, int32_t *oid)
+{
+	*oid = o->oid;
+	return S_OK;
+}
+
+static HRESULT Display(obj *o)
+{
+	record("dialogs", "display", o->type, o->oid, NULL);
+	return S_OK;
+}
+
+/* CEBLOB on x86_64: count @0, pointer @8; an empty one clears the ink. */
+static HRESULT put_BodyInk(obj *o, const uint8_t *blob)
+{
+	int32_t n;
+	memcpy(&n, blob, 4);
+	pl_del(&o->props, 0x001E0064);
+	if (n > 0)
+		pl_put(&o->props, mkbytes(0x001E0064, *(void **)(blob + 8), n));
+	return S_OK;
+}
+
+static HRESULT get_BodyInk(obj *o, uint8_t *blob)
+{
+	prop *p = pl_find(&o->props, 0x001E0064);
+	void *data = p ? malloc(p->cb + 1) : NULL;
+	int32_t n = p ? p->cb : 0;
+	if (p)
+		memcpy(data, p->p, p->cb);
+	memset(blob, 0, 16);
+	memcpy(blob, &n, 4);
+	memcpy(blob + 8, &data, sizeof data);
+	return S_OK;
+}
+
+/* ---- IItem (its methods get the IItem face). ---- */
+/* CEPROPVALs of 24 bytes (propid @0, wLenData @4, wFlags @6, value @8; a blob's count @8 and
+ * pointer @16), their strings and bytes after them, in one malloc'd block the caller frees. */
+static HRESULT GetProps(void *face, const int32_t *ids, ULONG flags, uint16_t n, uint8_t **vals, int32_t *cb, void *heap)
+{
+	plist *l = props(ITEM(face));
+	size_t size = 24 * n;
+	for (int i = 0; i < n; i++) {
+		prop *p = pl_find(l, ids[i]);
+		size += p && is_bytes(p->tag) ? p->cb + 2 : 0;
+	}
+	uint8_t *b = calloc(1, size), *data = b + 24 * n;
+	for (int i = 0; i < n; i++) {
+		uint8_t *v = b + 24 * i;
+		prop *p = pl_find(l, ids[i]);
+		uint16_t f = p ? 0 : CEDB_PROPNOTFOUND, len = p ? p->cb : 0;
+		memcpy(v, &ids[i], 4);
+		memcpy(v + 4, &len, 2);
+		memcpy(v + 6, &f, 2);
+		if (p && is_bytes(p->tag)) {
+			memcpy(data, p->p, p->cb);
+			memcpy(v + (PROP_TYPE(p->tag) == 0x1F ? 8 : 16), &data, sizeof data);
+			if (PROP_TYPE(p->tag) != 0x1F)
+				memcpy(v + 8, &p->cb, 4);
+			data += p->cb + 2;
+		} else if (p)
+			memcpy(v + 8, &p->u, 8);
+	}
+	*vals = b;
+	*cb = size;
+	return S_OK;
+}
+
+static HRESULT SetProps(void *face, ULONG flags, uint16_t n, const uint8_t *vals)
+{
+	plist *l = props(ITEM(face));
+	for (int i = 0; i < n; i++) {
+		const uint8_t *v = vals + 24 * i;
+		ULONG tag;
+		int32_t count;
+		uint64_t u;
+		memcpy(&tag, v, 4);
+		memcpy(&u, v + 8, 8);
+		memcpy(&count, v + 8, 4);
+		switch (PROP_TYPE(tag)) {
+		case 0x1F: pl_put(l, mkstr(tag, *(WCHAR16 **)(v + 8))); break;
+		case 0x41: case 0x64: pl_put(l, mkbytes(tag, *(void **)(v + 16), count)); break;
+		case 0x02: pl_put(l, (prop){ tag, 0, (uint32_t)(int16_t)u, NULL }); break;
+		case 0x12: pl_put(l, (prop){ tag, 0, (uint16_t)u, NULL }); break;
+		case 0x0B: pl_put(l, (prop){ tag, 0, (int16_t)u != 0, NULL }); break;
+		case 0x05: case 0x40: pl_put(l, (prop){ tag, 0, u, NULL }); break;
+		default: pl_put(l, (prop){ tag, 0, (uint32_t)u, NULL });
+		}
+	}
+	return S_OK;
+}
+
+static HRESULT i_QueryInterface(void *face, const uint8_t *iid, void **out) { return QueryInterface(ITEM(face), iid, out); }
+static ULONG i_AddRef(void *face) { return AddRef(ITEM(face)); }
+static ULONG i_Release(void *face) { return Release(ITEM(face)); }
+static HRESULT i_Save(void *face) { return Save(ITEM(face)); }
+static HRESULT i_Delete(void *face) { return Delete(ITEM(face)); }
+static HRESULT i_Display(void *face, uintptr_t hwnd) { return Display(ITEM(face)); }
+static HRESULT i_get_Oid(void *face, int32_t *oid) { return get_Oid(ITEM(face), oid); }
+
+static HRESULT i_Edit(void *face, uintptr_t hwnd)
+{
+	record("dialogs", "edit", ITEM(face)->type, ITEM(face)->oid, NULL);
+	return S_OK;
+}
+
+static HRESULT i_Copy(void *face, void **out)
+{
+	*out = &copy_item(ITEM(face))->vt_item;
+	return S_OK;
+}
+
+/* A stream over one property's bytes; write mode (0x40000000) starts it empty. Commit stores
+ * the bytes in the item, which its next Save writes. */
+static HRESULT i_OpenProperty(void *face, int32_t tag, ULONG mode, obj **out)
+{
+	obj *o = ITEM(face), *s = new_obj(K_STREAM, o->type);
+	prop *p = pl_find(&o->props, tag);
+	s->owner = o;
+	AddRef(o);
+	s->tag = tag;
+	pl_put(&s->props, p && !(mode & 0x40000000) ? mkbytes(tag, p->p, p->cb) : mkbytes(tag, "", 0));
+	*out = s;
+	return S_OK;
+}
+
+/* Categories are one comma-separated string, as get_Categories gives it. */
+static HRESULT set_category(obj *o, const WCHAR16 *category, int add)
+{
+	prop *p = pl_find(&o->props, TAG_CATEGORIES);
+	char *old = p ? device_utf16_to_utf8((WCHAR16 *)p->p, p->cb / 2) : strdup("");
+	char *c = device_utf16_to_utf8(category, (size_t)-1), *save, *tok;
+	char *out = calloc(1, 2 * strlen(old) + strlen(c) + 3);
+	for (tok = strtok_r(old, ",", &save); tok; tok = strtok_r(NULL, ",", &save)) {
+		while (*tok == ' ')
+			tok++;
+		if (*tok && strcmp(tok, c))
+			strcat(strcat(out, *out ? ", " : ""), tok);
+	}
+	if (add)
+		strcat(strcat(out, *out ? ", " : ""), c);
+	size_t u;
+	WCHAR16 *w = device_utf8_to_utf16(out, strlen(out), &u);
+	pl_put(&o->props, (prop){ TAG_CATEGORIES, u * 2, 0, (uint8_t *)w });
+	free(old);
+	free(c);
+	free(out);
+	return S_OK;
+}
+
+static HRESULT i_AddCategory(void *face, const WCHAR16 *c) { return set_category(ITEM(face), c, 1); }
+static HRESULT i_RemoveCategory(void *face, const WCHAR16 *c) { return set_category(ITEM(face), c, 0); }
+
+/* ---- IStream. ---- */
+static HRESULT s_Read(obj *s, void *pv, ULONG cb, ULONG *done)
+{
+	prop *p = &s->props.v[0];
+	size_t n = s->at < p->cb ? p->cb - s->at : 0;
+	n = n < cb ? n : cb;
+	memcpy(pv, p->p + s->at, n);
+	s->at += n;
+	if (done)
+		*done = n;
+	return S_OK;
+}
+
+static HRESULT s_SetSize(obj *s, uint64_t size)
+{
+	prop *p = &s->props.v[0];
+	p->p = realloc(p->p, size + 2);
+	if (size > p->cb)
+		memset(p->p + p->cb, 0, size - p->cb + 2);
+	p->cb = size;
+	return S_OK;
+}
+
+static HRESULT s_Write(obj *s, const void *pv, ULONG cb, ULONG *done)
+{
+	if (s->at + cb > s->props.v[0].cb)
+		s_SetSize(s, s->at + cb);
+	memcpy(s->props.v[0].p + s->at, pv, cb);
+	s->at += cb;
+	if (done)
+		*done = cb;
+	return S_OK;
+}
+
+static HRESULT s_Seek(obj *s, int64_t move, ULONG origin, uint64_t *pos)
+{
+	s->at = (origin == 0 ? 0 : origin == 1 ? s->at : s->props.v[0].cb) + move;
+	if (pos)
+		*pos = s->at;
+	return S_OK;
+}
+
+static HRESULT s_Commit(obj *s, ULONG flags)
+{
+	pl_put(&s->owner->props, mkbytes(s->tag, s->props.v[0].p, s->props.v[0].cb));
+	return S_OK;
+}
+
+/* ---- Accessors: rows of (interface, slot, tag, kind) behind generated per-slot functions. ---- */
+enum { GS, PS, GD, PD, GI, PI, GB, PB };  /* get/put of a string (BSTR), DATE, int, VARIANT_BOOL */
+typedef struct { int iface, slot; ULONG tag; int kind; } row;
+/* IContact: 50 getters from slot 7, then the 50 setters in the same order. */
+#define C(n, tag, k) { I_CONTACT, 7 + n, tag, G##k }, { I_CONTACT, 57 + n, tag, P##k }
+static const row rows[] = {
+	C(0, 0x00F00040, D), /* Birthday */ C(1, 0x00F10040, D), /* Anniversary */
+	C(2, 0x009B001F, S), /* BusinessFaxNumber */ C(3, 0x008A001F, S), /* CompanyName */
+	C(4, 0x008B001F, S), /* Department */ C(5, 0x0090001F, S), /* Email1Address */
+	C(6, 0x0096001F, S), /* MobileTelephoneNumber */ C(7, 0x008E001F, S), /* OfficeLocation */
+	C(8, 0x009D001F, S), /* PagerNumber */ C(9, 0x0097001F, S), /* BusinessTelephoneNumber */
+	C(10, 0x008C001F, S), /* JobTitle */ C(11, 0x0099001F, S), /* HomeTelephoneNumber */
+	C(12, 0x0091001F, S), /* Email2Address */ C(13, 0x00A5001F, S), /* Spouse */
+	C(14, 0x0092001F, S), /* Email3Address */ C(15, 0x009A001F, S), /* Home2TelephoneNumber */
+	C(16, 0x009C001F, S), /* HomeFaxNumber */ C(17, 0x009E001F, S), /* CarTelephoneNumber */
+	C(18, 0x008F001F, S), /* AssistantName */ C(19, 0x00A1001F, S), /* AssistantTelephoneNumber */
+	C(20, 0x00A6001F, S), /* Children */ C(21, 0x101D001F, S), /* Categories */
+	C(22, 0x00A7001F, S), /* WebPage */ C(23, 0x0098001F, S), /* Business2TelephoneNumber */
+	C(24, 0x0081001F, S), /* Title */ C(25, 0x0082001F, S), /* FirstName */
+	C(26, 0x0083001F, S), /* MiddleName */ C(27, 0x0084001F, S), /* LastName */
+	C(28, 0x0085001F, S), /* Suffix */ C(29, 0x00D1001F, S), /* HomeAddressStreet */
+	C(30, 0x00D2001F, S), /* HomeAddressCity */ C(31, 0x00D3001F, S), /* HomeAddressState */
+	C(32, 0x00D4001F, S), /* HomeAddressPostalCode */ C(33, 0x00D5001F, S), /* HomeAddressCountry */
+	C(34, 0x00E1001F, S), /* OtherAddressStreet */ C(35, 0x00E2001F, S), /* OtherAddressCity */
+	C(36, 0x00E3001F, S), /* OtherAddressState */ C(37, 0x00E4001F, S), /* OtherAddressPostalCode */
+	C(38, 0x00E5001F, S), /* OtherAddressCountry */ C(39, 0x00C1001F, S), /* BusinessAddressStreet */
+	C(40, 0x00C2001F, S), /* BusinessAddressCity */ C(41, 0x00C3001F, S), /* BusinessAddressState */
+	C(42, 0x00C4001F, S), /* BusinessAddressPostalCode */
+	C(43, 0x00C5001F, S), /* BusinessAddressCountry */ C(44, 0x009F001F, S), /* RadioTelephoneNumber */
+	C(45, 0x0080001F, S), /* FileAs */ C(46, 0x101F001F, S), /* Body */
+	C(47, 0x0089001F, S), /* YomiCompanyName */ C(48, 0x0087001F, S), /* YomiFirstName */
+	C(49, 0x0088001F, S), /* YomiLastName */
+};
+
+/* A BSTR: the length in the 4 bytes before the characters (Mono frees p - 4). */
+static WCHAR16 *bstr(const prop *p)
+{
+	uint32_t n = p ? p->cb : 0, *b = calloc(1, 4 + n + 2);
+	b[0] = n;
+	if (n)
+		memcpy(b + 1, p->p, n);
+	return (WCHAR16 *)(b + 1);
+}
+
+/* Slot slot of object o: its row's get or put. Integer arguments arrive in a, a DATE in d. */
+static HRESULT accessor(obj *o, int slot, uintptr_t a, double d)
+{
+	int iface = own_iface(o);
+	for (size_t i = 0; i < sizeof rows / sizeof *rows; i++) {
+		if (rows[i].iface != iface || rows[i].slot != slot)
+			continue;
+		ULONG tag = rows[i].tag;
+		plist *l = props(o);
+		prop *p = pl_find(l, tag);
+		switch (rows[i].kind) {
+		case GS: *(WCHAR16 **)a = bstr(p); break;
+		case PS: pl_put(l, mkstr(tag, (const WCHAR16 *)a)); break;
+		case GD: *(double *)a = p ? (double)(int64_t)p->u / FT_DAY - 109205.0 : NO_DATE; break;
+		case PD: pl_put(l, (prop){ tag, 0, (uint64_t)((d + 109205.0) * FT_DAY + 0.5), NULL }); break;
+		case GI: *(int32_t *)a = p ? (int32_t)p->u : 0; break;
+		case PI: pl_put(l, (prop){ tag, 0, (uint32_t)a, NULL }); break;
+		case GB: *(int16_t *)a = p && p->u ? -1 : 0; break;
+		case PB: pl_put(l, (prop){ tag, 0, (int16_t)a != 0, NULL }); break;
+		}
+		return S_OK;
+	}
+	return E_NOTIMPL;
+}
+
+#define F(n) static HRESULT f##n(obj *o, uintptr_t a, double d) { return accessor(o, n, a, d); }
+#define F10(n) F(n##0) F(n##1) F(n##2) F(n##3) F(n##4) F(n##5) F(n##6) F(n##7) F(n##8) F(n##9)
+F10() F10(1) F10(2) F10(3) F10(4) F10(5) F10(6) F10(7) F10(8) F10(9) F10(10) F10(11)
+#define A(n) (void *)f##n
+#define A10(n) A(n##0), A(n##1), A(n##2), A(n##3), A(n##4), A(n##5), A(n##6), A(n##7), A(n##8), A(n##9)
+static void *slot_fn[] = { A10(), A10(1), A10(2), A10(3), A10(4), A10(5), A10(6), A10(7), A10(8), A10(9), A10(10), A10(11) };
+
+/* ---- Folders and item collections. ---- */
+static obj *load_any(int oid)
+{
+	obj *o = NULL;
+	for (int t = 1; t <= 3 && !o; t++)
+		o = load_item(t, oid);
+	return o;
+}
+
+static HRESULT get_Items(obj *f, obj **out)
+{
+	*out = f->type ? new_obj(K_ITEMS, f->type) : NULL;
+	return *out ? S_OK : E_NOTIMPL;
+}
+
+static HRESULT AddItemToInfraredFolder(obj *f, int32_t type, obj *item)
+{
+	AddRef(item);
+	f->queue = realloc(f->queue, (f->nqueue + 1) * sizeof(obj *));
+	f->queue[f->nqueue++] = item;
+	return S_OK;
+}
+
+static HRESULT SendToInfrared(obj *f)
+{
+	for (int i = 0; i < f->nqueue; i++) {
+		record("infrared", "beam", f->queue[i]->type, f->queue[i]->oid, &f->queue[i]->props);
+		Release(f->queue[i]);
+	}
+	f->nqueue = 0;
+	return S_OK;
+}
+
+static HRESULT get_Count(obj *c, int32_t *count)
+{
+	int *v;
+	*count = list_oids(c->type, &v);
+	free(v);
+	return S_OK;
+}
+
+/* Items count from 1, in the order of their oids. */
+static HRESULT Item(obj *c, int32_t index, obj **out)
+{
+	int *v, n = list_oids(c->type, &v);
+	*out = index >= 1 && index <= n ? load_item(c->type, v[index - 1]) : NULL;
+	free(v);
+	return *out ? S_OK : E_INVALIDARG;
+}
+
+/* ---- IPOutlookApp. ---- */
+/* A VARIANT holding an item as VT_DISPATCH (9), or VT_EMPTY when there is none. */
+static void put_variant(uint8_t *v, obj *o)
+{
+	uint16_t vt = o ? 9 : 0;
+	memset(v, 0, 24);
+	memcpy(v, &vt, 2);
+	memcpy(v + 8, &o, sizeof o);
+}
+
+static HRESULT CreateItem(obj *app, int32_t type, uint8_t *v)
+{
+	put_variant(v, NULL);
+	if (type < 1 || type > 3 || !vt_typed[type])
+		return E_INVALIDARG;
+	put_variant(v, new_obj(K_ITEM, type));
+	return S_OK;
+}
+
+static HRESULT GetDefaultFolder(obj *app, int16_t type, obj **out)
+{
+	int t = type == 9 ? 1 : type == 10 ? 2 : type == 13 ? 3 : 0;
+	*out = t || type == 102 ? new_obj(K_FOLDER, t) : NULL;
+	return *out ? S_OK : E_INVALIDARG;
+}
+
+/* Named properties get ids from 0x8000 up, kept with their types in pim.vol/names. */
+static HRESULT GetIDsFromNames(obj *app, int32_t n, const WCHAR16 *name, int32_t flags, int32_t *id)
+{
+	char path[4096], line[1024], *s = device_utf16_to_utf8(name, (size_t)-1);
+	ULONG next = 0x8000, tag;
+	make_dirs();
+	FILE *f = fopen(vol_path(path, NULL, "names"), "a+");
+	*id = 0;
+	while (f && fgets(line, sizeof line, f)) {
+		line[strcspn(line, "\n")] = 0;
+		tag = strtoul(line, NULL, 16);
+		next = tag >> 16 >= next ? (tag >> 16) + 1 : next;
+		if (strchr(line, ' ') && !strcmp(strchr(line, ' ') + 1, s))
+			*id = tag;
+	}
+	if (!*id && (flags & PIM_CREATE) && f) {
+		*id = next << 16 | (flags & 0xFFFF);
+		fprintf(f, "%08X %s\n", *id, s);
+	}
+	if (f)
+		fclose(f);
+	free(s);
+	return *id && (!(flags & PIM_CREATE) || PROP_TYPE(*id) == (flags & 0xFFFF)) ? S_OK : E_INVALIDARG;
+}
+
+static HRESULT GetItemFromOid(obj *app, int32_t oid, uint8_t *v)
+{
+	put_variant(v, load_any(oid));
+	return S_OK;
+}
+
+static uintptr_t logon_window;  /* the window that item change notifications go to */
+
+static HRESULT Logon(obj *app, uintptr_t hwnd)
+{
+	logon_window = hwnd;
+	return S_OK;
+}
+
+static HRESULT ok(void) { return S_OK; }
+
+/* ---- Vtables. ---- */
+static void *vt_app[19], *vt_folder[13], *vt_items[19], *vt_contact[115], *vt_stream[14];
+
+/* Unknown slots E_NOTIMPL, IUnknown's three, and the accessor slots of iface from rows. */
+static void fill(void **vt, int n, int iface, void *qi, void *addref, void *release)
+{
+	for (int i = 0; i < n; i++)
+		vt[i] = NI;
+	vt[0] = qi;
+	vt[1] = addref;
+	vt[2] = release;
+	for (size_t i = 0; i < sizeof rows / sizeof *rows; i++)
+		if (rows[i].iface == iface)
+			vt[rows[i].slot] = slot_fn[rows[i].slot];
+}
+
+static void make_vtables(void)
+{
+	void *qi = (void *)QueryInterface, *addref = (void *)AddRef, *release = (void *)Release;
+	if (vt_of[K_APP])
+		return;
+	fill(vt_app, 19, I_APP, qi, addref, release);
+	vt_app[3] = (void *)CreateItem;
+	vt_app[9] = (void *)GetDefaultFolder;
+	vt_app[10] = (void *)GetIDsFromNames;
+	vt_app[11] = (void *)GetItemFromOid;
+	vt_app[13] = (void *)ok;  /* Logoff */
+	vt_app[14] = (void *)Logon;
+	fill(vt_folder, 13, I_FOLDER, qi, addref, release);
+	vt_folder[7] = (void *)get_Items;
+	vt_folder[10] = (void *)AddItemToInfraredFolder;
+	vt_folder[11] = (void *)SendToInfrared;
+	fill(vt_items, 19, I_ITEMS, qi, addref, release);
+	vt_items[8] = (void *)get_Count;
+	vt_items[11] = (void *)Item;
+	fill(vt_contact, 115, I_CONTACT, qi, addref, release);
+	vt_contact[107] = (void *)Save;
+	vt_contact[108] = (void *)Delete;
+	vt_contact[109] = (void *)Copy;
+	vt_contact[110] = (void *)Display;
+	vt_contact[111] = (void *)get_Oid;
+	vt_contact[112] = (void *)put_BodyInk;
+	vt_contact[113] = (void *)get_BodyInk;
+	fill(vt_stream, 14, I_STREAM, qi, addref, release);
+	vt_stream[3] = (void *)s_Read;
+	vt_stream[4] = (void *)s_Write;
+	vt_stream[5] = (void *)s_Seek;
+	vt_stream[6] = (void *)s_SetSize;
+	vt_stream[8] = (void *)s_Commit;
+	fill(vt_item, 17, I_ITEM, (void *)i_QueryInterface, (void *)i_AddRef, (void *)i_Release);
+	void *item_fns[] = { GetProps, SetProps, i_Save, i_Delete, i_Display, i_Edit, i_Copy, i_get_Oid,
+		i_OpenProperty, NI, NI, NI, i_AddCategory, i_RemoveCategory };  /* from slot 3 */
+	memcpy(vt_item + 3, item_fns, sizeof item_fns);
+	vt_of[K_FOLDER] = vt_folder;
+	vt_of[K_ITEMS] = vt_items;
+	vt_of[K_STREAM] = vt_stream;
+	vt_typed[2] = vt_contact;
+	vt_of[K_APP] = vt_app;
+}
+
+/* Called by ole32's CoCreateInstance for CPOutlookApp. */
+HRESULT PimCreateApp(const uint8_t *iid, void **out)
+{
+	obj *app = new_obj(K_APP, 0);
+	HRESULT hr = QueryInterface(app, iid, out);
+	make_dirs();
+	Release(app);
+	return hr;
+}
