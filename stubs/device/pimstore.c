@@ -23,9 +23,12 @@
  * $SMSSYNC_DEVICE/infrared, each as "beam <type> <oid>" followed by its item file's lines.
  *
  * Accessors: a table of rows (interface, slot, tag, kind) says what each accessor slot reads or
- * writes; slot_fn[n] is a generated function for vtable slot n that looks its row up. A new
- * interface (IAppointment, ITask, IRecipient, IRecurrencePattern) needs its rows, its IID in
- * iids[], its fixed methods in make_vtables(), and an object kind whose props() give the store. */
+ * writes; slot_fn[n] is a generated function for vtable slot n that looks its row up, and fill()
+ * puts it into the vtables of the interfaces that have a row for n. Another item interface
+ * (IAppointment, ITask) needs its rows, a vtable filled in make_vtables() with its own methods
+ * (Save, Delete, Copy ... are shared) and set in vt_typed[] for its item type; another object
+ * (IRecipient, IRecurrencePattern) also a kind, its interface in own_iface(), and an owner when
+ * its fields live in its appointment (props()). */
 #include "device.h"
 #include <dirent.h>
 #include <stddef.h>
@@ -378,6 +381,8 @@ static HRESULT notimpl(void) { return E_NOTIMPL; }
 #define NI ((void *)notimpl)
 
 /* ---- Items. ---- */
+/* The store that accessors and GetProps/SetProps work on: the object's own or, for an object that
+ * keeps its fields in another (as a recurrence pattern would in its appointment), its owner's. */
 static plist *props(obj *o)
 {
 	return o->owner ? &o->owner->props : &o->props;
@@ -400,14 +405,15 @@ static obj *load_item(int itemtype, int oid)
 static HRESULT Save(obj *o)
 {
 	char path[4096], tmp[4096], file[32];
-	int top = 0;
 	make_dirs();
-	for (int t = 1; t <= 3 && !o->oid; t++) {  /* the number after the highest oid of all folders */
-		int *v, n = list_oids(t, &v);
-		top = n && v[n - 1] > top ? v[n - 1] : top;
-		free(v);
-		if (t == 3)
-			o->oid = top + 1;
+	if (!o->oid) {  /* the number after the highest oid of all folders */
+		int top = 0;
+		for (int t = 1; t <= 3; t++) {
+			int *v, n = list_oids(t, &v);
+			top = n && v[n - 1] > top ? v[n - 1] : top;
+			free(v);
+		}
+		o->oid = top + 1;
 	}
 	snprintf(file, sizeof file, ".%d.tmp", o->oid);
 	FILE *f = fopen(vol_path(tmp, folder_dir(o->type), file), "w");
