@@ -13,8 +13,8 @@ namespace SmsSync.Tests
 
         public ContactTests()
         {
-            // The device's programs (poutlook.exe, iexplore.exe) are the stand-ins of stubs/bin.
-            string bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/bin"));
+            // The device's programs (poutlook.exe, iexplore.exe) are the stand-ins of stubs/programs.
+            string bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/programs"));
             if (!Environment.GetEnvironmentVariable("PATH").StartsWith(bin))
                 Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
             foreach (string name in new[] { "dialogs", "infrared", "poutlook", "browser" })
