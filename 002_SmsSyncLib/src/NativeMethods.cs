@@ -32,10 +32,19 @@ namespace SmsSyncLib
                 text.Text = "This program uses an unregistered copy of SmsSyncLib.\nThis notice closes by itself.";
                 notice.Controls.Add(text);
                 timer.Interval = 3000;
-                timer.Tick += delegate { notice.Close(); };
+                timer.Tag = notice;
+                timer.Tick += new EventHandler(CloseNotice);
                 timer.Start();
                 notice.ShowDialog();
             }
+        }
+
+        /// <summary>
+        /// The timer's tick closes the notice whose timer it is.
+        /// </summary>
+        private static void CloseNotice(object sender, EventArgs e)
+        {
+            ((Form)((Timer)sender).Tag).Close();
         }
 
         [DllImport("ole32.dll", CharSet = CharSet.Unicode)]

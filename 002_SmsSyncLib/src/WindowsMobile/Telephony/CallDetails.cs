@@ -9,24 +9,37 @@ namespace SmsSyncLib.WindowsMobile.Telephony
 	/// </summary>
 	public class CallDetails
 	{
+		DateTime startTime;
+		DateTime endTime;
+		CallType callType;
+		bool outgoing;
+		bool connected;
+		bool ended;
+		bool roaming;
+		CallerIdType callerIdType;
+		string number;
+		string name;
+		string nameType;
+		string note;
+
 		/// <summary>
 		/// Copies the record; its strings belong to the caller of PhoneGetCallLogEntry, so each
 		/// is released with LocalFree once read.
 		/// </summary>
 		internal CallDetails(CALLLOGENTRY entry)
 		{
-			StartTime = FromFileTime(entry.ftStartTime);
-			EndTime = FromFileTime(entry.ftEndTime);
-			CallType = (CallType)entry.iom;
-			Outgoing = (entry.flags & 1) != 0;
-			Connected = (entry.flags & 2) != 0;
-			Ended = (entry.flags & 4) != 0;
-			Roaming = (entry.flags & 8) != 0;
-			CallerIdType = (CallerIdType)entry.cidt;
-			Number = TakeString(entry.pszNumber);
-			Name = TakeString(entry.pszName);
-			NameType = TakeString(entry.pszNameType);
-			Note = TakeString(entry.pszNote);
+			this.startTime = FromFileTime(entry.ftStartTime);
+			this.endTime = FromFileTime(entry.ftEndTime);
+			this.callType = (CallType)entry.iom;
+			this.outgoing = (entry.flags & 1) != 0;
+			this.connected = (entry.flags & 2) != 0;
+			this.ended = (entry.flags & 4) != 0;
+			this.roaming = (entry.flags & 8) != 0;
+			this.callerIdType = (CallerIdType)entry.cidt;
+			this.number = TakeString(entry.pszNumber);
+			this.name = TakeString(entry.pszName);
+			this.nameType = TakeString(entry.pszNameType);
+			this.note = TakeString(entry.pszNote);
 		}
 
 		static DateTime FromFileTime(FILETIME time)
@@ -44,40 +57,76 @@ namespace SmsSyncLib.WindowsMobile.Telephony
 		}
 
 		/// <summary>Gets the local time the call started.</summary>
-		public DateTime StartTime { get; }
+		public DateTime StartTime
+		{
+			get { return startTime; }
+		}
 
 		/// <summary>Gets the local time the call ended.</summary>
-		public DateTime EndTime { get; }
+		public DateTime EndTime
+		{
+			get { return endTime; }
+		}
 
 		/// <summary>Gets whether the call was missed, incoming or outgoing.</summary>
-		public CallType CallType { get; }
+		public CallType CallType
+		{
+			get { return callType; }
+		}
 
 		/// <summary>Gets whether the call was placed from this phone.</summary>
-		public bool Outgoing { get; }
+		public bool Outgoing
+		{
+			get { return outgoing; }
+		}
 
 		/// <summary>Gets whether the call was connected.</summary>
-		public bool Connected { get; }
+		public bool Connected
+		{
+			get { return connected; }
+		}
 
 		/// <summary>Gets whether the call ended rather than being dropped.</summary>
-		public bool Ended { get; }
+		public bool Ended
+		{
+			get { return ended; }
+		}
 
 		/// <summary>Gets whether the call was made while roaming.</summary>
-		public bool Roaming { get; }
+		public bool Roaming
+		{
+			get { return roaming; }
+		}
 
 		/// <summary>Gets whether the caller's number was shown.</summary>
-		public CallerIdType CallerIdType { get; }
+		public CallerIdType CallerIdType
+		{
+			get { return callerIdType; }
+		}
 
 		/// <summary>Gets the other party's phone number.</summary>
-		public string Number { get; }
+		public string Number
+		{
+			get { return number; }
+		}
 
 		/// <summary>Gets the other party's name.</summary>
-		public string Name { get; }
+		public string Name
+		{
+			get { return name; }
+		}
 
 		/// <summary>Gets the kind of number, such as "w" for work or "h" for home.</summary>
-		public string NameType { get; }
+		public string NameType
+		{
+			get { return nameType; }
+		}
 
 		/// <summary>Gets the name of the note attached to the call.</summary>
-		public string Note { get; }
+		public string Note
+		{
+			get { return note; }
+		}
 	}
 
 	/// <summary>

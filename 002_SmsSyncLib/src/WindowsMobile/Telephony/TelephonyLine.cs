@@ -23,7 +23,7 @@ namespace SmsSyncLib.WindowsMobile.Telephony
 		{
 			get
 			{
-				byte[] caps = TelephonyLineCollection.GetStructure(delegate(byte[] buffer) { return NativeMethods.lineGetAddressCaps(lineApp, deviceId, 0, TelephonyLineCollection.ApiVersion, 0, buffer); });
+				byte[] caps = TelephonyLineCollection.GetStructure(lineApp, deviceId, true);
 				// LINEADDRESSCAPS: dwAddressSize at 16, dwAddressOffset at 20.
 				return TelephonyLineCollection.GetString(caps, 16);
 			}

@@ -34,7 +34,7 @@ namespace SmsSyncLib.WindowsMobile.Telephony
 			{
 				for (int id = 0; id < deviceCount; id++)
 				{
-					byte[] caps = GetStructure(delegate(byte[] buffer) { return NativeMethods.lineGetDevCaps(lineApp, id, ApiVersion, 0, buffer); });
+					byte[] caps = GetStructure(lineApp, id, false);
 					// LINEDEVCAPS: dwLineNameSize at 32, dwLineNameOffset at 36.
 					if (GetString(caps, 32) == "Cellular Line")
 						return new TelephonyLine(lineApp, id);
@@ -44,16 +44,20 @@ namespace SmsSyncLib.WindowsMobile.Telephony
 		}
 
 		/// <summary>
-		/// Calls a TAPI function that fills a variable-length structure, growing the buffer until
-		/// dwNeededSize (at 4) fits in dwTotalSize (at 0).
+		/// Reads the line's address caps (address 0) or its device caps, variable-length structures,
+		/// growing the buffer until dwNeededSize (at 4) fits in dwTotalSize (at 0).
 		/// </summary>
-		internal static byte[] GetStructure(Func<byte[], int> call)
+		internal static byte[] GetStructure(IntPtr lineApp, int deviceId, bool addressCaps)
 		{
 			byte[] buffer = new byte[1024];
 			while (true)
 			{
 				BitConverter.GetBytes(buffer.Length).CopyTo(buffer, 0);
-				int res = call(buffer);
+				int res;
+				if (addressCaps)
+					res = NativeMethods.lineGetAddressCaps(lineApp, deviceId, 0, ApiVersion, 0, buffer);
+				else
+					res = NativeMethods.lineGetDevCaps(lineApp, deviceId, ApiVersion, 0, buffer);
 				if (res != 0)
 					throw new ExternalException("TAPI call failed", res);
 				int needed = BitConverter.ToInt32(buffer, 4);
