@@ -1,0 +1,79 @@
+using System;
+using System.Collections;
+using System.IO;
+using SmsSyncLib.WindowsMobile.Telephony;
+using Xunit;
+
+namespace SmsSync.Tests
+{
+    /// <summary>
+    /// The library's telephony, device, configuration and radio classes on the device stand-in.
+    /// </summary>
+    public class DeviceTests : IDisposable
+    {
+        private readonly Device device = new Device();
+
+        public void Dispose()
+        {
+            device.Dispose();
+        }
+
+        private static string DeviceFile(string name)
+        {
+            return Path.Combine(Device.Folder, name);
+        }
+
+        [Fact]
+        public void CallLogGivesEachCallByIndexAndEnumerationAndShowsItsScreen()
+        {
+            File.WriteAllText(DeviceFile("calls"),
+                "2024-05-01 18:30:00|2024-05-01 18:35:10|1|6|2|+15550001|Ann Lee|w|Lunch\n" +
+                "2024-05-02 09:00:00|2024-05-02 09:00:00|0|0|1||||\n" +
+                "2024-05-03 10:00:00|2024-05-03 10:01:00|2|15|2|+15550003|Bob||\n");
+            File.Delete(DeviceFile("call-log-screen"));
+            using (CallHistory calls = new CallHistory())
+            {
+                Assert.Equal(3, calls.Count);
+                CallDetails first = calls[0];
+                Assert.Equal(new DateTime(2024, 5, 1, 18, 30, 0, DateTimeKind.Utc), first.StartTime.ToUniversalTime());
+                Assert.Equal(new DateTime(2024, 5, 1, 18, 35, 10, DateTimeKind.Utc), first.EndTime.ToUniversalTime());
+                Assert.Equal(CallType.Incoming, first.CallType);
+                Assert.False(first.Outgoing);
+                Assert.True(first.Connected && first.Ended && !first.Roaming);
+                Assert.Equal(CallerIdType.Available, first.CallerIdType);
+                Assert.Equal("+15550001", first.Number);
+                Assert.Equal("Ann Lee", first.Name);
+                Assert.Equal("w", first.NameType);
+                Assert.Equal("Lunch", first.Note);
+                CallDetails missed = calls[1];
+                Assert.Equal(CallType.Missed, missed.CallType);
+                Assert.Equal(CallerIdType.Blocked, missed.CallerIdType);
+                Assert.Null(missed.Number);
+                Assert.Equal("Bob", calls[2].Name);
+                Assert.True(calls[2].Outgoing && calls[2].Roaming);
+                Assert.Null(calls[3]);
+                calls.Show();
+                calls.Show(CallHistoryFilter.Missed);
+            }
+            Assert.Equal(new string[] { "1", "2" }, File.ReadAllLines(DeviceFile("call-log-screen")));
+
+            ArrayList numbers = new ArrayList();
+            using (CallHistory calls = new CallHistory())
+                foreach (CallDetails call in calls)
+                    numbers.Add(call.CallType + " " + call.Number);
+            Assert.Equal(new object[] { "Incoming +15550001", "Missed ", "Outgoing +15550003" }, numbers.ToArray());
+        }
+
+        [Fact]
+        public void EmptyCallLogGivesNoCalls()
+        {
+            File.WriteAllText(DeviceFile("calls"), "");
+            using (CallHistory calls = new CallHistory())
+            {
+                Assert.True(calls.Count == 0);
+                Assert.Empty(calls);
+                Assert.Null(calls[0]);
+            }
+        }
+    }
+}
