@@ -1,8 +1,9 @@
 /* Stand-in for coredll.dll, the Windows Mobile core system library: the TAPI line functions with one
  * line, "Cellular Line", whose address is the device's own number (device file "phone-number", UTF-8,
- * one line); performance counter; module file name; local memory; key input; system parameters; and
- * the message functions of a device that has no windows. Parameters follow the library's declarations
- * as Mono marshals them on x86_64: int is 32 bits, IntPtr 64 bits. */
+ * one line); performance counter; module file name; local memory; key input; system parameters (device
+ * file "platform"); the device's unique id; and the message functions of a device that has no windows.
+ * Parameters follow the library's declarations as Mono marshals them on x86_64: int is 32 bits,
+ * IntPtr 64 bits. */
 #define _GNU_SOURCE
 #include "device.h"
 #include <time.h>
@@ -213,21 +214,116 @@ static int32_t put_text(const char *text, void *buf, uint32_t size)
 	return 1;
 }
 
-/* A Windows Mobile 6 Professional device (platform version 5.2). */
+/* Reads the value of the line "<key> <value>" of the device file "platform" into value (UTF-8). */
+static int read_platform(const char *key, char *value, size_t size)
+{
+	char path[2048], line[512];
+	size_t n = strlen(key);
+	int found = 0;
+	FILE *f = fopen(device_path(path, sizeof path, "platform"), "r");
+	while (f != NULL && !found && fgets(line, sizeof line, f) != NULL) {
+		line[strcspn(line, "\r\n")] = 0;
+		if (strncmp(line, key, n) == 0 && line[n] == ' ') {
+			snprintf(value, size, "%s", line + n + 1);
+			found = 1;
+		}
+	}
+	if (f != NULL)
+		fclose(f);
+	return found;
+}
+
+/* Answers from the device file "platform": lines "type PocketPC" (or SmartPhone), "version 5.2"
+ * and "oem <vendor text>". A missing line fails the call, as on a device without that answer. */
 int32_t SystemParametersInfo(uint32_t uiAction, uint32_t uiParam, void *pvParam, uint32_t fWinIni)
 {
+	char value[256];
+	int32_t major, minor;
 	switch (uiAction) {
 	case SPI_GETPLATFORMTYPE:
-		return put_text("PocketPC", pvParam, uiParam);
+		return read_platform("type", value, sizeof value) && put_text(value, pvParam, uiParam);
 	case SPI_GETOEMINFO:
-		return put_text("SmsSync Device Stand-in", pvParam, uiParam);
+		return read_platform("oem", value, sizeof value) && put_text(value, pvParam, uiParam);
 	case SPI_GETPLATFORMVERSION:
-		if (uiParam < 8)
+		if (uiParam < 8 || !read_platform("version", value, sizeof value) || sscanf(value, "%d.%d", &major, &minor) != 2)
 			return 0;
-		put32(pvParam, 0, 5);
-		put32(pvParam, 4, 2);
+		put32(pvParam, 0, major);
+		put32(pvParam, 4, minor);
 		return 1;
 	}
+	return 0;
+}
+
+#define ROL(x, n) (((x) << (n)) | ((x) >> (32 - (n))))
+
+/* SHA-1 of n bytes (n < 56), one block, into 20 bytes. */
+static void sha1(const uint8_t *data, size_t n, uint8_t *out)
+{
+	uint32_t h[5] = { 0x67452301, 0xEFCDAB89, 0x98BADCFE, 0x10325476, 0xC3D2E1F0 }, w[80], a, b, c, d, e, f, k, t;
+	uint8_t block[64] = { 0 };
+	memcpy(block, data, n);
+	block[n] = 0x80;
+	block[62] = (uint8_t)(n * 8 >> 8);
+	block[63] = (uint8_t)(n * 8);
+	for (int i = 0; i < 80; i++)
+		w[i] = i < 16 ? (uint32_t)block[4 * i] << 24 | block[4 * i + 1] << 16 | block[4 * i + 2] << 8 | block[4 * i + 3]
+			: ROL(w[i - 3] ^ w[i - 8] ^ w[i - 14] ^ w[i - 16], 1);
+	a = h[0], b = h[1], c = h[2], d = h[3], e = h[4];
+	for (int i = 0; i < 80; i++) {
+		if (i < 20)
+			f = (b & c) | (~b & d), k = 0x5A827999;
+		else if (i < 40)
+			f = b ^ c ^ d, k = 0x6ED9EBA1;
+		else if (i < 60)
+			f = (b & c) | (b & d) | (c & d), k = 0x8F1BBCDC;
+		else
+			f = b ^ c ^ d, k = 0xCA62C1D6;
+		t = ROL(a, 5) + f + e + k + w[i];
+		e = d, d = c, c = ROL(b, 30), b = a, a = t;
+	}
+	h[0] += a, h[1] += b, h[2] += c, h[3] += d, h[4] += e;
+	for (int i = 0; i < 20; i++)
+		out[i] = (uint8_t)(h[i / 4] >> (24 - 8 * (i % 4)));
+}
+
+#define E_INVALIDARG ((int32_t)0x80070057)
+#define E_INSUFFICIENT_BUFFER ((int32_t)0x8007007A)
+
+/* The SHA-1 hash of the device's own identity (16 bytes, kept in the device file "device-id" and
+ * made at random on first use) followed by the application data (up to 39 bytes here). */
+int32_t GetDeviceUniqueID(const uint8_t *pbApplicationData, uint32_t cbApplicationData, uint32_t dwDeviceIDVersion,
+	uint8_t *pbDeviceIDOutput, uint32_t *pcbDeviceIDOutput)
+{
+	char path[2048];
+	uint8_t data[55];
+	size_t n = 0;
+	if (cbApplicationData < 8 || cbApplicationData > sizeof data - 16 || dwDeviceIDVersion != 1)
+		return E_INVALIDARG;
+	FILE *f = fopen(device_path(path, sizeof path, "device-id"), "rb");
+	if (f != NULL) {
+		n = fread(data, 1, 16, f);
+		fclose(f);
+	}
+	if (n != 16) {
+		f = fopen("/dev/urandom", "rb");
+		n = f != NULL ? fread(data, 1, 16, f) : 0;
+		if (f != NULL)
+			fclose(f);
+		f = n == 16 ? fopen(path, "wb") : NULL;
+		if (f == NULL || fwrite(data, 1, 16, f) != 16)
+			n = 0;
+		if (f != NULL)
+			fclose(f);
+		if (n != 16)
+			return (int32_t)0x80004005;
+	}
+	if (*pcbDeviceIDOutput < 20) {
+		*pcbDeviceIDOutput = 20;
+		return E_INSUFFICIENT_BUFFER;
+	}
+	memcpy(data + 16, pbApplicationData, cbApplicationData);
+	sha1(data, 16 + cbApplicationData, pbDeviceIDOutput);
+	*pcbDeviceIDOutput = 20;
 	return 0;
 }
 

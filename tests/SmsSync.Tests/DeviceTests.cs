@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.IO;
+using SmsSyncLib.WindowsCE.Forms;
+using SmsSyncLib.WindowsMobile.Forms;
 using SmsSyncLib.WindowsMobile.Telephony;
 using Xunit;
 
@@ -15,6 +17,7 @@ namespace SmsSync.Tests
 
         public void Dispose()
         {
+            File.Delete(DeviceFile("platform"));
             device.Dispose();
         }
 
@@ -74,6 +77,30 @@ namespace SmsSync.Tests
                 Assert.Empty(calls);
                 Assert.Null(calls[0]);
             }
+        }
+
+        [Fact]
+        public void DeviceGivesItsIdentityAndPlatformAndRecordsPhoneKeys()
+        {
+            Guid id = MobileDevice.GetUniqueID("abcd");
+            Assert.Equal(id, MobileDevice.GetUniqueID("abcd"));
+            Assert.NotEqual(id, MobileDevice.GetUniqueID("abce"));
+            Assert.NotEqual(Guid.Empty, id);
+
+            File.WriteAllText(DeviceFile("platform"), "type SmartPhone\nversion 6.5\noem Stand-in Phone 2\n");
+            Assert.Equal(WinCEPlatform.Smartphone, SystemSettingsHelper.Platform);
+            Assert.Equal(new Version(6, 5), MobileDevice.PlatformVersion);
+            Assert.Equal("Stand-in Phone 2", MobileDevice.OemInfo);
+            File.WriteAllText(DeviceFile("platform"), "type PocketPC\n");
+            Assert.Equal(WinCEPlatform.PocketPC, SystemSettingsHelper.Platform);
+            File.Delete(DeviceFile("platform"));
+            Assert.Equal(WinCEPlatform.WinCEGeneric, SystemSettingsHelper.Platform);
+
+            File.Delete(DeviceFile("key-events"));
+            MobileDevice.Talk();
+            MobileDevice.EndCall();
+            MobileDevice.VoiceDial();
+            Assert.Equal(new string[] { "114 0 0", "114 0 2", "115 0 0", "115 0 2", "135 0 0", "135 0 2" }, File.ReadAllLines(DeviceFile("key-events")));
         }
     }
 }
