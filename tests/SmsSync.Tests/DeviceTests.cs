@@ -2,7 +2,9 @@ using System;
 using System.Collections;
 using System.IO;
 using SmsSyncLib.WindowsCE.Forms;
+using SmsSyncLib.WindowsMobile.Configuration.Providers;
 using SmsSyncLib.WindowsMobile.Forms;
+using SmsSyncLib.WindowsMobile.Net;
 using SmsSyncLib.WindowsMobile.Telephony;
 using Xunit;
 
@@ -101,6 +103,68 @@ namespace SmsSync.Tests
             MobileDevice.EndCall();
             MobileDevice.VoiceDial();
             Assert.Equal(new string[] { "114 0 0", "114 0 2", "115 0 0", "115 0 2", "135 0 0", "135 0 2" }, File.ReadAllLines(DeviceFile("key-events")));
+        }
+
+        [Fact]
+        public void SpeakerPhoneReadsBackWhatWasSet()
+        {
+            MobileDevice.SpeakerPhone = true;
+            Assert.True(MobileDevice.SpeakerPhone);
+            MobileDevice.SpeakerPhone = false;
+            Assert.False(MobileDevice.SpeakerPhone);
+        }
+
+        [Fact]
+        public void ActiveSyncAndPowerAreRecordedOnTheDevice()
+        {
+            File.Delete(DeviceFile("activesync"));
+            File.Delete(DeviceFile("power"));
+            MobileDevice.ActiveSyncStart();
+            MobileDevice.ActiveSyncStop();
+            MobileDevice.PowerOff();
+            MobileDevice.SoftReset();
+            Assert.Equal(new string[] { "start", "stop" }, File.ReadAllLines(DeviceFile("activesync")));
+            Assert.Equal(new string[] { "poweroff", "reboot" }, File.ReadAllLines(DeviceFile("power")));
+        }
+
+        [Fact]
+        public void ProfileSetsTheDeviceSound()
+        {
+            MobileDevice.SetProfile("Vibrate");
+            Assert.Equal(new string[] { "0 2 |" }, File.ReadAllLines(DeviceFile("sound")));
+            MobileDevice.SetProfile("off");
+            Assert.Equal(new string[] { "0 3 |" }, File.ReadAllLines(DeviceFile("sound")));
+        }
+
+        [Fact]
+        public void BluetoothModeReadsBackEachModeFromTheKeptConfiguration()
+        {
+            for (int mode = 2; mode >= 0; mode--)
+            {
+                Bluetooth.Mode = mode;
+                Assert.Equal(mode, Bluetooth.Mode);
+            }
+            Assert.Contains("Bluetooth\tBtMode\t0", File.ReadAllLines(DeviceFile("config")));
+        }
+
+        [Fact]
+        public void RadiosAreListedAndSwitched()
+        {
+            File.WriteAllText(DeviceFile("radios"), "1 1 WLAN1|Wi-Fi\n2 1 Cellular|Phone\n3 0 BTHUB|Bluetooth\n");
+            WirelessDevice[] devices = new WirelessManager().Devices;
+            Assert.Equal(3, devices.Length);
+            Assert.Equal(WirelessDeviceType.WiFi, devices[0].DeviceType);
+            Assert.Equal("WLAN1", devices[0].DeviceName);
+            Assert.Equal("Wi-Fi", devices[0].DisplayName);
+            Assert.Equal(WirelessState.On, devices[1].RadioState);
+            Assert.Equal(WirelessState.Off, devices[2].RadioState);
+
+            devices[2].RadioState = WirelessState.Discoverable;
+            devices[0].RadioState = WirelessState.Off;
+            devices = new WirelessManager().Devices;
+            Assert.Equal(WirelessState.Discoverable, devices[2].RadioState);
+            Assert.Equal(WirelessState.Off, devices[0].RadioState);
+            Assert.Equal(WirelessState.On, devices[1].RadioState);
         }
     }
 }

@@ -22,13 +22,13 @@ namespace SmsSyncLib.WindowsMobile.Configuration
 		private static extern IntPtr LocalFree(IntPtr hMem);
 
 		/// <summary>
-		/// Processes configDoc, or with metadata true queries the metadata it names, and returns
-		/// the Configuration Manager's answer.
+		/// Processes configDoc, with metadata true also asking for the metadata of its parms, and
+		/// returns the Configuration Manager's answer.
 		/// </summary>
 		public static XmlDocument ProcessConfiguration(XmlDocument configDoc, bool metadata)
 		{
 			IntPtr answer;
-			Marshal.ThrowExceptionForHR(DMProcessConfigXML(configDoc.OuterXml, metadata ? CFGFLAG_METADATA : CFGFLAG_PROCESS, out answer));
+			Marshal.ThrowExceptionForHR(DMProcessConfigXML(configDoc.OuterXml, metadata ? CFGFLAG_PROCESS | CFGFLAG_METADATA : CFGFLAG_PROCESS, out answer));
 			try
 			{
 				XmlDocument result = new XmlDocument();

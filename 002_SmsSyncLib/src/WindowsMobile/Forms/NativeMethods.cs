@@ -247,7 +247,7 @@ namespace SmsSyncLib.WindowsMobile.Forms
 		/// Both strings are fixed inline arrays of 260 characters that include the terminator, and
 		/// longer text does not fit.
 		/// </summary>
-		internal struct SNDFILEINFO {
+		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)] internal struct SNDFILEINFO {
 			[MarshalAs(UnmanagedType.ByValTStr, SizeConst=260)]
 			public string	szPathName;
 			[MarshalAs(UnmanagedType.ByValTStr, SizeConst=260)]
