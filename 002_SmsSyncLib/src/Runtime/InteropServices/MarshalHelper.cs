@@ -5,8 +5,8 @@ namespace SmsSyncLib.Runtime.InteropServices
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// Thin wrappers over Marshal for 32-bit Windows CE. Pointers are read and written as 4-byte
-    /// integers, and a native VARIANT is taken to be 16 bytes with its payload at offset 8.
+    /// Thin wrappers over Marshal. Pointers are read and written at the process's pointer size,
+    /// and a native VARIANT is 8 bytes plus two pointers, with its payload at offset 8.
     /// </summary>
     public static class MarshalHelper
     {
@@ -68,11 +68,11 @@ namespace SmsSyncLib.Runtime.InteropServices
 			// otherwise the value itself starts at offset 8.
 			if ((vt & VarEnum.VT_BYREF) == VarEnum.VT_BYREF)
 			{
-                data = (IntPtr)Marshal.ReadInt32(pSrcNativeVariant, 8);
+                data = Marshal.ReadIntPtr(pSrcNativeVariant, 8);
 			}
 			else
 			{
-				data = (IntPtr)(pSrcNativeVariant.ToInt32()+8);			
+				data = (IntPtr)(pSrcNativeVariant.ToInt64()+8);			
 			}
 
 			switch (vt)
@@ -83,10 +83,10 @@ namespace SmsSyncLib.Runtime.InteropServices
 				case (VarEnum)0x00000067:
 				case (VarEnum)0x00000102:
 				{
-					// These types keep a byte count at offset 8 and a data pointer at offset 12,
-					// whatever data was set to above.
+					// These types keep a byte count at offset 8 and a data pointer after it (at 8
+					// plus the pointer size, as BLOB aligns it), whatever data was set to above.
 					int length = Marshal.ReadInt32(pSrcNativeVariant, 8);
-                    IntPtr pDataInVariant = new IntPtr(Marshal.ReadInt32(pSrcNativeVariant, 12));
+                    IntPtr pDataInVariant = Marshal.ReadIntPtr(pSrcNativeVariant, 8 + IntPtr.Size);
 					byte[] b = new byte[length];
 					Marshal.Copy(pDataInVariant, b, 0, length);
 					return b;
@@ -98,7 +98,7 @@ namespace SmsSyncLib.Runtime.InteropServices
 					byte[] g = new byte[16];
                     // The slot at data holds a pointer to the 16 GUID bytes, not the bytes
                     // themselves.
-                    IntPtr val = (IntPtr)Marshal.ReadInt32(data);
+                    IntPtr val = Marshal.ReadIntPtr(data);
 					Marshal.Copy(val, g, 0, 16);
 
 					return new Guid(g);
@@ -143,7 +143,7 @@ namespace SmsSyncLib.Runtime.InteropServices
         }
 
         /// <summary>
-        /// Reads cVars consecutive 16-byte VARIANTs. A zero count returns an empty array before the
+        /// Reads cVars consecutive VARIANTs. A zero count returns an empty array before the
         /// pointer is checked.
         /// </summary>
         public static object[] GetObjectsForNativeVariants(IntPtr aSrcNativeVariant, int cVars)
@@ -171,7 +171,7 @@ namespace SmsSyncLib.Runtime.InteropServices
 
                 try
                 {
-                    returnValue[i] = GetObjectForNativeVariant( (IntPtr)((Int64)aSrcNativeVariant + (16 * i)) );
+                    returnValue[i] = GetObjectForNativeVariant( (IntPtr)((Int64)aSrcNativeVariant + ((8 + 2 * IntPtr.Size) * i)) );
                 }
                 catch
                 {
@@ -197,7 +197,7 @@ namespace SmsSyncLib.Runtime.InteropServices
                 throw new ArgumentNullException("pUnk");
             }
 
-            object retVal = Marshal.GetTypedObjectForIUnknown(pUnk, t);
+            object retVal = Marshal.GetObjectForIUnknown(pUnk);
             if (retVal != null)
             {
                 // We didn't need to modify the table, let's just return the result.
@@ -232,9 +232,9 @@ namespace SmsSyncLib.Runtime.InteropServices
                         int size = t.GetMethods().Length + 3;
                         // Let's do some surgery to its vTable; the first pointer is the QI function:
 
-                        IntPtr nVtable = Marshal.AllocHGlobal(size * 4);
-                        // The copy has one 4-byte slot per method of t plus QI, AddRef and
-                        // Release; an interface with 5 methods gives 8 slots, 32 bytes.
+                        IntPtr nVtable = Marshal.AllocHGlobal(size * IntPtr.Size);
+                        // The copy has one pointer-sized slot per method of t plus QI, AddRef and
+                        // Release; an interface with 5 methods gives 8 slots.
                         IntPtr oVtable = Marshal.ReadIntPtr(pUnk);
 
                         // new QueryInterface
@@ -242,12 +242,12 @@ namespace SmsSyncLib.Runtime.InteropServices
                         Marshal.WriteIntPtr(nVtable, p);
 
                         // AddRef/Release
-                        Marshal.WriteInt32(nVtable, 4, Marshal.ReadInt32(oVtable, 4));
-                        Marshal.WriteInt32(nVtable, 8, Marshal.ReadInt32(oVtable, 8));
+                        Marshal.WriteIntPtr(nVtable, IntPtr.Size, Marshal.ReadIntPtr(oVtable, IntPtr.Size));
+                        Marshal.WriteIntPtr(nVtable, 2 * IntPtr.Size, Marshal.ReadIntPtr(oVtable, 2 * IntPtr.Size));
 
                         for (int i = 3; i < size; i++) // Skip the first thee function pointers, they are QI/AddRef/Release.
                         {
-                            Marshal.WriteInt32(nVtable, 4 * i, Marshal.ReadInt32(oVtable, 4 * i));
+                            Marshal.WriteIntPtr(nVtable, IntPtr.Size * i, Marshal.ReadIntPtr(oVtable, IntPtr.Size * i));
                         }
     
                         // Any call to QueryInterface from this point on will be replaced.
@@ -258,7 +258,7 @@ namespace SmsSyncLib.Runtime.InteropServices
                         modifiedInterfaces.Add(pUnk, oVtable);
                     }
                 }
-                return Marshal.GetTypedObjectForIUnknown(pUnk, t);
+                return Marshal.GetObjectForIUnknown(pUnk);
             }
         }
 
@@ -287,7 +287,7 @@ namespace SmsSyncLib.Runtime.InteropServices
 		}
 
         public static IntPtr ReadIntPtr(IntPtr ptr, int ofs) {
-            return (IntPtr)Marshal.ReadInt32(ptr, ofs);
+            return Marshal.ReadIntPtr(ptr, ofs);
         }
 
         /// <summary>
@@ -346,7 +346,7 @@ namespace SmsSyncLib.Runtime.InteropServices
         
 
 		public static void WriteIntPtr(IntPtr ptr, int ofs, IntPtr val) {
-            Marshal.WriteInt32(ptr, ofs, (int)val);
+            Marshal.WriteIntPtr(ptr, ofs, val);
 		}
         
         

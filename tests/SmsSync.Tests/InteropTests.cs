@@ -1,0 +1,81 @@
+using System;
+using System.Runtime.InteropServices;
+using SmsSyncLib;
+using SmsSyncLib.Runtime.InteropServices;
+using Xunit;
+
+namespace SmsSync.Tests
+{
+    /// <summary>
+    /// The library's COM activation and native memory helpers on 64-bit Mono.
+    /// </summary>
+    public class InteropTests
+    {
+        [ComImport, Guid("6B1F0C2E-5A40-4D7B-9E0A-3C2B9D1E7F01"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+        private interface INotRegistered
+        {
+        }
+
+        [ComImport, Guid("6B1F0C2E-5A40-4D7B-9E0A-3C2B9D1E7F02")]
+        private class NotRegistered : INotRegistered
+        {
+        }
+
+        [Fact]
+        public void UnregisteredComClassGivesClassNotRegistered()
+        {
+            COMException error = null;
+            try
+            {
+                ActivatorHelper.CreateInstance(typeof(NotRegistered));
+            }
+            catch (COMException e)
+            {
+                error = e;
+            }
+            Assert.NotNull(error);
+            Assert.Equal(unchecked((int)0x80040154), error.ErrorCode);
+        }
+
+        [Fact]
+        public void PointersAndVariantsAreReadAtTheirRealSize()
+        {
+            int size = 8 + 2 * IntPtr.Size;
+            IntPtr variants = Marshal.AllocHGlobal(7 * size);
+            IntPtr text = Marshal.StringToHGlobalUni("wide");
+            IntPtr bstr = Marshal.StringToBSTR("basic");
+            Guid guid = Guid.NewGuid();
+            IntPtr clsid = Marshal.AllocHGlobal(16);
+            Marshal.Copy(guid.ToByteArray(), 0, clsid, 16);
+            IntPtr blob = Marshal.AllocHGlobal(3);
+            Marshal.Copy(new byte[] { 1, 2, 3 }, 0, blob, 3);
+            DateTime time = new DateTime(2024, 5, 1, 18, 30, 0, DateTimeKind.Local);
+            try
+            {
+                short[] types = { 3, 8, 6, 64, 31, 72, 65 };
+                for (int i = 0; i < types.Length; i++)
+                    Marshal.WriteInt16(variants, i * size, types[i]);
+                Marshal.WriteInt32(variants, 8, -42);
+                MarshalHelper.WriteIntPtr(variants, size + 8, bstr);
+                Marshal.WriteInt64(variants, 2 * size + 8, 123456);
+                Marshal.WriteInt64(variants, 3 * size + 8, time.ToFileTime());
+                MarshalHelper.WriteIntPtr(variants, 4 * size + 8, text);
+                MarshalHelper.WriteIntPtr(variants, 5 * size + 8, clsid);
+                Marshal.WriteInt32(variants, 6 * size + 8, 3);
+                MarshalHelper.WriteIntPtr(variants, 6 * size + 8 + IntPtr.Size, blob);
+                Assert.Equal(text, MarshalHelper.ReadIntPtr(variants, 4 * size + 8));
+
+                object[] values = MarshalHelper.GetObjectsForNativeVariants(variants, 7);
+                Assert.Equal(new object[] { -42, "basic", 12.3456m, time, "wide", guid, new byte[] { 1, 2, 3 } }, values);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(variants);
+                Marshal.FreeHGlobal(text);
+                Marshal.FreeBSTR(bstr);
+                Marshal.FreeHGlobal(clsid);
+                Marshal.FreeHGlobal(blob);
+            }
+        }
+    }
+}
