@@ -86,8 +86,8 @@ HRESULT SndSetSound(uint32_t seSoundEvent, const uint8_t *pSoundFileInfo, int32_
 		if (seSoundEvent == 0 || strncmp(lines[i], prefix, n) == 0)
 			free(lines[i]), lines[i] = NULL;
 	memcpy(&type, pSoundFileInfo + 1040, 4);
-	char *file = device_utf16_to_utf8((const WCHAR16 *)pSoundFileInfo, wlen16((const WCHAR16 *)pSoundFileInfo) < 260 ? (size_t)-1 : 259);
-	char *display = device_utf16_to_utf8((const WCHAR16 *)(pSoundFileInfo + 520), wlen16((const WCHAR16 *)(pSoundFileInfo + 520)) < 260 ? (size_t)-1 : 259);
+	char *file = device_utf16_to_utf8((const WCHAR16 *)pSoundFileInfo, (size_t)-1);
+	char *display = device_utf16_to_utf8((const WCHAR16 *)(pSoundFileInfo + 520), (size_t)-1);
 	if (asprintf(&text, "%u %d %s|%s", seSoundEvent, type, file, display) < 0)
 		text = NULL;
 	free(file);
