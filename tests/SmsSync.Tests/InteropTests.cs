@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using SmsSyncLib;
 using SmsSyncLib.Runtime.InteropServices;
+using SmsSyncLib.WindowsMobile.PocketOutlook;
 using Xunit;
 
 namespace SmsSync.Tests
@@ -19,6 +20,17 @@ namespace SmsSync.Tests
         [ComImport, Guid("6B1F0C2E-5A40-4D7B-9E0A-3C2B9D1E7F02")]
         private class NotRegistered : INotRegistered
         {
+        }
+
+        [Fact]
+        public void RegisteredComClassGivesAWorkingObject()
+        {
+            IPOutlookApp app = (IPOutlookApp)ActivatorHelper.CreateInstance(typeof(CPOutlookApp));
+            app.Logon(IntPtr.Zero);
+            IFolder contacts;
+            app.GetDefaultFolder(FolderType.Contact, out contacts);
+            Assert.NotNull(contacts);
+            app.Logoff();
         }
 
         [Fact]
