@@ -1,27 +1,34 @@
 /* Stand-in for Windows Mobile's cemapi.dll (MAPI): MAPIInitialize, MAPILogonEx, the MAPI buffer
- * functions and the COM objects IMAPISession, IMAPITable, IMsgStore, IMAPIFolder, IMessage and
- * IStream, as C structs whose first member is the vtable (Windows SDK order, mapidefs.h).
+ * functions and the COM objects IMAPISession, IMAPITable, IMsgStore, IMAPIFolder, IMessage, IAttach
+ * and IStream, as C structs whose first member is the vtable (Windows SDK order, mapidefs.h).
  *
- * State: one message store "SMS" kept as plain files under the device folder ($SMSSYNC_DEVICE,
- * default $HOME/.smssync-device), read again on every access and written on SaveChanges, moves and
- * deletes, so what one run stores the next run finds.
- *   sms/                        the store's root folder (PR_IPM_SUBTREE_ENTRYID)
- *   sms/<Folder>/               a folder; "Inbox", "Outbox", "Deleted Items", "Sent Items" and
+ * State: message stores kept as plain files under the device folder ($SMSSYNC_DEVICE, default
+ * $HOME/.smssync-device), read again on every access and written on SaveChanges, moves and
+ * deletes, so what one run stores the next run finds. Each store is a folder: "SMS" is sms/ (always
+ * there), "MMS" is mms/ (listed when that folder exists) and each e-mail account is mail/<name>/
+ * (listed when its file mail/<name>/account names its transport, e.g. "transport IMAP4").
+ *   <store>/                    the store's root folder (PR_IPM_SUBTREE_ENTRYID)
+ *   <store>/account             the store's own properties (GetProps/SetProps), in the message format
+ *   <store>/<Folder>/           a folder; "Inbox", "Outbox", "Deleted Items", "Sent Items" and
  *                               "Drafts" are made at logon; CreateFolder adds subdirectories
- *   sms/<Folder>/<id>.msg       a message; <id> names it uniquely across all folders (new messages
- *                               get the next free number) and gives its entry id, which therefore
- *                               stays the same when the message moves to another folder
+ *   <store>/<Folder>/<id>.msg   a message; <id> names it uniquely across the store's folders (new
+ *                               messages get the next free number) and gives its entry id, which
+ *                               therefore stays the same when the message moves to another folder
+ *   outgoing-email              SubmitMessage's record of each e-mail sent: "account <name>",
+ *                               "id <id>", then the message's lines; an empty line ends it. The
+ *                               message itself moves to its store's Sent Items.
  * A .msg file is UTF-8 text, one property per line: "<tag> <value>". <tag> is the MAPI property
  * tag as 8 hex digits (e.g. 0037001F) or one of these names:
  *   subject 0037001F (an SMS's text)   class 001A001F (e.g. IPM.SMSText)   body 1000001F
  *   from 0C1F001F (sender's number)    sender 0C1A001F (sender's name)     status 0E170003
  *   time 0E060040 (delivery time)      flags 0E070003 (1 = read)           name 3001001F
  *   address 3003001F   addrtype 3002001F   type 0C150003 (recipient type: 1 To, 2 Cc, 3 Bcc)
+ *   transport 8117001F (an account's)  filename 3704001F  data 37010102 (an attachment's)
  * <value> by the tag's type (its last 4 hex digits): 001F/001E text with \n, \r, \t and \\
  * escapes; 0040 a UTC time "YYYY-MM-DD HH:MM:SS" (optionally ".fffffff") or a FILETIME in
- * decimal; 0102 hex bytes; 0003/000B integers. A line "recipient" starts a recipient; the lines
- * after it are that recipient's properties. Empty lines and lines starting with # are skipped. A
- * received and read SMS, sms/Inbox/1.msg:
+ * decimal; 0102 hex bytes; 0003/000B integers. A line "recipient" starts a recipient and a line
+ * "attachment" an attachment; the lines after it are its properties. Empty lines and lines
+ * starting with # are skipped. A received and read SMS, sms/Inbox/1.msg:
  *   class IPM.SMSText
  *   subject See you at 8\nBring the map
  *   from +15550001
@@ -35,8 +42,9 @@
  *   address +15550001
  *   addrtype SMS
  *   type 1
- * Entry ids: 4 zero flag bytes, "SMS", then 'S' (the store), 'F' + folder path below sms/ (the
- * root is empty) or 'M' + message id, in UTF-8. */
+ * Entry ids: 4 zero flag bytes, "SMS", then 'S' + the store's folder (e.g. "mail/Work"), 'F' + the
+ * folder's path below the device folder (e.g. "sms/Inbox") or 'M' + "<store's folder>/<id>", in
+ * UTF-8. */
 #define _GNU_SOURCE
 #include "device.h"
 #include <dirent.h>
@@ -65,6 +73,10 @@ typedef uint32_t ULONG;
 #define PR_CONTENT_COUNT 0x36020003
 #define PR_SUBFOLDERS 0x360A000B
 #define PR_ATTACH_NUM 0x0E210003
+#define PR_ATTACH_SIZE 0x0E200003
+#define PR_ATTACH_DATA_BIN 0x37010102
+#define PR_HASATTACH 0x0E1B000B
+#define PR_TRANSPORT_NAME 0x8117001F
 
 /* 64-bit layouts agreed with the library: SPropValue keeps the 16 bytes of the 32-bit device, so a
  * binary's count sits in its pad. */
@@ -273,7 +285,8 @@ static const struct { const char *name; ULONG tag; } names[] = {
 	{ "subject", 0x0037001F }, { "class", 0x001A001F }, { "body", 0x1000001F },
 	{ "from", 0x0C1F001F }, { "sender", 0x0C1A001F }, { "time", 0x0E060040 }, { "status", 0x0E170003 },
 	{ "flags", 0x0E070003 }, { "name", 0x3001001F }, { "address", 0x3003001F },
-	{ "addrtype", 0x3002001F }, { "type", 0x0C150003 },
+	{ "addrtype", 0x3002001F }, { "type", 0x0C150003 }, { "transport", PR_TRANSPORT_NAME },
+	{ "filename", 0x3704001F }, { "data", PR_ATTACH_DATA_BIN },
 };
 #define FT_UNIX 116444736000000000ULL  /* FILETIME of 1970-01-01 */
 
@@ -369,12 +382,22 @@ static void put_line(FILE *f, const prop *p)
 	fputc('\n', f);
 }
 
-/* ---- Folders and message files under $SMSSYNC_DEVICE/sms. rel = folder path below sms/. ---- */
+/* ---- Folders and message files. rel = folder path below the device folder, e.g. "sms/Inbox". ---- */
 static char *fpath(char *buf, const char *rel, const char *file)
 {
-	size_t n = strlen(device_path(buf, 4096, "sms"));
-	snprintf(buf + n, 4096 - n, "%s%s%s%s", *rel ? "/" : "", rel, file ? "/" : "", file ? file : "");
+	size_t n = strlen(device_path(buf, 4096, rel));
+	snprintf(buf + n, 4096 - n, "%s%s", file ? "/" : "", file ? file : "");
 	return buf;
+}
+
+/* The store whose folder rel is: "sms", "mms" or "mail/<account>". */
+static char *store_root(char *root, const char *rel)
+{
+	const char *end = strchr(rel, '/');
+	if (end && !strncmp(rel, "mail/", 5))
+		end = strchr(end + 1, '/');
+	snprintf(root, 1024, "%.*s", end ? (int)(end - rel) : (int)strlen(rel), rel);
+	return root;
 }
 
 static void join(char *out, const char *rel, const char *name)
@@ -460,12 +483,15 @@ static uint64_t max_id(const char *rel)
 	return m;
 }
 
-static int msg_load(const char *rel, const char *id, plist *props, plist **recs, int *nrec)
+#define ACCOUNT "account"  /* a store's own properties: <store>/account, in the message format */
+
+/* recs and atts (recipients, attachments) each start at a line "recipient" or "attachment". */
+static int msg_load(const char *rel, const char *id, plist *props, plist **recs, int *nrec, plist **atts, int *natt)
 {
 	char path[4096], file[1100], *line = NULL;
 	size_t cap = 0;
 	ssize_t len;
-	snprintf(file, sizeof file, "%s.msg", id);
+	snprintf(file, sizeof file, "%s%s", id, strcmp(id, ACCOUNT) ? ".msg" : "");
 	FILE *f = fopen(fpath(path, rel, file), "r");
 	plist *cur = props;
 	if (!f)
@@ -476,9 +502,11 @@ static int msg_load(const char *rel, const char *id, plist *props, plist **recs,
 			line[--len] = 0;
 		if (!*line || *line == '#')
 			continue;
-		if (!strcmp(line, "recipient")) {
-			*recs = realloc(*recs, (*nrec + 1) * sizeof(plist));
-			cur = &(*recs)[(*nrec)++];
+		if (!strcmp(line, "recipient") || !strcmp(line, "attachment")) {
+			plist **v = *line == 'r' ? recs : atts;
+			int *n = *line == 'r' ? nrec : natt;
+			*v = realloc(*v, (*n + 1) * sizeof(plist));
+			cur = &(*v)[(*n)++];
 			*cur = (plist){ 0 };
 		} else if (parse_line(line, &p))
 			pl_put(cur, p);
@@ -488,7 +516,7 @@ static int msg_load(const char *rel, const char *id, plist *props, plist **recs,
 	return 1;
 }
 
-static HRESULT msg_write(const char *rel, const char *id, plist *props, plist *recs, int nrec)
+static HRESULT msg_write(const char *rel, const char *id, plist *props, plist *recs, int nrec, plist *atts, int natt)
 {
 	char path[4096], tmp[4096], file[1100];
 	snprintf(file, sizeof file, ".%s.tmp", id);
@@ -502,8 +530,13 @@ static HRESULT msg_write(const char *rel, const char *id, plist *props, plist *r
 		for (int i = 0; i < recs[r].n; i++)
 			put_line(f, &recs[r].v[i]);
 	}
+	for (int a = 0; a < natt; a++) {
+		fputs("attachment\n", f);
+		for (int i = 0; i < atts[a].n; i++)
+			put_line(f, &atts[a].v[i]);
+	}
 	fclose(f);
-	snprintf(file, sizeof file, "%s.msg", id);
+	snprintf(file, sizeof file, "%s%s", id, strcmp(id, ACCOUNT) ? ".msg" : "");
 	return rename(tmp, fpath(path, rel, file)) ? MAPI_E_CALL_FAILED : S_OK;
 }
 
@@ -516,7 +549,7 @@ static prop eid_prop(ULONG tag, char kind, const char *name)
 	return mkbin(tag, e, 8 + n);
 }
 
-/* The kind ('S', 'F', 'M') of an entry id of this store, its name into name; 0 when not ours. */
+/* The kind ('S', 'F', 'M') of an entry id of this stand-in, its name into name; 0 when not ours. */
 static char eid_parse(ULONG cb, const uint8_t *e, char *name)
 {
 	if (!e || cb < 8 || cb > 1000 || memcmp(e, "\0\0\0\0SMS", 7))
@@ -527,27 +560,29 @@ static char eid_parse(ULONG cb, const uint8_t *e, char *name)
 }
 
 /* ---- COM objects: one struct for every kind, the vtable first. ---- */
-enum { K_SESSION, K_TABLE, K_STORE, K_FOLDER, K_MESSAGE, K_STREAM };
+enum { K_SESSION, K_TABLE, K_STORE, K_FOLDER, K_MESSAGE, K_STREAM, K_ATTACH };
 typedef struct obj {
 	void **vt;
 	int refs, kind;
-	char name[1024];            /* folder: path below sms/; message: its id */
+	char name[1024];            /* store, folder: path below the device folder; message: its id */
 	char home[1024];            /* message: the folder it was last seen in */
-	plist props;                /* message: its own properties */
+	plist props;                /* message, attachment: its own properties */
 	plist *rows;                /* message: recipients; table: rows */
-	int nrows, pos;
+	int nrows, pos;             /* attachment: pos is its number */
+	plist *atts;                /* message: attachments as last saved */
+	int natt;
 	ULONG *cols;                /* table: columns, count first */
-	struct obj *parent;         /* stream: the object whose property it is */
+	struct obj *parent;         /* stream: the object whose property it is; attachment: its message */
 	ULONG tag;
 	uint8_t *buf;
 	size_t len, at;
 } obj;
 
-static void *session_vt[], *table_vt[], *store_vt[], *folder_vt[], *message_vt[], *stream_vt[];
+static void *session_vt[], *table_vt[], *store_vt[], *folder_vt[], *message_vt[], *stream_vt[], *attach_vt[];
 
 static obj *new_obj(int kind)
 {
-	static void **vts[] = { session_vt, table_vt, store_vt, folder_vt, message_vt, stream_vt };
+	static void **vts[] = { session_vt, table_vt, store_vt, folder_vt, message_vt, stream_vt, attach_vt };
 	obj *o = calloc(1, sizeof(obj));
 	o->vt = vts[kind];
 	o->kind = kind;
@@ -563,7 +598,8 @@ static HRESULT QueryInterface(obj *o, const uint8_t *iid, void **out)
 {
 	static const ULONG known[][3] = { [K_SESSION] = { 0x00020300 }, [K_TABLE] = { 0x00020301 },
 		[K_STORE] = { 0x00020303, 0x00020306 }, [K_FOLDER] = { 0x00020303, 0x0002030B, 0x0002030C },
-		[K_MESSAGE] = { 0x00020303, 0x00020307 }, [K_STREAM] = { 0x0000000C, 0x0C733A30 } };
+		[K_MESSAGE] = { 0x00020303, 0x00020307 }, [K_STREAM] = { 0x0000000C, 0x0C733A30 },
+		[K_ATTACH] = { 0x00020303, 0x00020308 } };
 	ULONG d1;
 	memcpy(&d1, iid, 4);
 	int ole = !memcmp(iid + 4, "\0\0\0\0\xC0\0\0\0\0\0\0\x46", 12), hit = ole && !d1;  /* IUnknown */
@@ -588,6 +624,7 @@ static ULONG Release(obj *o)
 		return r;
 	pl_free(&o->props);
 	free_rows(o->rows, o->nrows);
+	free_rows(o->atts, o->natt);
 	free(o->cols);
 	free(o->buf);
 	if (o->parent)
@@ -605,21 +642,21 @@ static const struct { ULONG tag; const char *name; } std_folders[] = {
 /* The folder where message m is now (it may have been moved through another object). */
 static const char *where(obj *m)
 {
-	char path[4096], file[1100], found[1024];
+	char path[4096], file[1100], found[1024], root[1024];
 	snprintf(file, sizeof file, "%s.msg", m->name);
-	if (access(fpath(path, m->home, file), F_OK) && find_msg("", m->name, found))
+	if (access(fpath(path, m->home, file), F_OK) && find_msg(store_root(root, m->home), m->name, found))
 		strcpy(m->home, found);
 	return m->home;
 }
 
 static void folder_view(const char *rel, plist *l)
 {
-	const char *slash = strrchr(rel, '/'), *name = !*rel ? "Root" : slash ? slash + 1 : rel;
-	char parent[1024] = "", **v;
+	char parent[1024], root[1024], **v;
+	const char *slash = strrchr(rel, '/'), *name = !strcmp(store_root(root, rel), rel) ? "Root" : slash + 1;
 	pl_put(l, eid_prop(PR_ENTRYID, 'F', rel));
 	pl_put(l, mkstr(PR_DISPLAY_NAME, name, strlen(name)));
-	if (*rel) {
-		snprintf(parent, sizeof parent, "%.*s", slash ? (int)(slash - rel) : 0, rel);
+	if (strcmp(root, rel)) {
+		snprintf(parent, sizeof parent, "%.*s", (int)(slash - rel), rel);
 		pl_put(l, eid_prop(PR_PARENT_ENTRYID, 'F', parent));
 	}
 	int n = list(rel, 0, &v);
@@ -630,39 +667,78 @@ static void folder_view(const char *rel, plist *l)
 	pl_put(l, (prop){ PR_SUBFOLDERS, 0, n > 0, NULL });
 }
 
-static void store_view(plist *l)
+static void load_account(const char *root, plist *l)
 {
-	pl_put(l, eid_prop(PR_ENTRYID, 'S', ""));
-	pl_put(l, mkstr(PR_DISPLAY_NAME, "SMS", 3));
-	pl_put(l, eid_prop(0x35E00102, 'F', ""));  /* PR_IPM_SUBTREE_ENTRYID */
-	for (size_t i = 0; i < sizeof std_folders / sizeof *std_folders; i++)
-		pl_put(l, eid_prop(std_folders[i].tag, 'F', std_folders[i].name));
+	plist *recs = NULL, *atts = NULL;
+	int nrec = 0, natt = 0;
+	msg_load(root, ACCOUNT, l, &recs, &nrec, &atts, &natt);
+	free_rows(recs, nrec);
+	free_rows(atts, natt);
 }
 
+/* The account file's properties, then the store's name ("SMS", "MMS" or the account's folder
+ * name), entry ids and special folders. */
+static void store_view(const char *root, plist *l)
+{
+	const char *slash = strrchr(root, '/');
+	char name[1024], rel[1024];
+	load_account(root, l);
+	snprintf(name, sizeof name, "%s", slash ? slash + 1 : !strcmp(root, "sms") ? "SMS" : "MMS");
+	pl_put(l, eid_prop(PR_ENTRYID, 'S', root));
+	pl_put(l, mkstr(PR_DISPLAY_NAME, name, strlen(name)));
+	pl_put(l, eid_prop(0x35E00102, 'F', root));  /* PR_IPM_SUBTREE_ENTRYID */
+	for (size_t i = 0; i < sizeof std_folders / sizeof *std_folders; i++) {
+		join(rel, root, std_folders[i].name);
+		pl_put(l, eid_prop(std_folders[i].tag, 'F', rel));
+	}
+}
+
+/* A message's entry id names its store and id: 'M' + "<store>/<id>". */
 static void msg_ids(plist *l, const char *id, const char *rel)
 {
-	pl_put(l, eid_prop(PR_ENTRYID, 'M', id));
+	char root[1024], name[2100];
+	snprintf(name, sizeof name, "%s/%s", store_root(root, rel), id);
+	pl_put(l, eid_prop(PR_ENTRYID, 'M', name));
 	pl_put(l, eid_prop(PR_PARENT_ENTRYID, 'F', rel));
+}
+
+/* Splits a message's entry id name into its store and id. */
+static void msg_name(char *name, char *root, char **id)
+{
+	char *slash = strrchr(name, '/');
+	*id = slash ? slash + 1 : name;
+	snprintf(root, 1024, "%.*s", slash ? (int)(slash - name) : 0, name);
 }
 
 static plist view(obj *o)
 {
 	plist l = { 0 };
 	if (o->kind == K_STORE)
-		store_view(&l);
+		store_view(o->name, &l);
 	else if (o->kind == K_FOLDER)
 		folder_view(o->name, &l);
-	else {
+	else if (o->kind == K_ATTACH) {
+		prop *data = pl_find(&o->props, PR_ATTACH_DATA_BIN);
+		l = pl_dup(&o->props);
+		pl_put(&l, (prop){ PR_ATTACH_NUM, 0, o->pos, NULL });
+		pl_put(&l, (prop){ PR_ATTACH_SIZE, 0, data ? data->cb : 0, NULL });
+	} else {
 		l = pl_dup(&o->props);
 		msg_ids(&l, o->name, where(o));
+		pl_put(&l, (prop){ PR_HASATTACH, 0, o->natt > 0, NULL });
 	}
 	return l;
 }
 
 /* ---- IMAPIProp (shared by IMsgStore, IMAPIFolder and IMessage). ---- */
+/* A message is written to its file; an attachment into its message, which keeps it once saved. */
 static HRESULT SaveChanges(obj *o, ULONG flags)
 {
-	return o->kind == K_MESSAGE ? msg_write(where(o), o->name, &o->props, o->rows, o->nrows) : S_OK;
+	if (o->kind == K_ATTACH) {
+		pl_free(&o->parent->atts[o->pos]);
+		o->parent->atts[o->pos] = pl_dup(&o->props);
+	}
+	return o->kind == K_MESSAGE ? msg_write(where(o), o->name, &o->props, o->rows, o->nrows, o->atts, o->natt) : S_OK;
 }
 
 static HRESULT GetProps(obj *o, const ULONG *tags, ULONG flags, ULONG *count, SPropValue **out)
@@ -676,21 +752,29 @@ static HRESULT GetProps(obj *o, const ULONG *tags, ULONG flags, ULONG *count, SP
 static HRESULT SetProps(obj *o, ULONG n, const SPropValue *v, void **problems)
 {
 	prop p;
+	plist account = { 0 };
 	if (problems)
 		*problems = NULL;
-	if (o->kind != K_MESSAGE)
+	if (o->kind == K_FOLDER)
 		return MAPI_E_NO_SUPPORT;
+	if (o->kind == K_STORE)
+		load_account(o->name, &account);
 	for (ULONG i = 0; i < n; i++)
 		if (sv_get(&v[i], &p))
-			pl_put(&o->props, p);
-	return S_OK;
+			pl_put(o->kind == K_STORE ? &account : &o->props, p);
+	if (o->kind != K_STORE)
+		return S_OK;
+	/* A store's properties go to its account file at once. */
+	HRESULT hr = msg_write(o->name, ACCOUNT, &account, NULL, 0, NULL, 0);
+	pl_free(&account);
+	return hr;
 }
 
 static HRESULT DeleteProps(obj *o, const ULONG *tags, void **problems)
 {
 	if (problems)
 		*problems = NULL;
-	if (o->kind != K_MESSAGE)
+	if (o->kind != K_MESSAGE && o->kind != K_ATTACH)
 		return MAPI_E_NO_SUPPORT;
 	for (ULONG i = 0; i < tags[0]; i++)
 		pl_del(&o->props, tags[i + 1]);
@@ -777,7 +861,7 @@ static HRESULT Commit(obj *s, ULONG flags)
 	size_t n = s->len, w = PROP_TYPE(s->tag) == 0x1F ? 2 : 1;
 	while (IS_STR(s->tag) && n >= w && !s->buf[n - 1] && !s->buf[n - w])
 		n -= w;
-	if (s->parent->kind != K_MESSAGE)
+	if (s->parent->kind != K_MESSAGE && s->parent->kind != K_ATTACH)
 		return MAPI_E_NO_SUPPORT;
 	pl_put(&s->parent->props, mkbin(s->tag, s->buf, n));
 	return S_OK;
@@ -862,28 +946,33 @@ static obj *open_msg(const char *rel, const char *id)
 	obj *m = new_obj(K_MESSAGE);
 	strcpy(m->name, id);
 	strcpy(m->home, rel);
-	msg_load(rel, id, &m->props, &m->rows, &m->nrows);
+	msg_load(rel, id, &m->props, &m->rows, &m->nrows, &m->atts, &m->natt);
 	return m;
 }
 
-/* objType: MAPI_STORE 1, MAPI_FOLDER 3, MAPI_MESSAGE 5. An empty entry id is the root folder. */
+/* objType: MAPI_STORE 1, MAPI_FOLDER 3, MAPI_MESSAGE 5. An empty entry id is the root folder of
+ * the object's store (the SMS store's for the session). */
 static HRESULT OpenEntry(obj *self, ULONG cb, const uint8_t *eid, const void *iid, ULONG flags, ULONG *type, obj **out)
 {
-	char name[1024] = "", path[4096], rel[1024];
+	char name[1024] = "", path[4096], rel[1024], root[1024], *id;
 	char kind = cb ? eid_parse(cb, eid, name) : 'F';
 	struct stat st;
 	*out = NULL;
-	if (kind == 'S')
+	if (!cb)
+		store_root(name, *self->name ? self->name : "sms");
+	if (kind == 'S') {
 		*out = new_obj(K_STORE);
-	else if (kind == 'F') {
+		strcpy((*out)->name, name);
+	} else if (kind == 'F') {
 		if (stat(fpath(path, name, NULL), &st) || !S_ISDIR(st.st_mode))
 			return MAPI_E_NOT_FOUND;
 		*out = new_obj(K_FOLDER);
 		strcpy((*out)->name, name);
 	} else if (kind == 'M') {
-		if (!find_msg("", name, rel))
+		msg_name(name, root, &id);
+		if (!find_msg(root, id, rel))
 			return MAPI_E_NOT_FOUND;
-		*out = open_msg(rel, name);
+		*out = open_msg(rel, id);
 	} else
 		return MAPI_E_INVALID_ENTRYID;
 	if (type)
@@ -906,11 +995,12 @@ static HRESULT GetContentsTable(obj *f, ULONG flags, obj **out)
 	char **ids;
 	int n = list(f->name, 0, &ids);
 	for (int i = 0; i < n; i++) {
-		plist *row = add_row(t), *recs = NULL;
-		int nrec = 0;
-		msg_load(f->name, ids[i], row, &recs, &nrec);
+		plist *row = add_row(t), *recs = NULL, *atts = NULL;
+		int nrec = 0, natt = 0;
+		msg_load(f->name, ids[i], row, &recs, &nrec, &atts, &natt);
 		msg_ids(row, ids[i], f->name);
 		free_rows(recs, nrec);
+		free_rows(atts, natt);
 	}
 	freelist(ids, n);
 	*out = t;
@@ -936,7 +1026,8 @@ static HRESULT GetHierarchyTable(obj *f, ULONG flags, obj **out)
 static HRESULT CreateMessage(obj *f, const void *iid, ULONG flags, obj **out)
 {
 	static uint64_t last;
-	uint64_t m = max_id("");
+	char root[1024];
+	uint64_t m = max_id(store_root(root, f->name));
 	last = m > last ? m : last;
 	obj *msg = new_obj(K_MESSAGE);
 	snprintf(msg->name, sizeof msg->name, "%llu", (unsigned long long)++last);
@@ -950,17 +1041,27 @@ static HRESULT outcome(ULONG failed, ULONG n)
 	return !failed ? S_OK : failed == n ? MAPI_E_NOT_FOUND : MAPI_W_PARTIAL_COMPLETION;
 }
 
+/* The folder (rel) and file name of the message that entry id b names; 0 when there is none. */
+static int locate(const SBinary *b, char *rel, char *file)
+{
+	char name[1024], root[1024], *id;
+	if (eid_parse(b->cb, b->lpb, name) != 'M')
+		return 0;
+	msg_name(name, root, &id);
+	snprintf(file, 1100, "%s.msg", id);
+	return find_msg(root, id, rel);
+}
+
 /* Moves messages into dest, keeping their ids (the library always passes MESSAGE_MOVE). */
 static HRESULT CopyMessages(obj *f, const ENTRYLIST *l, const void *iid, obj *dest, uintptr_t ui, void *progress, ULONG flags)
 {
-	char id[1024], rel[1024], from[4096], to[4096], file[1100];
+	char rel[1024], from[4096], to[4096], file[1100];
 	ULONG failed = 0;
 	for (ULONG i = 0; i < l->n; i++) {
-		if (eid_parse(l->bins[i].cb, l->bins[i].lpb, id) != 'M' || !find_msg("", id, rel)) {
+		if (!locate(&l->bins[i], rel, file)) {
 			failed++;
 			continue;
 		}
-		snprintf(file, sizeof file, "%s.msg", id);
 		failed += rename(fpath(from, rel, file), fpath(to, dest->name, file)) != 0;
 	}
 	return outcome(failed, l->n);
@@ -968,14 +1069,13 @@ static HRESULT CopyMessages(obj *f, const ENTRYLIST *l, const void *iid, obj *de
 
 static HRESULT DeleteMessages(obj *f, const ENTRYLIST *l, uintptr_t ui, void *progress, ULONG flags)
 {
-	char id[1024], rel[1024], path[4096], file[1100];
+	char rel[1024], path[4096], file[1100];
 	ULONG failed = 0;
 	for (ULONG i = 0; i < l->n; i++) {
-		if (eid_parse(l->bins[i].cb, l->bins[i].lpb, id) != 'M' || !find_msg("", id, rel)) {
+		if (!locate(&l->bins[i], rel, file)) {
 			failed++;
 			continue;
 		}
-		snprintf(file, sizeof file, "%s.msg", id);
 		failed += unlink(fpath(path, rel, file)) != 0;
 	}
 	return outcome(failed, l->n);
@@ -1003,8 +1103,8 @@ static int remove_one(const char *path, const struct stat *st, int type, struct 
 /* Removes the folder with its messages and subfolders. */
 static HRESULT DeleteFolder(obj *f, ULONG cb, const uint8_t *eid, uintptr_t ui, void *progress, ULONG flags)
 {
-	char rel[1024], path[4096];
-	if (eid_parse(cb, eid, rel) != 'F' || !*rel)
+	char rel[1024], path[4096], root[1024];
+	if (eid_parse(cb, eid, rel) != 'F' || !strcmp(store_root(root, rel), rel))
 		return MAPI_E_INVALID_ENTRYID;
 	return nftw(fpath(path, rel, NULL), remove_one, 16, FTW_DEPTH | FTW_PHYS) ? MAPI_E_NOT_FOUND : S_OK;
 }
@@ -1019,7 +1119,36 @@ static void *folder_vt[] = { PROP_SLOTS,
 static HRESULT GetAttachmentTable(obj *m, ULONG flags, obj **out)
 {
 	static const ULONG cols[] = { 1, PR_ATTACH_NUM };
-	*out = new_table(cols);
+	obj *t = new_table(cols);
+	for (int i = 0; i < m->natt; i++)
+		pl_put(add_row(t), (prop){ PR_ATTACH_NUM, 0, i, NULL });
+	*out = t;
+	return S_OK;
+}
+
+/* An attachment object works on a copy of the attachment's properties until its SaveChanges. */
+static obj *new_attach(obj *m, int num)
+{
+	obj *a = new_obj(K_ATTACH);
+	a->parent = m;
+	AddRef(m);
+	a->pos = num;
+	a->props = pl_dup(&m->atts[num]);
+	return a;
+}
+
+static HRESULT OpenAttach(obj *m, ULONG num, const void *iid, ULONG flags, obj **out)
+{
+	*out = num < (ULONG)m->natt ? new_attach(m, num) : NULL;
+	return *out ? S_OK : MAPI_E_NOT_FOUND;
+}
+
+static HRESULT CreateAttach(obj *m, const void *iid, ULONG flags, ULONG *num, obj **out)
+{
+	m->atts = realloc(m->atts, (m->natt + 1) * sizeof(plist));
+	m->atts[m->natt] = (plist){ 0 };
+	*num = m->natt++;
+	*out = new_attach(m, *num);
 	return S_OK;
 }
 
@@ -1050,16 +1179,75 @@ static HRESULT ModifyRecipients(obj *m, ULONG flags, const SRowSet *list)
 	return S_OK;
 }
 
+/* Sends at once: the message goes to its store's Sent Items and is added to outgoing-email. */
+static HRESULT SubmitMessage(obj *m, ULONG flags)
+{
+	char root[1024], sent[1024], path[4096], file[1100];
+	const char *slash;
+	snprintf(file, sizeof file, "%s.msg", m->name);
+	fpath(path, where(m), file);
+	join(sent, store_root(root, m->home), "Sent Items");
+	if (msg_write(sent, m->name, &m->props, m->rows, m->nrows, m->atts, m->natt))
+		return MAPI_E_CALL_FAILED;
+	if (strcmp(sent, m->home))
+		unlink(path);
+	strcpy(m->home, sent);
+	FILE *f = fopen(device_path(path, sizeof path, "outgoing-email"), "a");
+	if (!f)
+		return MAPI_E_CALL_FAILED;
+	slash = strrchr(root, '/');
+	fprintf(f, "account %s\nid %s\n", slash ? slash + 1 : root, m->name);
+	for (int i = 0; i < m->props.n; i++)
+		put_line(f, &m->props.v[i]);
+	for (int r = 0; r < m->nrows; r++) {
+		fputs("recipient\n", f);
+		for (int i = 0; i < m->rows[r].n; i++)
+			put_line(f, &m->rows[r].v[i]);
+	}
+	fputs("\n", f);
+	fclose(f);
+	return S_OK;
+}
+
 static void *message_vt[] = { PROP_SLOTS,
-	(void *)GetAttachmentTable, NS, NS, NS, /* OpenAttach, CreateAttach, DeleteAttach */
-	(void *)GetRecipientTable, (void *)ModifyRecipients, NS, NS };  /* SubmitMessage, SetReadFlag */
+	(void *)GetAttachmentTable, (void *)OpenAttach, (void *)CreateAttach, NS, /* DeleteAttach */
+	(void *)GetRecipientTable, (void *)ModifyRecipients, (void *)SubmitMessage, NS };  /* SetReadFlag */
+
+static void *attach_vt[] = { PROP_SLOTS };
 
 /* ---- IMAPISession and logon. ---- */
+/* The stores' folders: "sms"; "mms" when that folder exists; "mail/<account>" for each account
+ * whose account file names its transport. */
+static int stores(char ***out)
+{
+	char **v, rel[1024], path[4096];
+	struct stat st;
+	int n = list("mail", 1, &v), k = 0;
+	*out = malloc((n + 2) * sizeof(char *));
+	(*out)[k++] = strdup("sms");
+	if (!stat(fpath(path, "mms", NULL), &st) && S_ISDIR(st.st_mode))
+		(*out)[k++] = strdup("mms");
+	for (int i = 0; i < n; i++) {
+		plist account = { 0 };
+		join(rel, "mail", v[i]);
+		load_account(rel, &account);
+		if (pl_find(&account, PR_TRANSPORT_NAME))
+			(*out)[k++] = strdup(rel);
+		pl_free(&account);
+	}
+	freelist(v, n);
+	return k;
+}
+
 static HRESULT GetMsgStoresTable(obj *s, ULONG flags, obj **out)
 {
 	static const ULONG cols[] = { 2, PR_ENTRYID, PR_DISPLAY_NAME };
 	obj *t = new_table(cols);
-	store_view(add_row(t));
+	char **v;
+	int n = stores(&v);
+	for (int i = 0; i < n; i++)
+		store_view(v[i], add_row(t));
+	freelist(v, n);
 	*out = t;
 	return S_OK;
 }
@@ -1071,6 +1259,7 @@ static HRESULT OpenMsgStore(obj *s, uintptr_t ui, ULONG cb, const uint8_t *eid, 
 	if (eid_parse(cb, eid, name) != 'S')
 		return MAPI_E_NOT_FOUND;
 	*out = new_obj(K_STORE);
+	strcpy((*out)->name, name);
 	return S_OK;
 }
 
@@ -1081,13 +1270,19 @@ static void *session_vt[] = { (void *)QueryInterface, (void *)AddRef, (void *)Re
 	NS, NS, NS, NS, NS, NS, /* Advise, Unadvise, MessageOptions, QueryDefaultMessageOpt, EnumAdrTypes, QueryIdentity */
 	NS, NS, NS, NS, NS };  /* Logoff, SetDefaultStore, AdminServices, ShowForm, PrepareForm */
 
-/* Makes the store's folders when missing and returns a session. */
+/* Makes the stores' folders when missing and returns a session. */
 HRESULT MAPILogonEx(uintptr_t ui, WCHAR16 *profile, WCHAR16 *password, ULONG flags, obj **out)
 {
-	char path[4096];
-	mkdir(fpath(path, "", NULL), 0755);
-	for (size_t i = 0; i < sizeof std_folders / sizeof *std_folders; i++)
-		mkdir(fpath(path, std_folders[i].name, NULL), 0755);
+	char path[4096], rel[1024], **v;
+	int n = stores(&v);
+	for (int s = 0; s < n; s++) {
+		mkdir(fpath(path, v[s], NULL), 0755);
+		for (size_t i = 0; i < sizeof std_folders / sizeof *std_folders; i++) {
+			join(rel, v[s], std_folders[i].name);
+			mkdir(fpath(path, rel, NULL), 0755);
+		}
+	}
+	freelist(v, n);
 	*out = new_obj(K_SESSION);
 	return S_OK;
 }

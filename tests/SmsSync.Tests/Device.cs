@@ -28,6 +28,10 @@ namespace SmsSync.Tests
             Directory.CreateDirectory(Folder);
             File.WriteAllText(Path.Combine(Folder, "phone-number"), PhoneNumber + "\n");
             Environment.SetEnvironmentVariable("SMSSYNC_DEVICE", Folder);
+            // An MMS store and one e-mail account, there before the library first logs on.
+            Directory.CreateDirectory(Path.Combine(Folder, "mms"));
+            Directory.CreateDirectory(Path.Combine(Folder, "mail", "Work"));
+            File.WriteAllText(Path.Combine(Folder, "mail", "Work", "account"), "transport IMAP4\n");
             Clear();
         }
 
@@ -35,6 +39,8 @@ namespace SmsSync.Tests
         {
             foreach (string file in Directory.GetFiles(Folder, "*.msg", SearchOption.AllDirectories))
                 File.Delete(file);
+            File.Delete(Path.Combine(Folder, "outgoing-sms"));
+            File.Delete(Path.Combine(Folder, "outgoing-email"));
         }
 
         /// <summary>Puts a message file on the device the way the README tells a user to.</summary>

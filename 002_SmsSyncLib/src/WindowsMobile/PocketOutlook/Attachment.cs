@@ -9,8 +9,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
     
 
     /// <summary>
-    /// Holds only the filename and size; the native attachment is opened on demand and released
-    /// again after the constructors.
+    /// Holds the filename and size; the native attachment is opened on demand and stays open
+    /// until Dispose.
     /// </summary>
     public sealed class Attachment : IDisposable
     {
@@ -29,8 +29,6 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             this.attachment = attach;
             this.filename = (string) this.Properties[AttachmentProperty.AttachmentFilename];
             this.length = (int) this.Properties[AttachmentProperty.AttachmentSize];
-            // The native attachment is released right after reading its name and size.
-            this.CloseNativeAttachment();
         }
 
         /// <summary>
@@ -58,7 +56,6 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             this.OpenNativeAttachment();
             this.filename = (string) this.Properties[AttachmentProperty.AttachmentFilename];
             this.length = (int) this.Properties[AttachmentProperty.AttachmentSize];
-            this.CloseNativeAttachment();
         }
 
         private void CloseNativeAttachment()
@@ -150,7 +147,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 this.attachment.OpenProperty(0x37010102, 0, 0, 1, out ppUnk);
                 if (ppUnk != null)
                 {
-                    return new ComStream(ppUnk, true);
+                    return new ComStream(ppUnk, false);
                 }
                 // Null is returned when the native property yields no stream.
                 return null;

@@ -522,8 +522,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
         /// <exception cref="ObjectDisposedException">The <see cref="Message"/> has been disposed. </exception>
         public void Update()
         {
-            // Writes the body, recipients and attachments to the native message and closes it,
-            // without submitting. A message with no ItemId is created in the Drafts folder of its
+            // Writes the body, recipients and attachments to the native message, saves it and
+            // closes it, without submitting. A message with no ItemId is created in the Drafts folder of its
             // folder's account.
             if (disposed)
                 throw new ObjectDisposedException("Message");
@@ -541,6 +541,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             WriteRecipients(CC, Bcc, "SMTP");
             WriteAttachments();
 
+            SavePropertiesToNativeObject();
             CloseNativeMessage();
         }
 
@@ -579,7 +580,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                                                              System.IO.FileShare.ReadWrite));
                                 IStream iStream = null;
 
-                                attachmentProp.OpenProperty(0x37010102, 0, 0, 1, out iStream);
+                                attachmentProp.OpenProperty(0x37010102, 0, 0, 3, out iStream);
 
                                 if (iStream != null)
                                 {
@@ -598,7 +599,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                                 }
 
                                 attachment.createdNew = false;
-                                Marshal.ReleaseComObject(attachmentProp);
+                                attachmentProp.SaveChanges(0);
                             }
                         }
                         catch (Exception exc)
