@@ -123,15 +123,7 @@ ULONG MAPIFreeBuffer(void *p)
 	return 0;
 }
 
-void FreeProws(SRowSet *rows)
-{
-	for (ULONG i = 0; rows && i < rows->n; i++)
-		MAPIFreeBuffer(rows->rows[i].props);
-	MAPIFreeBuffer(rows);
-}
-
 HRESULT MAPIInitialize(void *init) { return S_OK; }
-void MAPIUninitialize(void) {}
 
 /* ---- Property lists: strings and binaries keep their bytes (cb) plus two zero bytes. ---- */
 typedef struct { ULONG tag, cb; uint64_t u; uint8_t *p; } prop;

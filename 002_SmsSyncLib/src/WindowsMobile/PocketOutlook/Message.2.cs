@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Runtime.InteropServices;
 
 namespace SmsSyncLib.WindowsMobile.PocketOutlook
@@ -117,7 +116,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             {
                 // A missing column comes back as an error value: no name, or no address (skipped).
                 string address = row[1].Value as string;
-                RecipientCollection target = row[2].Value is 2 ? cc : row[2].Value is 3 ? bcc : toRecipients;
+                int type = row[2].Value is int ? (int)row[2].Value : 1;
+                RecipientCollection target = type == 2 ? cc : type == 3 ? bcc : toRecipients;
                 if (!string.IsNullOrEmpty(address) && target != null)
                     target.Add(new Recipient(row[0].Value as string, address));
             }
@@ -131,7 +131,10 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
         internal void WriteRecipients(RecipientCollection cc, RecipientCollection bcc, string addressType)
         {
             RecipientCollection[] collections = new RecipientCollection[] { toRecipients, cc, bcc };
-            int total = collections.Sum(c => c == null ? 0 : c.Count);
+            int total = 0;
+            foreach (RecipientCollection collection in collections)
+                if (collection != null)
+                    total += collection.Count;
             // ADRLIST: cEntries, pad, then 16-byte ADRENTRYs { reserved, cValues, rgPropVals }.
             IntPtr list = NativeMethods.AllocMapi(8 + 16 * total);
             IntPtr first = IntPtr.Zero;
@@ -139,8 +142,10 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             {
                 Marshal.WriteInt64(list, 0, total);
                 int i = 0;
-                foreach (RecipientCollection collection in collections.Where(c => c != null))
+                foreach (RecipientCollection collection in collections)
                 {
+                    if (collection == null)
+                        continue;
                     foreach (Recipient recipient in collection)
                     {
                         int count;
@@ -173,7 +178,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             if (id == null)
                 SavePropertiesToNativeObject();
             byte[] parentId = ParentEntryId();
-            if (!parentId.SequenceEqual((byte[])destination.Properties[InternalProperty.EntryID]))
+            if (!SameBytes(parentId, (byte[])destination.Properties[InternalProperty.EntryID]))
             {
                 // An open message is no longer valid once moved; it is reopened by id when needed.
                 CloseNativeMessage();
@@ -191,6 +196,17 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 }
             }
             parentFolder = destination;
+        }
+
+        /// <summary>Whether two entry ids are the same bytes.</summary>
+        private static bool SameBytes(byte[] a, byte[] b)
+        {
+            if (a.Length != b.Length)
+                return false;
+            for (int i = 0; i < a.Length; i++)
+                if (a[i] != b[i])
+                    return false;
+            return true;
         }
 
         /// <summary>Deletes this message from its folder. It then counts as never saved.</summary>

@@ -76,13 +76,54 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
         /// <summary>Returns an enumerator over the recipients.</summary>
         public IEnumerator<Recipient> GetEnumerator()
         {
-            for (int i = 0; i < Count; i++)
-                yield return this[i];
+            return new RecipientEnumerator(this);
         }
 
         IEnumerator IEnumerable.GetEnumerator()
         {
             return GetEnumerator();
+        }
+
+        /// <summary>
+        /// Walks the collection by index; Count is read again on every MoveNext.
+        /// </summary>
+        internal class RecipientEnumerator : IEnumerator<Recipient>
+        {
+            private RecipientCollection collection;
+            private Recipient current;
+            private int index = -1;
+
+            internal RecipientEnumerator(RecipientCollection collection)
+            {
+                this.collection = collection;
+            }
+
+            public bool MoveNext()
+            {
+                if (++index >= collection.Count)
+                    return false;
+                current = collection[index];
+                return true;
+            }
+
+            public void Reset()
+            {
+                index = -1;
+            }
+
+            public Recipient Current
+            {
+                get { return current; }
+            }
+
+            object IEnumerator.Current
+            {
+                get { return current; }
+            }
+
+            public void Dispose()
+            {
+            }
         }
 
         /// <summary>Releases Pocket Outlook's list, if this wraps one.</summary>

@@ -25,28 +25,69 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 		/// </summary>
 		public IEnumerator<SmsMessage> GetEnumerator()
 		{
-			IMAPITable table;
-			folder.GetContentsTable(0, out table);
-			try
-			{
-				table.SetColumns(new int[] { 1, (int)InternalProperty.EntryID }, 0);
-				for (PropertyValue[] row = Utilities.GetSingleRow(table); row.Length > 0; row = Utilities.GetSingleRow(table))
-				{
-					SmsMessage message = new SmsMessage(new ItemId((byte[])row[0].Value));
-					// Construct sets Drafts; the message is in this folder.
-					message.parentFolder = this;
-					yield return message;
-				}
-			}
-			finally
-			{
-				Marshal.ReleaseComObject(table);
-			}
+			return new SmsMessageFolderEnumerator(this);
 		}
 
 		IEnumerator IEnumerable.GetEnumerator()
 		{
 			return GetEnumerator();
+		}
+
+		#endregion
+
+		#region Enumerator Class
+
+		/// <summary>
+		/// Reads the folder's contents table one row per MoveNext and opens each row's message.
+		/// Dispose releases the table.
+		/// </summary>
+		internal class SmsMessageFolderEnumerator : IEnumerator<SmsMessage>
+		{
+			private SmsMessageFolder folder;
+			private SmsMessage current;
+			private IMAPITable table;
+
+			internal SmsMessageFolderEnumerator(SmsMessageFolder folder)
+			{
+				this.folder = folder;
+				folder.folder.GetContentsTable(0, out table);
+				table.SetColumns(new int[] { 1, (int)InternalProperty.EntryID }, 0);
+			}
+
+			public bool MoveNext()
+			{
+				PropertyValue[] row = Utilities.GetSingleRow(table);
+				if (row.Length < 1)
+					return false;
+				current = new SmsMessage(new ItemId((byte[])row[0].Value));
+				// Construct sets Drafts; the message is in this folder.
+				current.parentFolder = folder;
+				return true;
+			}
+
+			public void Reset()
+			{
+				table.SeekRow(Constants.BOOKMARK_BEGINNING, 0, 0);
+			}
+
+			public SmsMessage Current
+			{
+				get { return current; }
+			}
+
+			object IEnumerator.Current
+			{
+				get { return current; }
+			}
+
+			public void Dispose()
+			{
+				if (table != null)
+				{
+					Marshal.ReleaseComObject(table);
+					table = null;
+				}
+			}
 		}
 
 		#endregion

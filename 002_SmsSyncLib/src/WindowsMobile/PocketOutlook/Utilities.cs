@@ -70,7 +70,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             Marshal.ThrowExceptionForHR(message.OpenProperty((int)MessageProperty.Body, 0, 0, 3, out stream));
             using (ComStream comStream = new ComStream(stream, true))
             {
-                byte[] bytes = Encoding.Unicode.GetBytes(body ?? "");
+                byte[] bytes = Encoding.Unicode.GetBytes(body == null ? "" : body);
                 comStream.SetLength(0);
                 comStream.Write(bytes, 0, bytes.Length);
             }
@@ -83,22 +83,25 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
         internal static string ParseEncodedMimeHeader(string header)
         {
             header = Regex.Replace(header, @"(\?=)\s+(?==\?)", "$1");
-            return Regex.Replace(header, @"=\?([^?]+)\?([BbQq])\?([^?]*)\?=", delegate(Match m)
+            return Regex.Replace(header, @"=\?([^?]+)\?([BbQq])\?([^?]*)\?=", new MatchEvaluator(DecodeEncodedWord));
+        }
+
+        /// <summary>Decodes one encoded word of ParseEncodedMimeHeader.</summary>
+        private static string DecodeEncodedWord(Match m)
+        {
+            Encoding encoding;
+            try
             {
-                Encoding encoding;
-                try
-                {
-                    encoding = Encoding.GetEncoding(m.Groups[1].Value);
-                }
-                catch
-                {
-                    encoding = Encoding.UTF8;
-                }
-                string text = m.Groups[3].Value;
-                if (m.Groups[2].Value.ToUpperInvariant() == "B")
-                    return encoding.GetString(Convert.FromBase64String(text));
-                return encoding.GetString(QuotedPrintableBytes(text.Replace('_', ' ')));
-            });
+                encoding = Encoding.GetEncoding(m.Groups[1].Value);
+            }
+            catch
+            {
+                encoding = Encoding.UTF8;
+            }
+            string text = m.Groups[3].Value;
+            if (m.Groups[2].Value.ToUpperInvariant() == "B")
+                return encoding.GetString(Convert.FromBase64String(text));
+            return encoding.GetString(QuotedPrintableBytes(text.Replace('_', ' ')));
         }
 
         /// <summary>
