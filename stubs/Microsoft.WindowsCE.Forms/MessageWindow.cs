@@ -1,7 +1,9 @@
 // Stand-in for the .NET Compact Framework's Microsoft.WindowsCE.Forms.MessageWindow: a hidden window
-// whose messages reach an overridable WndProc, built on Windows Forms' NativeWindow.
+// whose messages reach an overridable WndProc, built on Windows Forms' NativeWindow. The messages
+// that the device's stand-ins post to a window (pimstore's item notifications) come in here too.
 using System;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace Microsoft.WindowsCE.Forms
@@ -17,6 +19,29 @@ namespace Microsoft.WindowsCE.Forms
         private static readonly Type msgType = typeof(NativeWindow).Assembly.GetType("System.Windows.Forms.Msg");
 
         private readonly Window window;
+
+        private delegate void PostCallback(IntPtr hWnd, int msg, IntPtr wparam, IntPtr lparam);
+
+        // Kept in a field so that the collector leaves the delegate that native code calls.
+        private static readonly PostCallback post = new PostCallback(Post);
+
+        [DllImport("pimstore.dll")]
+        private static extern void PimSetPoster(PostCallback post);
+
+        /// <summary>
+        /// Gives the Pocket Outlook stand-in the way into Windows Forms' message queue; without it
+        /// (no stand-in on the library path) nothing posts.
+        /// </summary>
+        static MessageWindow()
+        {
+            try
+            {
+                PimSetPoster(post);
+            }
+            catch (DllNotFoundException)
+            {
+            }
+        }
 
         /// <summary>
         /// Creates the window on the calling thread, whose message loop then delivers its messages.
@@ -67,6 +92,12 @@ namespace Microsoft.WindowsCE.Forms
         {
             CallXplatUI("PostMessage", new Type[] { typeof(IntPtr), msgType, typeof(IntPtr), typeof(IntPtr) },
                 m.HWnd, Enum.ToObject(msgType, m.Msg), m.WParam, m.LParam);
+        }
+
+        private static void Post(IntPtr hWnd, int msg, IntPtr wparam, IntPtr lparam)
+        {
+            Message m = Message.Create(hWnd, msg, wparam, lparam);
+            PostMessage(ref m);
         }
 
         private static void CallXplatUI(string name, Type[] types, params object[] args)

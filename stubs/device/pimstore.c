@@ -1,8 +1,10 @@
 /* Stand-in for Windows Mobile's pimstore.dll, the Pocket Outlook object model: the application
- * (IPOutlookApp), folders (IFolder), item collections (IPOutlookItemCollection), contacts
- * (IContact with IItem) and property streams (IStream), as C structs whose first member is the
- * vtable, slots in the order of the library's declarations (dual interfaces: the four IDispatch
- * slots come before the first member, which is slot 7). Built into lib/libpimstore.so; ole32.c's
+ * (IPOutlookApp), folders (IFolder, with IItem for their settings), item collections
+ * (IPOutlookItemCollection), contacts (IContact), appointments (IAppointment) with their attendees
+ * (IRecipients, IRecipient) and recurrence (IRecurrencePattern), tasks (ITask), each item with
+ * IItem, and property streams (IStream), as C structs whose first member is the vtable, slots in
+ * the order of the library's declarations (dual interfaces: the four IDispatch slots come before
+ * the first member, which is slot 7). Built into lib/libpimstore.so; ole32.c's
  * CoCreateInstance loads it (dlopen) for the CPOutlookApp class and calls PimCreateApp.
  *
  * State: plain files under the device folder ($SMSSYNC_DEVICE), in the volume pim.vol:
@@ -14,21 +16,30 @@
  * property id of pimstore.h as 8 hex digits (the library's ContactProperty gives them), e.g.
  * 0082001F first name, 0084001F last name, 0096001F mobile phone, 0090001F e-mail. <value> by the
  * tag's type (last 4 hex digits): 001F text with \n, \r, \t and \\ escapes; 0040 a UTC time
- * "YYYY-MM-DD HH:MM:SS"; 0041 and 0064 hex bytes; 0005 a number; other types integers.
+ * "YYYY-MM-DD HH:MM:SS" (an appointment's start and end: the time the calendar shows); 0041 and
+ * 0064 hex bytes; 0005 a number; other types integers.
  * Each item keeps one property store keyed by tag: the dedicated accessors (get_FirstName ...) and
- * IItem::GetProps/SetProps read and write the same values.
+ * IItem::GetProps/SetProps read and write the same values. An appointment keeps its recurrence
+ * there (the Recurring* tags, 10300013 ...) and its attendees: attendee i (from 0) as name
+ * 7000001F, address 7001001F, type 70020013 and status 70030013, each id plus 4 * i.
+ * A folder's settings (its notifications, 10010013) last while the program runs. With the Local
+ * bit (2) set, saving a new item, saving a changed one and deleting one post 0x8100, 0x8102 and
+ * 0x8101 (item oid, folder 9, 10 or 13) to the window given to Logon, through the poster that the
+ * Microsoft.WindowsCE.Forms stand-in registers (PimSetPoster).
  *
  * The device's own UI is recorded: dialogs (Display, Edit) as lines "display|edit <type> <oid>"
  * in $SMSSYNC_DEVICE/dialogs; items beamed (AddItemToInfraredFolder, SendToInfrared) in
- * $SMSSYNC_DEVICE/infrared, each as "beam <type> <oid>" followed by its item file's lines.
+ * $SMSSYNC_DEVICE/infrared, each as "beam <type> <oid>" followed by its item file's lines. Meeting
+ * requests and cancellations (Send, Cancel) are appended to $SMSSYNC_DEVICE/meetings as the
+ * outgoing mail carries them: a To: line of the attendees, the subject, and the iCalendar text.
  *
  * Accessors: a table of rows (interface, slot, tag, kind) says what each accessor slot reads or
  * writes; slot_fn[n] is a generated function for vtable slot n that looks its row up, and fill()
- * puts it into the vtables of the interfaces that have a row for n. Another item interface
- * (IAppointment, ITask) needs its rows, a vtable filled in make_vtables() with its own methods
- * (Save, Delete, Copy ... are shared) and set in vt_typed[] for its item type; another object
- * (IRecipient, IRecurrencePattern) also a kind, its interface in own_iface(), and an owner when
- * its fields live in its appointment (props()). */
+ * puts it into the vtables of the interfaces that have a row for n. An item interface has its
+ * rows and a vtable filled in make_vtables() with its own methods (Save, Delete, Copy ... are
+ * shared), set in vt_typed[] for its item type; another object (IRecipient, IRecurrencePattern)
+ * also a kind, its interface in own_iface(), and an owner when its fields live in its
+ * appointment (child(), props()). */
 #include "device.h"
 #include <dirent.h>
 #include <stddef.h>
@@ -46,6 +57,14 @@ typedef uint32_t ULONG;
 #define CEDB_PROPDELETE 0x0800
 #define PIM_CREATE 0x10000
 #define TAG_CATEGORIES 0x101D001F
+#define TAG_NOTIFICATION 0x10010013  /* a folder's: which changes it posts */
+#define TAG_START 0x10420040
+#define TAG_END 0x10430040
+#define TAG_MEETING 0x00500013       /* meeting status */
+#define TAG_RECURRING 0x0022000B     /* IsRecurring; the pattern is 1030xxxx-103Cxxxx */
+#define TAG_RECTYPE 0x10300013
+#define TAG_ATTENDEE 0x7000001F      /* attendee 0's name; its address, type, status follow */
+#define FT_MINUTE 600000000LL
 #define NO_DATE 949998.0             /* DATE of 1 January 4501, the store's "no date" */
 #define FT_DAY 864000000000LL
 #define FT_UNIX 11644473600LL        /* seconds from 1601 to 1970 */
@@ -290,7 +309,7 @@ static void record(const char *file, const char *what, int itemtype, int oid, co
 }
 
 /* ---- COM objects: one struct for every kind; vt first, vt_item (IItem) second. ---- */
-enum { K_APP, K_FOLDER, K_ITEMS, K_ITEM, K_STREAM };
+enum { K_APP, K_FOLDER, K_ITEMS, K_ITEM, K_STREAM, K_RECIPIENTS, K_RECIPIENT, K_RECURRENCE };
 typedef struct obj {
 	void **vt;
 	void **vt_item;             /* item: its IItem face */
@@ -298,15 +317,15 @@ typedef struct obj {
 	int type;                   /* folder, collection and item: the item type (1, 2, 3; 0 infrared) */
 	int oid;                    /* item: 0 until first saved */
 	plist props;                /* item: its property store */
-	struct obj *owner;          /* stream: the item whose property it is */
+	struct obj *owner;          /* stream, attendees, recurrence: the item whose fields they are */
 	ULONG tag;                  /* stream: the property */
-	size_t at;                  /* stream: position; its bytes are in props (one property) */
+	size_t at;                  /* stream: position (its bytes are in props); attendee: index */
 	struct obj **queue;         /* infrared folder: items to beam */
 	int nqueue;
 } obj;
 
 #define ITEM(p) ((obj *)((char *)(p) - offsetof(obj, vt_item)))
-static void **vt_of[5], **vt_typed[4], *vt_item[17];  /* by kind; items by type */
+static void **vt_of[8], **vt_typed[4], *vt_item[17];  /* by kind; items by type */
 static void make_vtables(void);
 
 static obj *new_obj(int kind, int type)
@@ -342,19 +361,22 @@ static ULONG Release(obj *o)
 }
 
 /* Interfaces by IID; which of them each kind answers, and with which face. */
-enum { I_UNKNOWN, I_DISPATCH, I_APP, I_FOLDER, I_ITEMS, I_ITEM, I_STREAM, I_APPOINTMENT, I_CONTACT, I_TASK };
+enum { I_UNKNOWN, I_DISPATCH, I_APP, I_FOLDER, I_ITEMS, I_ITEM, I_STREAM, I_APPOINTMENT, I_CONTACT, I_TASK,
+	I_RECIPIENTS, I_RECIPIENT, I_RECURRENCE };
 static const char *iids[] = {
 	"00000000-0000-0000-C000-000000000046", "00020400-0000-0000-C000-000000000046",
 	"203CF477-20BE-11D2-8F18-0000F87A4335", "05058F20-20BE-11D2-8F18-0000F87A4335",
 	"F06748C0-21A5-11D2-8F18-0000F87A4335", "FB8998D0-38F0-4D12-AC56-4EC8FCE9F3D5",
 	"0000000C-0000-0000-C000-000000000046", "5B43F691-202C-11D2-8F18-0000F87A4335",
 	"7F804E40-2010-11D2-8F18-0000F87A4335", "37C78CE0-202C-11D2-8F18-0000F87A4335",
+	"76065AE0-2347-11D2-8F18-0000F87A4335", "7E136BE0-5240-11D2-8F1B-0000F87A4335",
+	"38F47300-270F-11D2-8F18-0000F87A4335",
 };
 
 /* The typed interface of an item (I_APPOINTMENT + type - 1) or of another kind. */
 static int own_iface(obj *o)
 {
-	static const int by_kind[] = { I_APP, I_FOLDER, I_ITEMS, 0, I_STREAM };
+	static const int by_kind[] = { I_APP, I_FOLDER, I_ITEMS, 0, I_STREAM, I_RECIPIENTS, I_RECIPIENT, I_RECURRENCE };
 	return o->kind == K_ITEM ? I_APPOINTMENT + o->type - 1 : by_kind[o->kind];
 }
 
@@ -369,7 +391,7 @@ static HRESULT QueryInterface(obj *o, const uint8_t *g, void **out)
 	*out = NULL;
 	if (i == I_UNKNOWN || i == own_iface(o) || (i == I_DISPATCH && o->kind != K_APP && o->kind != K_STREAM))
 		*out = o;
-	else if (i == I_ITEM && o->kind == K_ITEM)
+	else if (i == I_ITEM && (o->kind == K_ITEM || o->kind == K_FOLDER))
 		*out = &o->vt_item;
 	if (!*out)
 		return E_NOINTERFACE;
@@ -381,11 +403,40 @@ static HRESULT notimpl(void) { return E_NOTIMPL; }
 #define NI ((void *)notimpl)
 
 /* ---- Items. ---- */
-/* The store that accessors and GetProps/SetProps work on: the object's own or, for an object that
- * keeps its fields in another (as a recurrence pattern would in its appointment), its owner's. */
+static plist folder_props[4];  /* the folders' settings, by item type */
+
+/* The store that accessors and GetProps/SetProps work on: the object's own, its folder's, or, for
+ * an object that keeps its fields in another (attendees, recurrence), its owner's. */
 static plist *props(obj *o)
 {
-	return o->owner ? &o->owner->props : &o->props;
+	return o->owner ? &o->owner->props : o->kind == K_FOLDER ? &folder_props[o->type] : &o->props;
+}
+
+/* A new object whose fields live in o. */
+static obj *child(obj *o, int kind, size_t at)
+{
+	obj *c = new_obj(kind, o->type);
+	c->owner = o;
+	c->at = at;
+	AddRef(o);
+	return c;
+}
+
+/* Posts an item change to the Logon window when the folder asks for local changes. */
+static void (*poster)(uintptr_t hwnd, int32_t msg, uintptr_t wparam, uintptr_t lparam);
+static uintptr_t logon_window;
+
+void PimSetPoster(void *f)
+{
+	poster = f;
+}
+
+static void notify(int itemtype, int msg, int oid)
+{
+	static const int folder_type[] = { 0, 9, 10, 13 };
+	prop *p = pl_find(&folder_props[itemtype], TAG_NOTIFICATION);
+	if (poster && logon_window && p && (p->u & 2))
+		poster(logon_window, msg, oid, folder_type[itemtype]);
 }
 
 static obj *load_item(int itemtype, int oid)
@@ -405,8 +456,9 @@ static obj *load_item(int itemtype, int oid)
 static HRESULT Save(obj *o)
 {
 	char path[4096], tmp[4096], file[32];
+	int created = !o->oid;
 	make_dirs();
-	if (!o->oid) {  /* the number after the highest oid of all folders */
+	if (created) {  /* the number after the highest oid of all folders */
 		int top = 0;
 		for (int t = 1; t <= 3; t++) {
 			int *v, n = list_oids(t, &v);
@@ -422,14 +474,20 @@ static HRESULT Save(obj *o)
 	write_props(f, &o->props);
 	fclose(f);
 	snprintf(file, sizeof file, "%d.item", o->oid);
-	return rename(tmp, vol_path(path, folder_dir(o->type), file)) ? E_FAIL : S_OK;
+	if (rename(tmp, vol_path(path, folder_dir(o->type), file)))
+		return E_FAIL;
+	notify(o->type, created ? 0x8100 : 0x8102, o->oid);
+	return S_OK;
 }
 
 static HRESULT Delete(obj *o)
 {
 	char path[4096], file[32];
 	snprintf(file, sizeof file, "%d.item", o->oid);
-	return o->oid && !unlink(vol_path(path, folder_dir(o->type), file)) ? S_OK : E_FAIL;
+	if (!o->oid || unlink(vol_path(path, folder_dir(o->type), file)))
+		return E_FAIL;
+	notify(o->type, 0x8101, o->oid);
+	return S_OK;
 }
 
 /* The copy is a new item of the same folder, saved at once. */
@@ -650,10 +708,13 @@ static HRESULT s_Commit(obj *s, ULONG flags)
 }
 
 /* ---- Accessors: rows of (interface, slot, tag, kind) behind generated per-slot functions. ---- */
-enum { GS, PS, GD, PD, GI, PI, GB, PB };  /* get/put of a string (BSTR), DATE, int, VARIANT_BOOL */
+/* get/put of a string (BSTR), DATE, int, VARIANT_BOOL; minutes from the tag's time to the End */
+enum { GS, PS, GD, PD, GI, PI, GB, PB, GM, PM };
 typedef struct { int iface, slot; ULONG tag; int kind; } row;
 /* IContact: 50 getters from slot 7, then the 50 setters in the same order. */
 #define C(n, tag, k) { I_CONTACT, 7 + n, tag, G##k }, { I_CONTACT, 57 + n, tag, P##k }
+#define AP(g, p, tag, k) { I_APPOINTMENT, g, tag, G##k }, { I_APPOINTMENT, p, tag, P##k }
+#define RP(n, tag, k) { I_RECURRENCE, 7 + n, tag, G##k }, { I_RECURRENCE, 20 + n, tag, P##k }
 static const row rows[] = {
 	C(0, 0x00F00040, D), /* Birthday */ C(1, 0x00F10040, D), /* Anniversary */
 	C(2, 0x009B001F, S), /* BusinessFaxNumber */ C(3, 0x008A001F, S), /* CompanyName */
@@ -681,6 +742,29 @@ static const row rows[] = {
 	C(45, 0x0080001F, S), /* FileAs */ C(46, 0x101F001F, S), /* Body */
 	C(47, 0x0089001F, S), /* YomiCompanyName */ C(48, 0x0087001F, S), /* YomiFirstName */
 	C(49, 0x0088001F, S), /* YomiLastName */
+	/* IAppointment: getters from slot 9, setters from 26 */
+	{ I_APPOINTMENT, 9, TAG_RECURRING, GB }, { I_APPOINTMENT, 21, TAG_MEETING, GI },
+	AP(10, 26, 0x0020001F, S), /* Subject */ AP(11, 27, 0x0041001F, S), /* Location */
+	AP(12, 28, 0x101D001F, S), /* Categories */ AP(13, 29, TAG_START, D),
+	AP(14, 30, TAG_START, M), /* Duration */ AP(15, 31, TAG_END, D),
+	AP(16, 32, 0x0044000B, B), /* AllDayEvent */ AP(17, 33, 0x00450013, I), /* BusyStatus */
+	AP(18, 34, 0x00210013, I), /* Sensitivity */ AP(19, 35, 0x101F001F, S), /* Body */
+	AP(22, 36, 0x0028000B, B), /* ReminderSet */ AP(23, 37, 0x0029001F, S), /* ReminderSoundFile */
+	AP(24, 38, 0x00460013, I), /* ReminderMinutesBeforeStart */
+	AP(25, 39, 0x002A0013, I), /* ReminderOptions */
+	/* IRecurrencePattern: 13 getters from slot 7, then the setters in the same order */
+	RP(0, TAG_RECTYPE, I), RP(1, 0x10310040, D), /* PatternStartDate */
+	RP(2, 0x10330040, D), /* StartTime */ RP(3, 0x10340040, D), /* EndTime */
+	RP(4, 0x10320040, D), /* PatternEndDate */ RP(5, 0x1035000B, B), /* NoEndDate */
+	RP(6, 0x10360013, I), /* Occurrences */ RP(7, 0x10370013, I), /* Interval */
+	RP(8, 0x10380013, I), /* DayOfWeekMask */ RP(9, 0x10390013, I), /* DayOfMonth */
+	RP(10, 0x103A0013, I), /* Instance */ RP(11, 0x103B0013, I), /* Duration */
+	RP(12, 0x103C0013, I), /* MonthOfYear */
+	/* IRecipient (tags of attendee 0) */
+	{ I_RECIPIENT, 7, TAG_ATTENDEE + 0x10000, PS }, { I_RECIPIENT, 8, TAG_ATTENDEE + 0x10000, GS },
+	{ I_RECIPIENT, 9, TAG_ATTENDEE, GS }, { I_RECIPIENT, 12, 0x70020013, PI },
+	{ I_RECIPIENT, 13, 0x70030013, PI }, { I_RECIPIENT, 14, 0x70020013, GI },
+	{ I_RECIPIENT, 15, 0x70030013, GI },
 };
 
 /* A BSTR: the length in the 4 bytes before the characters (Mono frees p - 4). */
@@ -700,18 +784,27 @@ static HRESULT accessor(obj *o, int slot, uintptr_t a, double d)
 	for (size_t i = 0; i < sizeof rows / sizeof *rows; i++) {
 		if (rows[i].iface != iface || rows[i].slot != slot)
 			continue;
-		ULONG tag = rows[i].tag;
+		ULONG tag = rows[i].tag + (o->kind == K_RECIPIENT ? (ULONG)o->at << 18 : 0);
 		plist *l = props(o);
-		prop *p = pl_find(l, tag);
+		prop *p = pl_find(l, tag), *end = pl_find(l, TAG_END);
 		switch (rows[i].kind) {
 		case GS: *(WCHAR16 **)a = bstr(p); break;
 		case PS: pl_put(l, mkstr(tag, (const WCHAR16 *)a)); break;
 		case GD: *(double *)a = p ? (double)(int64_t)p->u / FT_DAY - 109205.0 : NO_DATE; break;
 		case PD: pl_put(l, (prop){ tag, 0, (uint64_t)((d + 109205.0) * FT_DAY + 0.5), NULL }); break;
 		case GI: *(int32_t *)a = p ? (int32_t)p->u : 0; break;
-		case PI: pl_put(l, (prop){ tag, 0, (uint32_t)a, NULL }); break;
+		case PI:
+			pl_put(l, (prop){ tag, 0, (uint32_t)a, NULL });
+			if (tag == TAG_RECTYPE)
+				pl_put(l, (prop){ TAG_RECURRING, 0, 1, NULL });
+			break;
 		case GB: *(int16_t *)a = p && p->u ? -1 : 0; break;
 		case PB: pl_put(l, (prop){ tag, 0, (int16_t)a != 0, NULL }); break;
+		case GM: *(int32_t *)a = p && end ? (int32_t)(((int64_t)end->u - (int64_t)p->u) / FT_MINUTE) : 0; break;
+		case PM:
+			if (p)
+				pl_put(l, (prop){ TAG_END, 0, p->u + (int64_t)(int32_t)a * FT_MINUTE, NULL });
+			break;
 		}
 		return S_OK;
 	}
@@ -724,6 +817,110 @@ F10() F10(1) F10(2) F10(3) F10(4) F10(5) F10(6) F10(7) F10(8) F10(9) F10(10) F10
 #define A(n) (void *)f##n
 #define A10(n) A(n##0), A(n##1), A(n##2), A(n##3), A(n##4), A(n##5), A(n##6), A(n##7), A(n##8), A(n##9)
 static void *slot_fn[] = { A10(), A10(1), A10(2), A10(3), A10(4), A10(5), A10(6), A10(7), A10(8), A10(9), A10(10), A10(11) };
+
+/* ---- Appointments: recurrence, attendees, meeting requests. ---- */
+static HRESULT ClearRecurrencePattern(obj *o)
+{
+	for (int i = o->props.n - 1; i >= 0; i--)
+		if (o->props.v[i].tag >> 16 >= 0x1030 && o->props.v[i].tag >> 16 <= 0x103C)
+			pl_del(&o->props, o->props.v[i].tag);
+	pl_del(&o->props, TAG_RECURRING);
+	return S_OK;
+}
+
+static HRESULT GetRecurrencePattern(obj *o, obj **out)
+{
+	*out = child(o, K_RECURRENCE, 0);
+	return S_OK;
+}
+
+static HRESULT get_Recipients(obj *o, obj **out)
+{
+	*out = child(o, K_RECIPIENTS, 0);
+	return S_OK;
+}
+
+static int attendees(obj *o)
+{
+	int n = 0;
+	while (pl_find(&o->props, TAG_ATTENDEE + (n << 18)))
+		n++;
+	return n;
+}
+
+static HRESULT r_Add(obj *c, const WCHAR16 *name, obj **out)
+{
+	static const WCHAR16 none[1];
+	int n = attendees(c->owner);
+	pl_put(&c->owner->props, mkstr(TAG_ATTENDEE + (n << 18), name ? name : none));
+	*out = child(c->owner, K_RECIPIENT, n);
+	return S_OK;
+}
+
+static HRESULT r_Item(obj *c, int32_t index, obj **out)
+{
+	*out = index >= 1 && index <= attendees(c->owner) ? child(c->owner, K_RECIPIENT, index - 1) : NULL;
+	return *out ? S_OK : E_INVALIDARG;
+}
+
+static HRESULT r_get_Count(obj *c, int32_t *count)
+{
+	*count = attendees(c->owner);
+	return S_OK;
+}
+
+/* A string property as UTF-8 ("" when absent), for the mail text. */
+static char *text(obj *o, ULONG tag)
+{
+	prop *p = pl_find(&o->props, tag);
+	return p ? device_utf16_to_utf8((WCHAR16 *)p->p, p->cb / 2) : strdup("");
+}
+
+static void ical_time(FILE *f, const char *name, obj *o, ULONG tag)
+{
+	prop *p = pl_find(&o->props, tag);
+	time_t t = p ? (int64_t)(p->u / 10000000) - FT_UNIX : 0;
+	struct tm tm;
+	gmtime_r(&t, &tm);
+	fprintf(f, "%s:%04d%02d%02dT%02d%02d%02d\n", name, tm.tm_year + 1900, tm.tm_mon + 1, tm.tm_mday, tm.tm_hour, tm.tm_min, tm.tm_sec);
+}
+
+/* Saves the meeting with its new status and appends the mail to its attendees to the device's
+ * meetings file: a To: line, the subject, and the iCalendar request or cancellation. */
+static HRESULT mail_meeting(obj *o, int status, const char *method)
+{
+	static const char *roles[] = { "REQ-PARTICIPANT", "REQ-PARTICIPANT", "OPT-PARTICIPANT", "NON-PARTICIPANT" };
+	char path[4096];
+	int n = attendees(o);
+	pl_put(&o->props, (prop){ TAG_MEETING, 0, status, NULL });
+	FILE *f = Save(o) ? NULL : fopen(device_path(path, sizeof path, "meetings"), "a");
+	if (!f)
+		return E_FAIL;
+	char *s[2 + 2 * n];  /* subject, location, then each attendee's name and address */
+	s[0] = text(o, 0x0020001F);
+	s[1] = text(o, 0x0041001F);
+	for (int j = 0; j < 2 * n; j++)
+		s[2 + j] = text(o, TAG_ATTENDEE + (j % 2) * 0x10000 + (j / 2 << 18));
+	fputs("To:", f);
+	for (int j = 0; j < n; j++)
+		fprintf(f, "%s \"%s\" <%s>", j ? "," : "", s[2 + 2 * j], s[3 + 2 * j]);
+	fprintf(f, "\nSubject: %s\nContent-Type: text/calendar; method=%s\n\n", s[0], method);
+	fprintf(f, "BEGIN:VCALENDAR\nMETHOD:%s\nBEGIN:VEVENT\nUID:%d\nSUMMARY:%s\nLOCATION:%s\n", method, o->oid, s[0], s[1]);
+	ical_time(f, "DTSTART", o, TAG_START);
+	ical_time(f, "DTEND", o, TAG_END);
+	for (int j = 0; j < n; j++) {
+		prop *type = pl_find(&o->props, 0x70020013 + (j << 18));
+		fprintf(f, "ATTENDEE;CN=%s;ROLE=%s:MAILTO:%s\n", s[2 + 2 * j], roles[type && type->u < 4 ? type->u : 0], s[3 + 2 * j]);
+	}
+	fputs("END:VEVENT\nEND:VCALENDAR\n\n", f);
+	fclose(f);
+	for (int j = 0; j < 2 + 2 * n; j++)
+		free(s[j]);
+	return S_OK;
+}
+
+static HRESULT Send(obj *o) { return mail_meeting(o, 1, "REQUEST"); }
+static HRESULT Cancel(obj *o) { return mail_meeting(o, 7, "CANCEL"); }
 
 /* ---- Folders and item collections. ---- */
 static obj *load_any(int oid)
@@ -832,8 +1029,6 @@ static HRESULT GetItemFromOid(obj *app, int32_t oid, uint8_t *v)
 	return S_OK;
 }
 
-static uintptr_t logon_window;  /* the window that item change notifications go to */
-
 static HRESULT Logon(obj *app, uintptr_t hwnd)
 {
 	logon_window = hwnd;
@@ -843,7 +1038,8 @@ static HRESULT Logon(obj *app, uintptr_t hwnd)
 static HRESULT ok(void) { return S_OK; }
 
 /* ---- Vtables. ---- */
-static void *vt_app[19], *vt_folder[13], *vt_items[19], *vt_contact[115], *vt_stream[14];
+static void *vt_app[19], *vt_folder[13], *vt_items[19], *vt_contact[115], *vt_stream[14], *vt_appointment[50],
+	*vt_task[46], *vt_recipients[13], *vt_recipient[16], *vt_recurrence[36];
 
 /* Unknown slots E_NOTIMPL, IUnknown's three, and the accessor slots of iface from rows. */
 static void fill(void **vt, int n, int iface, void *qi, void *addref, void *release)
@@ -885,6 +1081,23 @@ static void make_vtables(void)
 	vt_contact[111] = (void *)get_Oid;
 	vt_contact[112] = (void *)put_BodyInk;
 	vt_contact[113] = (void *)get_BodyInk;
+	fill(vt_appointment, 50, I_APPOINTMENT, qi, addref, release);
+	void *appointment_fns[] = { Save, Send, Delete, Cancel, Copy, Display, get_Oid, put_BodyInk, get_BodyInk };
+	memcpy(vt_appointment + 40, appointment_fns, sizeof appointment_fns);  /* from slot 40 */
+	vt_appointment[7] = (void *)ClearRecurrencePattern;
+	vt_appointment[8] = (void *)GetRecurrencePattern;
+	vt_appointment[20] = (void *)get_Recipients;
+	fill(vt_recurrence, 36, I_RECURRENCE, qi, addref, release);
+	fill(vt_recipients, 13, I_RECIPIENTS, qi, addref, release);
+	vt_recipients[7] = (void *)r_Add;
+	vt_recipients[8] = (void *)r_Item;
+	vt_recipients[10] = (void *)r_get_Count;
+	fill(vt_recipient, 16, I_RECIPIENT, qi, addref, release);
+	fill(vt_task, 46, I_TASK, qi, addref, release);
+	vt_task[37] = (void *)Save;
+	vt_task[38] = (void *)Delete;
+	vt_task[41] = (void *)Display;
+	vt_task[42] = (void *)get_Oid;
 	fill(vt_stream, 14, I_STREAM, qi, addref, release);
 	vt_stream[3] = (void *)s_Read;
 	vt_stream[4] = (void *)s_Write;
@@ -898,7 +1111,12 @@ static void make_vtables(void)
 	vt_of[K_FOLDER] = vt_folder;
 	vt_of[K_ITEMS] = vt_items;
 	vt_of[K_STREAM] = vt_stream;
+	vt_of[K_RECIPIENTS] = vt_recipients;
+	vt_of[K_RECIPIENT] = vt_recipient;
+	vt_of[K_RECURRENCE] = vt_recurrence;
+	vt_typed[1] = vt_appointment;
 	vt_typed[2] = vt_contact;
+	vt_typed[3] = vt_task;
 	vt_of[K_APP] = vt_app;
 }
 

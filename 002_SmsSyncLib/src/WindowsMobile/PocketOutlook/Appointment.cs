@@ -536,9 +536,9 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             {
                 if (Utilities.IsMagneto)
                 {
-                    // Defaults to false when absent or when Utilities.IsMagneto is false.
+                    // A UInt32 flag. Defaults to false when absent or when Utilities.IsMagneto is false.
                     object value = this.Properties[AppointmentProperty.DoNotSynchronize];
-                    if (value != null) return (bool)value;
+                    if (value != null) return (uint)value != 0;
                 }
                 return false;
             }
@@ -546,7 +546,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             {
                 if (Utilities.IsMagneto)
                 {
-                    this.Properties[AppointmentProperty.DoNotSynchronize] = value;
+                    this.Properties[AppointmentProperty.DoNotSynchronize] = (uint)(value ? 1 : 0);
                 }
             }
         }
