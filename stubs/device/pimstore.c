@@ -1035,7 +1035,12 @@ static HRESULT Logon(obj *app, uintptr_t hwnd)
 	return S_OK;
 }
 
-static HRESULT ok(void) { return S_OK; }
+/* The session's window gets no more notifications. */
+static HRESULT Logoff(obj *app)
+{
+	logon_window = 0;
+	return S_OK;
+}
 
 /* ---- Vtables. ---- */
 static void *vt_app[19], *vt_folder[13], *vt_items[19], *vt_contact[115], *vt_stream[14], *vt_appointment[50],
@@ -1064,7 +1069,7 @@ static void make_vtables(void)
 	vt_app[9] = (void *)GetDefaultFolder;
 	vt_app[10] = (void *)GetIDsFromNames;
 	vt_app[11] = (void *)GetItemFromOid;
-	vt_app[13] = (void *)ok;  /* Logoff */
+	vt_app[13] = (void *)Logoff;
 	vt_app[14] = (void *)Logon;
 	fill(vt_folder, 13, I_FOLDER, qi, addref, release);
 	vt_folder[7] = (void *)get_Items;
