@@ -791,7 +791,9 @@ static HRESULT accessor(obj *o, int slot, uintptr_t a, double d)
 		case GS: *(WCHAR16 **)a = bstr(p); break;
 		case PS: pl_put(l, mkstr(tag, (const WCHAR16 *)a)); break;
 		case GD: *(double *)a = p ? (double)(int64_t)p->u / FT_DAY - 109205.0 : NO_DATE; break;
-		case PD: pl_put(l, (prop){ tag, 0, (uint64_t)((d + 109205.0) * FT_DAY + 0.5), NULL }); break;
+		case PD:  /* whole milliseconds, as a DATE holds them */
+			pl_put(l, (prop){ tag, 0, (uint64_t)((d + 109205.0) * 86400000.0 + 0.5) * 10000, NULL });
+			break;
 		case GI: *(int32_t *)a = p ? (int32_t)p->u : 0; break;
 		case PI:
 			pl_put(l, (prop){ tag, 0, (uint32_t)a, NULL });

@@ -68,7 +68,7 @@ namespace SmsSync.Tests
             appointment.Subject = "Dentist";
             appointment.Location = "1 Main St";
             appointment.Start = new DateTime(2024, 5, 1, 9, 0, 0);
-            appointment.End = new DateTime(2024, 5, 1, 10, 30, 0);
+            appointment.End = new DateTime(2024, 5, 1, 9, 15, 0);
             appointment.AllDayEvent = true;
             appointment.Body = "Bring the card";
             appointment.ReminderSet = true;
@@ -84,8 +84,8 @@ namespace SmsSync.Tests
             Assert.Equal("Dentist", listed.Subject);
             Assert.Equal("1 Main St", listed.Location);
             Assert.Equal(new DateTime(2024, 5, 1, 9, 0, 0), listed.Start);
-            Assert.Equal(new DateTime(2024, 5, 1, 10, 30, 0), listed.End);
-            Assert.Equal(TimeSpan.FromMinutes(90), listed.Duration);
+            Assert.Equal(new DateTime(2024, 5, 1, 9, 15, 0), listed.End);
+            Assert.Equal(TimeSpan.FromMinutes(15), listed.Duration);
             Assert.True(listed.AllDayEvent);
             Assert.Equal("Bring the card", listed.Body);
             Assert.True(listed.ReminderSet);
