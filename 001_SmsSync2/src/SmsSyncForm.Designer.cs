@@ -173,7 +173,7 @@ namespace SmsSync2
             this.onlineAccountLabel.ForeColor = System.Drawing.Color.FromArgb(0, 64, 128);
             this.onlineAccountLabel.Location = new System.Drawing.Point(10, 20);
             this.onlineAccountLabel.Name = "onlineAccountLabel";
-            this.onlineAccountLabel.Size = new System.Drawing.Size(222, 22);
+            this.onlineAccountLabel.Size = new System.Drawing.Size(222, 25);
             this.onlineAccountLabel.Text = "<Not Logged In>";
             // 
             // label5

@@ -37,8 +37,6 @@ namespace SmsSyncLib
                 return "";
             }
 
-            // Decoded whole: unescaping has no length limit, and a cut at a fixed offset could
-            // split a %XX sequence or a multi-byte character.
             return Uri.UnescapeDataString(value);
         }
     }

@@ -53,7 +53,7 @@ def handle(f):
     action = f["action"]
     if action == "2":
         folder = account_dir(f["email"])
-        if os.path.exists(folder):
+        if not f["email"] or not f["pass"] or os.path.exists(folder):
             return "-1"
         os.makedirs(os.path.join(folder, "backups"))
         salt = os.urandom(16).hex()
@@ -82,7 +82,7 @@ def handle(f):
 
 class Handler(BaseHTTPRequestHandler):
     def log_message(self, *args):
-        pass  # one line a request would bury the test output
+        pass
 
     def do_POST(self):
         body = self.rfile.read(int(self.headers.get("Content-Length", 0))).decode("utf-8")
@@ -102,5 +102,7 @@ class Handler(BaseHTTPRequestHandler):
 
 if __name__ == "__main__":
     os.makedirs(DATA, exist_ok=True)
+    # The line is printed once the port is bound: whoever starts the server may wait for it.
+    server = ThreadingHTTPServer(("127.0.0.1", PORT), Handler)
     print("online storage stand-in on http://127.0.0.1:%d/, data in %s" % (PORT, DATA), flush=True)
-    ThreadingHTTPServer(("127.0.0.1", PORT), Handler).serve_forever()
+    server.serve_forever()

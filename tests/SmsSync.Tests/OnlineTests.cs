@@ -1,14 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using SmsSync2;
 using SmsSyncLib;
+using SmsSyncLib.WindowsMobile.PocketOutlook;
 using Xunit;
 
 namespace SmsSync.Tests
@@ -26,23 +25,14 @@ namespace SmsSync.Tests
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "stubs/server/server.py")))
                 root = Path.GetDirectoryName(root);
-            process = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(root, "stubs/server/server.py") + "\" " + port + " \"" + Data + "\"") { UseShellExecute = false });
-            for (int tries = 0; ; tries++)
-            {
-                try
-                {
-                    using (new TcpClient("127.0.0.1", port))
-                        if (!process.HasExited)
-                            break;
-                    throw new InvalidOperationException("Port " + port + " is taken by another server.");
-                }
-                catch (SocketException)
-                {
-                    if (tries == 100)
-                        throw;
-                    Thread.Sleep(100);
-                }
-            }
+            ProcessStartInfo start = new ProcessStartInfo("python3", "\"" + Path.Combine(root, "stubs/server/server.py") + "\" " + port + " \"" + Data + "\"");
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            process = Process.Start(start);
+            // The server prints its first line once it holds the port, and ends when another
+            // server holds it.
+            if (process.StandardOutput.ReadLine() == null)
+                throw new InvalidOperationException("The online storage stand-in could not listen on port " + port + ": another server holds it.");
         }
 
         public void Dispose()
@@ -87,31 +77,83 @@ namespace SmsSync.Tests
         /// Answers the account dialog that the link opens; returns whether the dialog refused with
         /// a message and stayed open (it is then cancelled).
         /// </summary>
-        private bool UseAccountDialog(string link, string password)
+        private bool UseAccountDialog(string link, string email, string password)
         {
-            bool refused = false;
-            Ui.WhenShown(f => f is OnlineAccountForm, dialog =>
+            AccountAnswer answer = new AccountAnswer(email, password);
+            answer.Start();
+            Ui.Call(form, link);
+            return answer.Refused;
+        }
+
+        private sealed class AccountAnswer : Answer
+        {
+            private readonly string email;
+            private readonly string password;
+            internal bool Refused;
+
+            internal AccountAnswer(string email, string password)
+            {
+                this.email = email;
+                this.password = password;
+            }
+
+            protected override bool Fits(Form form)
+            {
+                return form is OnlineAccountForm;
+            }
+
+            protected override void Act(Form dialog)
             {
                 Ui.Get<TextBox>(dialog, "emailTextBox").Text = email;
                 Ui.Get<TextBox>(dialog, "passwordTextBox").Text = password;
-                bool shown = false;
-                using (Ui.WhenShown(Ui.IsMessageBox, box => { shown = true; box.Close(); }))
+                MessageBoxAnswer box = new MessageBoxAnswer();
+                using (box.Start())
                     Ui.Get<MenuItem>(dialog, "okMenu").PerformClick();
-                refused = shown && dialog.Visible && dialog.DialogResult == DialogResult.None;
-                if (refused)
+                Refused = box.Shown && dialog.Visible && dialog.DialogResult == DialogResult.None;
+                if (Refused)
                     Ui.Get<MenuItem>(dialog, "cancelMenu").PerformClick();
-            });
-            Ui.Call(form, link);
-            return refused;
+            }
+        }
+
+        /// <summary>Asks for a password reminder and cancels the dialog.</summary>
+        private sealed class ForgotAnswer : Answer
+        {
+            private readonly string email;
+
+            internal ForgotAnswer(string email)
+            {
+                this.email = email;
+            }
+
+            protected override bool Fits(Form form)
+            {
+                return form is OnlineAccountForm;
+            }
+
+            protected override void Act(Form dialog)
+            {
+                Ui.Get<TextBox>(dialog, "emailTextBox").Text = email;
+                using (new MessageBoxAnswer().Start())
+                    Ui.Call(dialog, "forgotLink_Click");
+                Ui.Get<MenuItem>(dialog, "cancelMenu").PerformClick();
+            }
         }
 
         [Fact]
         public void CreatedAccountIsShownAndTheSameEmailIsRefusedAgain()
         {
-            Assert.False(UseAccountDialog("createLink_Click", "secret"));
+            Assert.False(UseAccountDialog("createLink_Click", email, "secret"));
             Assert.Equal(email, Ui.Get<Label>(form, "onlineAccountLabel").Text);
 
-            Assert.True(UseAccountDialog("createLink_Click", "other"));
+            Assert.True(UseAccountDialog("createLink_Click", email, "other"));
+        }
+
+        [Fact]
+        public void AccountWithAnEmptyEmailOrPasswordIsRefused()
+        {
+            Assert.True(UseAccountDialog("createLink_Click", "", ""));
+            Assert.True(UseAccountDialog("createLink_Click", email, ""));
+            Assert.False(new OnlineStorageAccount().Login(email, ""));
         }
 
         [Fact]
@@ -121,10 +163,10 @@ namespace SmsSync.Tests
             Assert.True(account.RegisterAccount(email, "secret"));
             account.UploadBackup("Old, \"first\" backup", "Folder,Number,Time,Read,Body\r\n");
 
-            Assert.True(UseAccountDialog("loginLink_Click", "wrong"));
+            Assert.True(UseAccountDialog("loginLink_Click", email, "wrong"));
             Assert.NotEqual(email, Ui.Get<Label>(form, "onlineAccountLabel").Text);
 
-            Assert.False(UseAccountDialog("loginLink_Click", "secret"));
+            Assert.False(UseAccountDialog("loginLink_Click", email, "secret"));
             Assert.Equal(email, Ui.Get<Label>(form, "onlineAccountLabel").Text);
             Ui.Get<ComboBox>(form, "actionComboBox").SelectedIndex = 1;
             Assert.Equal("Old, \"first\" backup", Files.Text);
@@ -134,13 +176,7 @@ namespace SmsSync.Tests
         [Fact]
         public void ForgotPasswordIsRecordedByTheServer()
         {
-            Ui.WhenShown(f => f is OnlineAccountForm, dialog =>
-            {
-                Ui.Get<TextBox>(dialog, "emailTextBox").Text = email;
-                using (Ui.WhenShown(Ui.IsMessageBox, box => box.Close()))
-                    Ui.Call(dialog, "forgotLink_Click");
-                Ui.Get<MenuItem>(dialog, "cancelMenu").PerformClick();
-            });
+            new ForgotAnswer(email).Start();
             Ui.Call(form, "loginLink_Click");
 
             Assert.Contains(email, File.ReadAllLines(Path.Combine(server.Data, "forgotten.txt")));
@@ -150,7 +186,7 @@ namespace SmsSync.Tests
         public void BackupOnlineAppearsInTheAccountsList()
         {
             device.PutMessage("Inbox", 1, "subject Hi\nfrom +15550001\ntime 2024-05-01 18:30:00\n");
-            Assert.False(UseAccountDialog("createLink_Click", "secret"));
+            Assert.False(UseAccountDialog("createLink_Click", email, "secret"));
             Ui.Get<TextBox>(form, "newFileTextBox").Text = "Phone backup";
             Action.PerformClick();
             Assert.Equal("OK", Action.Text);
@@ -165,7 +201,9 @@ namespace SmsSync.Tests
         public void RestoreOnlineStoresEveryMessageOfALongBackup()
         {
             StringBuilder csv = new StringBuilder("Folder,Number,Time,Read,Body\r\n");
-            string[] bodies = Enumerable.Range(0, 300).Select(i => "n\u00b0" + i + ", \"quoted\" " + new string('\u00e9', 50)).ToArray();
+            string[] bodies = new string[300];
+            for (int i = 0; i < bodies.Length; i++)
+                bodies[i] = "n\u00b0" + i + ", \"quoted\" " + new string('\u00e9', 50);
             foreach (string body in bodies)
                 csv.Append("Inbox,+15550001,2024-05-01 18:30:00,True,\"" + body.Replace("\"", "\"\"") + "\"\r\n");
             OnlineStorageAccount account = new OnlineStorageAccount();
@@ -173,13 +211,18 @@ namespace SmsSync.Tests
             account.UploadBackup("Long", csv.ToString());
             Assert.True(UriEncoder.UrlEncode(csv.ToString()).Length > 30000);
 
-            Assert.False(UseAccountDialog("loginLink_Click", "secret"));
+            Assert.False(UseAccountDialog("loginLink_Click", email, "secret"));
             Ui.Get<ComboBox>(form, "actionComboBox").SelectedIndex = 1;
             Files.SelectedItem = "Long";
             Action.PerformClick();
 
             Assert.Equal("OK", Action.Text);
-            Assert.Equal(bodies.OrderBy(b => b), SmsSyncLib.WindowsMobile.PocketOutlook.Utilities.MessageStore.SmsAccount.Inbox.Select(m => m.Body).OrderBy(b => b));
+            List<string> stored = new List<string>();
+            foreach (SmsMessage m in OutlookSession.MessageStore.SmsAccount.Inbox)
+                stored.Add(m.Body);
+            stored.Sort(StringComparer.Ordinal);
+            Array.Sort(bodies, StringComparer.Ordinal);
+            Assert.Equal(bodies, stored);
         }
 
         [Fact]

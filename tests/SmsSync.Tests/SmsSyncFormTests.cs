@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 using SmsSync2;
 using Xunit;
@@ -14,7 +13,7 @@ namespace SmsSync.Tests
         private readonly Device device = new Device();
         private readonly SmsSyncForm form = new SmsSyncForm();
         private readonly string name = "Test Messages " + Guid.NewGuid().ToString("N");
-        private readonly bool hadStorageCard = Directory.Exists(StorageCard);
+        private bool madeStorageCard;
 
         public SmsSyncFormTests()
         {
@@ -28,7 +27,7 @@ namespace SmsSync.Tests
                 if (Directory.Exists(folder))
                     foreach (string file in Directory.GetFiles(folder, name + "*.csv"))
                         File.Delete(file);
-            if (!hadStorageCard && Directory.Exists(StorageCard))
+            if (madeStorageCard)
                 Directory.Delete(StorageCard, true);
             device.Dispose();
         }
@@ -46,6 +45,19 @@ namespace SmsSync.Tests
         private ComboBox Files
         {
             get { return Ui.Get<ComboBox>(form, "filesComboBox"); }
+        }
+
+        private static void RequireNoStorageCard()
+        {
+            Assert.False(Directory.Exists(StorageCard), StorageCard + " exists on this machine: the storage card tests make and remove it themselves, so move it away first.");
+        }
+
+        /// <summary>Gives the device an empty storage card, which the test removes again.</summary>
+        private void MakeStorageCard()
+        {
+            RequireNoStorageCard();
+            Directory.CreateDirectory(StorageCard);
+            madeStorageCard = true;
         }
 
         private void PutMessages()
@@ -99,16 +111,15 @@ namespace SmsSync.Tests
         [Fact]
         public void StorageCardIsUsedWhenPresentAndRefusedWhenMissing()
         {
-            if (!hadStorageCard)
-            {
-                Ui.Get<ComboBox>(form, "backupLocationCombo").SelectedIndex = 1;
-                Assert.Equal("<No Storage Card>", Ui.Get<TextBox>(form, "newFileTextBox").Text);
-                Assert.False(Action.Enabled);
-                Ui.Get<ComboBox>(form, "actionComboBox").SelectedIndex = 1;
-                Assert.Equal("<No Storage Card>", Files.Text);
-                Assert.False(Action.Enabled);
-                Directory.CreateDirectory(StorageCard);
-            }
+            RequireNoStorageCard();
+            Ui.Get<ComboBox>(form, "backupLocationCombo").SelectedIndex = 1;
+            Assert.Equal("<No Storage Card>", Ui.Get<TextBox>(form, "newFileTextBox").Text);
+            Assert.False(Action.Enabled);
+            Ui.Get<ComboBox>(form, "actionComboBox").SelectedIndex = 1;
+            Assert.Equal("<No Storage Card>", Files.Text);
+            Assert.False(Action.Enabled);
+
+            MakeStorageCard();
 
             PutMessages();
             Backup(1, name);
@@ -124,7 +135,7 @@ namespace SmsSync.Tests
             device.Dispose();
 
             Ui.Get<ComboBox>(form, "actionComboBox").SelectedIndex = 1;
-            Assert.Contains(name, Files.Items.Cast<string>());
+            Assert.True(Files.Items.Contains(name));
             Files.SelectedItem = name;
             Action.PerformClick();
             Assert.Equal("OK", Action.Text);
@@ -138,9 +149,7 @@ namespace SmsSync.Tests
         [Fact]
         public void RestoreIsRefusedWhereThereIsNoBackup()
         {
-            Directory.CreateDirectory(StorageCard);
-            if (Directory.GetFiles(StorageCard, "*.csv").Length > 0)
-                return;
+            MakeStorageCard();
             Ui.Get<ComboBox>(form, "actionComboBox").SelectedIndex = 1;
             Ui.Get<ComboBox>(form, "backupLocationCombo").SelectedIndex = 1;
             Assert.Equal("<No Files Found>", Files.Text);

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -17,31 +16,57 @@ namespace SmsSync.Tests
         {
             form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
         }
+    }
 
-        /// <summary>
-        /// Acts on the next window that opens and fits, from inside the modal loop that shows it,
-        /// as a user answers a dialog.
-        /// </summary>
-        internal static Timer WhenShown(Func<Form, bool> fits, Action<Form> act)
+    /// <summary>
+    /// Acts on the next window that opens and fits, from inside the modal loop that shows it, as a
+    /// user answers a dialog.
+    /// </summary>
+    internal abstract class Answer
+    {
+        private Timer timer;
+
+        internal Timer Start()
         {
-            Timer timer = new Timer();
+            timer = new Timer();
             timer.Interval = 50;
-            timer.Tick += delegate
-            {
-                Form shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && fits(f));
-                if (shown != null)
-                {
-                    timer.Dispose();
-                    act(shown);
-                }
-            };
+            timer.Tick += new EventHandler(this.Tick);
             timer.Start();
             return timer;
         }
 
-        internal static bool IsMessageBox(Form form)
+        private void Tick(object sender, EventArgs e)
+        {
+            foreach (Form shown in Application.OpenForms)
+            {
+                if (shown.Visible && Fits(shown))
+                {
+                    timer.Dispose();
+                    Act(shown);
+                    return;
+                }
+            }
+        }
+
+        protected abstract bool Fits(Form form);
+
+        protected abstract void Act(Form form);
+    }
+
+    /// <summary>Closes the next message box, noting that one was shown.</summary>
+    internal sealed class MessageBoxAnswer : Answer
+    {
+        internal bool Shown;
+
+        protected override bool Fits(Form form)
         {
             return form.GetType().Name == "MessageBoxForm";
+        }
+
+        protected override void Act(Form form)
+        {
+            Shown = true;
+            form.Close();
         }
     }
 }

@@ -20,19 +20,28 @@ namespace WindowsMobileSmsSync.SyncLib
         /// <summary>Raised as messages are read, and last when the run is complete or stopped.</summary>
         public event EventHandler<StatusChangedEventArgs> StatusChanged;
 
+        // Where the run stores the backup: the online account and its title, or a file when the
+        // account is null.
+        private OnlineStorageAccount account;
+        private string target;
+
         /// <summary>Writes the backup to the given file.</summary>
         public void BackupToFile(string filename)
         {
-            Run(delegate(string text) { File.WriteAllText(filename, text); });
+            this.account = null;
+            this.target = filename;
+            Run();
         }
 
         /// <summary>Uploads the backup to the online account under the given title.</summary>
         public void BackupOnline(OnlineStorageAccount account, string title)
         {
-            Run(delegate(string text) { account.UploadBackup(title, text); });
+            this.account = account;
+            this.target = title;
+            Run();
         }
 
-        private void Run(Action<string> store)
+        private void Run()
         {
             int progress = 0;
             int maximum = 0;
@@ -56,7 +65,14 @@ namespace WindowsMobileSmsSync.SyncLib
                     OnStatusChanged(new StatusChangedEventArgs("Reading message " + (++progress) + " of " + maximum, progress, maximum, false));
                 }
 
-                store(csv.ToString());
+                if (account == null)
+                {
+                    File.WriteAllText(target, csv.ToString());
+                }
+                else
+                {
+                    account.UploadBackup(target, csv.ToString());
+                }
                 OnStatusChanged(new StatusChangedEventArgs("Backed up " + maximum + " messages.", progress, maximum, true));
             }
             catch (Exception ex)

@@ -17,25 +17,35 @@ namespace WindowsMobileSmsSync.SyncLib
         /// <summary>Raised as messages are stored, and last when the run is complete or stopped.</summary>
         public event EventHandler<StatusChangedEventArgs> StatusChanged;
 
+        // Where the run reads the backup: the online account and its title, or a file when the
+        // account is null.
+        private OnlineStorageAccount account;
+        private string source;
+
         /// <summary>Restores the backup held in the given file.</summary>
         public void RestoreFromFile(string filename)
         {
-            Run(delegate { return File.ReadAllText(filename); });
+            this.account = null;
+            this.source = filename;
+            Run();
         }
 
         /// <summary>Restores the backup stored on the online account under the given title.</summary>
         public void RestoreFromOnline(OnlineStorageAccount account, string title)
         {
-            Run(delegate { return account.GetBackup(title); });
+            this.account = account;
+            this.source = title;
+            Run();
         }
 
-        private void Run(Func<string> load)
+        private void Run()
         {
             int progress = 0;
             int maximum = 0;
             try
             {
-                List<string[]> rows = Parse(load());
+                string text = account == null ? File.ReadAllText(source) : account.GetBackup(source);
+                List<string[]> rows = Parse(text);
                 // The first row is the header.
                 maximum = Math.Max(rows.Count - 1, 0);
                 SmsAccount sms = Utilities.MessageStore.SmsAccount;
@@ -44,7 +54,14 @@ namespace WindowsMobileSmsSync.SyncLib
                 for (int i = 1; i < rows.Count; i++)
                 {
                     string[] row = rows[i];
-                    SmsMessageFolder folder = Array.Find(folders, delegate(SmsMessageFolder f) { return f.Name == row[0]; });
+                    SmsMessageFolder folder = null;
+                    foreach (SmsMessageFolder f in folders)
+                    {
+                        if (f.Name == row[0])
+                        {
+                            folder = f;
+                        }
+                    }
                     if (folder == null)
                     {
                         throw new FormatException("Unknown folder \"" + row[0] + "\" in row " + (i + 1) + ".");
