@@ -1,7 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Linq;
 using SmsSyncLib.WindowsMobile.PocketOutlook;
 using Xunit;
 
@@ -17,7 +17,7 @@ namespace SmsSync.Tests
             string bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/programs"));
             if (!Environment.GetEnvironmentVariable("PATH").StartsWith(bin))
                 Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
-            foreach (string name in new[] { "dialogs", "infrared", "poutlook", "browser" })
+            foreach (string name in new string[] { "dialogs", "infrared", "poutlook", "browser" })
                 File.Delete(Path.Combine(Device.Folder, name));
             string contacts = Path.Combine(Device.Folder, "pim.vol", "Contacts");
             if (Directory.Exists(contacts))
@@ -32,7 +32,10 @@ namespace SmsSync.Tests
 
         private static Contact[] Listed()
         {
-            return OutlookSession.Contacts.Items.Cast<Contact>().ToArray();
+            List<Contact> contacts = new List<Contact>();
+            foreach (Contact contact in OutlookSession.Contacts.Items)
+                contacts.Add(contact);
+            return contacts.ToArray();
         }
 
         private static Contact Added(string first, string last)
@@ -67,7 +70,7 @@ namespace SmsSync.Tests
             contact.WebPage = new Uri("http://example.org/ann");
             OutlookSession.Contacts.Items.Add(contact);
 
-            Contact listed = Listed().Single();
+            Contact listed = Assert.Single(Listed());
             Assert.Equal(contact.ItemId.poomId, listed.ItemId.poomId);
             Assert.Equal("Ann", listed.FirstName);
             Assert.Equal("Lee", listed.LastName);
@@ -93,7 +96,16 @@ namespace SmsSync.Tests
             Contact again = (Contact)PimItem.FromItemId(id);
             Assert.Equal("Bob", again.FirstName);
             Assert.Equal("Pilot", again.JobTitle);
-            Assert.Throws<ArgumentException>(() => new Contact(new ItemId(id.poomId + 100)));
+            bool refused = false;
+            try
+            {
+                new Contact(new ItemId(id.poomId + 100));
+            }
+            catch (ArgumentException)
+            {
+                refused = true;
+            }
+            Assert.True(refused);
         }
 
         [Fact]
@@ -106,7 +118,8 @@ namespace SmsSync.Tests
 
             Contact[] listed = Listed();
             Assert.Equal(2, listed.Length);
-            Assert.Equal(new[] { "Cid", "Cid" }, listed.Select(c => c.FirstName));
+            Assert.Equal("Cid", listed[0].FirstName);
+            Assert.Equal("Cid", listed[1].FirstName);
             Assert.NotEqual(kept.ItemId.poomId, copy.ItemId.poomId);
         }
 
@@ -209,10 +222,11 @@ namespace SmsSync.Tests
             work.FindOnMap();
             home.FindOnMap();
 
-            string[] lines = Recorded("browser", 2).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
-            Assert.Equal(2, lines.Length);
-            Assert.Contains("1%20Main%20St%2C%20Town", lines.First(l => l.Contains("Main")));
-            Assert.Contains(lines, l => l.Contains("3%20Elm%20St"));
+            string recorded = Recorded("browser", 2);
+            Assert.Equal(2, recorded.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Length);
+            Assert.Contains("1%20Main%20St%2C%20Town", recorded);
+            Assert.DoesNotContain("2%20Side%20St", recorded);
+            Assert.Contains("3%20Elm%20St", recorded);
         }
 
         [Fact]
