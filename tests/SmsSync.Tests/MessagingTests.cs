@@ -1,6 +1,7 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using Microsoft.Win32;
@@ -37,12 +38,24 @@ namespace SmsSync.Tests
 
         private static string[] Files(string folder)
         {
-            return Directory.GetFiles(DeviceFile(folder), "*.msg").Select(Path.GetFileName).ToArray();
+            string[] files = Directory.GetFiles(DeviceFile(folder), "*.msg");
+            for (int i = 0; i < files.Length; i++)
+                files[i] = Path.GetFileName(files[i]);
+            return files;
         }
 
         private static string Id(Message message)
         {
-            return Encoding.UTF8.GetString(message.ItemId.entryId).Split('/').Last();
+            string[] parts = Encoding.UTF8.GetString(message.ItemId.entryId).Split('/');
+            return parts[parts.Length - 1];
+        }
+
+        private static string[] Names(IEnumerable folders)
+        {
+            List<string> names = new List<string>();
+            foreach (MessageFolder folder in folders)
+                names.Add(folder.Name);
+            return names.ToArray();
         }
 
         [Fact]
@@ -85,10 +98,12 @@ namespace SmsSync.Tests
 
             Assert.Equal("id 1\nto +15550001\nclass 0\nreport 1\ntext Hi\\nthere\n\nid 2\nto +15550002\nclass 0\nreport 1\ntext Hi\\nthere\n\n",
                 File.ReadAllText(DeviceFile("outgoing-sms")));
-            SmsMessage sent = Store.SmsAccount.SentItems.Single();
+            SmsMessage sent = Assert.Single(new List<SmsMessage>(Store.SmsAccount.SentItems));
             Assert.Equal("Hi\nthere", sent.Body);
             Assert.True(sent.RequestDeliveryReport);
-            Assert.Equal(new[] { "+15550001", "+15550002" }, sent.To.Select(r => r.Address));
+            Assert.Equal(2, sent.To.Count);
+            Assert.Equal("+15550001", sent.To[0].Address);
+            Assert.Equal("+15550002", sent.To[1].Address);
         }
 
         [Fact]
@@ -106,12 +121,12 @@ namespace SmsSync.Tests
             Assert.Equal("IMAP4", Work.Transport);
             Work.Properties[AccountProperty.IncomingServer] = "imap.example.com";
             Assert.Equal("imap.example.com", Work.Properties[AccountProperty.IncomingServer]);
-            Assert.Equal(new[] { "Inbox", "Outbox", "Sent Items", "Drafts", "Deleted Items" },
-                new MessageFolder[] { Work.Inbox, Work.Outbox, Work.SentItems, Work.Drafts, Work.DeletedItems }.Select(f => f.Name));
+            Assert.Equal(new string[] { "Inbox", "Outbox", "Sent Items", "Drafts", "Deleted Items" },
+                Names(new MessageFolder[] { Work.Inbox, Work.Outbox, Work.SentItems, Work.Drafts, Work.DeletedItems }));
 
             Work.Folders.AddNew("Projects");
-            Assert.Equal(new[] { "Deleted Items", "Drafts", "Inbox", "Outbox", "Projects", "Sent Items" },
-                Work.Folders.Cast<EmailMessageFolder>().Select(f => f.Name));
+            Assert.Equal(new string[] { "Deleted Items", "Drafts", "Inbox", "Outbox", "Projects", "Sent Items" },
+                Names(Work.Folders));
             Assert.Equal("Projects", Work.Folders[4].Name);
             Work.Folders.Remove(Work.Folders["Projects"]);
             Assert.Null(Work.Folders["Projects"]);
@@ -136,8 +151,10 @@ namespace SmsSync.Tests
             Assert.Equal("First line\r\nSecond line", stored.BodyText);
             Assert.Equal("Ann", stored.To[0].Name);
             Assert.Equal("ann@example.com", stored.To[0].Address);
-            Assert.Equal("bob@example.com", stored.CC.Single().Address);
-            Assert.Equal("carl@example.com", stored.Bcc.Single().Address);
+            Assert.Equal(1, stored.CC.Count);
+            Assert.Equal("bob@example.com", stored.CC[0].Address);
+            Assert.Equal(1, stored.Bcc.Count);
+            Assert.Equal("carl@example.com", stored.Bcc[0].Address);
             Assert.Equal(Importance.High, stored.Importance);
             Assert.Equal(Sensitivity.Private, stored.Sensitivity);
         }
@@ -150,7 +167,7 @@ namespace SmsSync.Tests
             message.To.Add(new Recipient("ann@example.com"));
             Work.Send(message);
 
-            Assert.Equal(new[] { Id(message) + ".msg" }, Files("mail/Work/Sent Items"));
+            Assert.Equal(new string[] { Id(message) + ".msg" }, Files("mail/Work/Sent Items"));
             Assert.Empty(Files("mail/Work/Drafts"));
             string record = File.ReadAllText(DeviceFile("outgoing-email"));
             Assert.StartsWith("account Work\nid " + Id(message) + "\n", record);
@@ -185,7 +202,9 @@ namespace SmsSync.Tests
         [Fact]
         public void AttachmentsAreStoredAndReadBack()
         {
-            byte[] data = Enumerable.Range(0, 1000).Select(i => (byte)i).ToArray();
+            byte[] data = new byte[1000];
+            for (int i = 0; i < data.Length; i++)
+                data[i] = (byte)i;
             File.WriteAllBytes(DeviceFile("photo.jpg"), data);
             File.WriteAllText(DeviceFile("notes.txt"), "Notes");
             EmailMessage message = new EmailMessage();
@@ -194,8 +213,11 @@ namespace SmsSync.Tests
             message.Update();
 
             EmailMessage stored = new EmailMessage(message.ItemId);
-            Assert.Equal(new[] { "photo.jpg", "notes.txt" }, stored.Attachments.Cast<Attachment>().Select(a => a.Name));
-            Assert.Equal(new[] { 1000, 5 }, stored.Attachments.Cast<Attachment>().Select(a => a.Length));
+            Assert.Equal(2, stored.Attachments.Count);
+            Assert.Equal("photo.jpg", stored.Attachments[0].Name);
+            Assert.Equal(1000, stored.Attachments[0].Length);
+            Assert.Equal("notes.txt", stored.Attachments[1].Name);
+            Assert.Equal(5, stored.Attachments[1].Length);
             using (StreamReader reader = new StreamReader(stored.Attachments[1].AttachmentData))
                 Assert.Equal("Notes", reader.ReadToEnd());
             string copy = DeviceFile("copy.jpg");
@@ -215,12 +237,13 @@ namespace SmsSync.Tests
             MmsMessage message = new MmsMessage(new ItemId(id));
             Assert.Equal("Photo", message.Subject);
             Assert.Equal("+15550009", message.From.Address);
-            Assert.Equal("+15550100", message.To.Single().Address);
+            Assert.Equal(1, message.To.Count);
+            Assert.Equal("+15550100", message.To[0].Address);
             Assert.Equal(new DateTime(2024, 3, 2, 10, 0, 0, DateTimeKind.Utc), message.DeliveryTime.ToUniversalTime());
             Assert.True(message.Read);
 
             message.MoveTo(Store.MmsAccount.DeletedItems);
-            Assert.Equal(new[] { "5.msg" }, Files("mms/Deleted Items"));
+            Assert.Equal(new string[] { "5.msg" }, Files("mms/Deleted Items"));
             message.Delete();
             Assert.Empty(Files("mms/Deleted Items"));
         }
