@@ -860,8 +860,7 @@ static HRESULT Commit(obj *s, ULONG flags)
 }
 
 static void *stream_vt[] = { (void *)QueryInterface, (void *)AddRef, (void *)Release, (void *)Read,
-	(void *)Write, (void *)Seek, (void *)SetSize, NS /* CopyTo */, (void *)Commit, NS /* Revert */,
-	NS /* LockRegion */, NS /* UnlockRegion */, NS /* Stat */, NS /* Clone */ };
+	(void *)Write, (void *)Seek, (void *)SetSize, NS /* CopyTo */, (void *)Commit };
 
 /* ---- IMAPITable: rows taken when the table is made. ---- */
 static ULONG *dup_cols(const ULONG *cols)
@@ -929,8 +928,7 @@ static void *table_vt[] = { (void *)QueryInterface, (void *)AddRef, (void *)Rele
 	(void *)SetColumns, NS /* QueryColumns */, (void *)GetRowCount, (void *)SeekRow,
 	NS, NS, /* SeekRowApprox, QueryPosition */
 	NS, NS, NS, NS, NS, NS,  /* FindRow, Restrict, CreateBookmark, FreeBookmark, SortTable, QuerySortOrder */
-	(void *)QueryRows,
-	NS, NS, NS, NS, NS, NS };  /* Abort, ExpandRow, CollapseRow, WaitForCompletion, Get/SetCollapseState */
+	(void *)QueryRows };
 
 /* ---- Opening entries (IMAPISession, IMsgStore and IMAPIFolder OpenEntry). ---- */
 static obj *open_msg(const char *rel, const char *id)
@@ -974,10 +972,7 @@ static HRESULT OpenEntry(obj *self, ULONG cb, const uint8_t *eid, const void *ii
 
 /* ---- IMsgStore. ---- */
 static void *store_vt[] = { PROP_SLOTS, NS, NS, NS, /* Advise, Unadvise, CompareEntryIDs */
-	(void *)OpenEntry,
-	NS, NS, NS, NS, NS, NS, NS, NS, NS };
-	/* SetReceiveFolder, GetReceiveFolder, GetReceiveFolderTable, StoreLogoff, AbortSubmit,
-	 * GetOutgoingQueue, SetLockState, FinishedMsg, NotifyNewMail */
+	(void *)OpenEntry };
 
 /* ---- IMAPIFolder. ---- */
 static HRESULT GetContentsTable(obj *f, ULONG flags, obj **out)
@@ -1104,8 +1099,7 @@ static HRESULT DeleteFolder(obj *f, ULONG cb, const uint8_t *eid, uintptr_t ui, 
 static void *folder_vt[] = { PROP_SLOTS,
 	(void *)GetContentsTable, (void *)GetHierarchyTable, (void *)OpenEntry, NS, NS, /* Set/GetSearchCriteria */
 	(void *)CreateMessage, (void *)CopyMessages, (void *)DeleteMessages, (void *)CreateFolder,
-	NS /* CopyFolder */, (void *)DeleteFolder,
-	NS, NS, NS, NS, NS };  /* SetReadFlags, GetMessageStatus, SetMessageStatus, SaveContentsSort, EmptyFolder */
+	NS /* CopyFolder */, (void *)DeleteFolder };
 
 /* ---- IMessage. ---- */
 static HRESULT GetAttachmentTable(obj *m, ULONG flags, obj **out)
@@ -1203,7 +1197,7 @@ static HRESULT SubmitMessage(obj *m, ULONG flags)
 
 static void *message_vt[] = { PROP_SLOTS,
 	(void *)GetAttachmentTable, (void *)OpenAttach, (void *)CreateAttach, NS, /* DeleteAttach */
-	(void *)GetRecipientTable, (void *)ModifyRecipients, (void *)SubmitMessage, NS };  /* SetReadFlag */
+	(void *)GetRecipientTable, (void *)ModifyRecipients, (void *)SubmitMessage };
 
 static void *attach_vt[] = { PROP_SLOTS };
 
@@ -1258,9 +1252,7 @@ static HRESULT OpenMsgStore(obj *s, uintptr_t ui, ULONG cb, const uint8_t *eid, 
 static void *session_vt[] = { (void *)QueryInterface, (void *)AddRef, (void *)Release,
 	NS, (void *)GetMsgStoresTable, (void *)OpenMsgStore, /* GetLastError */
 	NS, NS, NS, /* OpenAddressBook, OpenProfileSection, GetStatusTable */
-	(void *)OpenEntry, NS, /* CompareEntryIDs */
-	NS, NS, NS, NS, NS, NS, /* Advise, Unadvise, MessageOptions, QueryDefaultMessageOpt, EnumAdrTypes, QueryIdentity */
-	NS, NS, NS, NS, NS };  /* Logoff, SetDefaultStore, AdminServices, ShowForm, PrepareForm */
+	(void *)OpenEntry };
 
 /* Makes the stores' folders when missing and returns a session. */
 HRESULT MAPILogonEx(uintptr_t ui, WCHAR16 *profile, WCHAR16 *password, ULONG flags, obj **out)

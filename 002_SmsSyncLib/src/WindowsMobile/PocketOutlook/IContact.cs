@@ -123,6 +123,5 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 		void get_Oid(out Int32 poid);
 		void put_BodyInk(ref CEBLOB pcebl);
 		void get_BodyInk(out CEBLOB pcebl);
-		void get_Application(out IPOutlookApp polApp);
 	}	// interface
 }	// ns

@@ -35,6 +35,5 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 		void GetRecipientTable(int ulFlags, out IMAPITable lppTable);
 		void ModifyRecipients(int ulFlags, IntPtr lpMods);
 		void SubmitMessage(int ulFlags);
-		void SetReadFlag(int ulFlags);
 	}	// interface
 }	// ns

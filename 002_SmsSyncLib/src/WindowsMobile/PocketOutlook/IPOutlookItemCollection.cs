@@ -19,11 +19,5 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 		void FindNext([MarshalAs(UnmanagedType.IDispatch)] out Object ppItem);
 		void Item(Int32 iIndex, [MarshalAs(UnmanagedType.IDispatch)] out Object ppolItem);
 		void Remove(Int32 iIndex);
-		void Restrict([MarshalAs(UnmanagedType.BStr)] String pwszRestriction, out IPOutlookItemCollection ppolItems);
-		void Sort([MarshalAs(UnmanagedType.BStr)] String pwszProperty, [MarshalAs(UnmanagedType.VariantBool)] Boolean fDescending);
-		void get_IncludeRecurrences([MarshalAs(UnmanagedType.VariantBool)] out Boolean pfIncludeRecurrences);
-		void put_IncludeRecurrences([MarshalAs(UnmanagedType.VariantBool)] Boolean fIncludeRecurrences);
-		void get__NewEnum([MarshalAs(UnmanagedType.IUnknown)] out Object ppEnumerator);
-		void get_Application(out IPOutlookApp polApp);
 	}	// interface
 }	// ns

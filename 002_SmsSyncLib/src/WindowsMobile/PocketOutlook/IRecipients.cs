@@ -17,7 +17,5 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 		void Item(Int32 iIndex, out IRecipient pRecip);
 		void Remove(Int32 iIndex);
 		void get_Count(out Int32 pnCount);
-		void get__NewEnum([MarshalAs(UnmanagedType.IUnknown)] out Object ppEnumerator);
-		void get_Application(out IPOutlookApp polApp);
 	}	// interface
 }	// ns

@@ -40,10 +40,6 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 		void put_Instance(WeekOfMonth lInstance);
 		void put_Duration(Int32 lDuration);
 		void put_MonthOfYear(Month lMask);
-
-		void get_Exceptions([MarshalAs(UnmanagedType.IDispatch)] out Object ppExceptions);
-		void get_Application(out IPOutlookApp polApp);
-		void GetOccurrence(DateTime date, out IAppointment ppAppt);
 	}	// interface
 
 	/// <summary>

@@ -22,15 +22,5 @@ namespace SmsSyncLib.Runtime.InteropServices.ComTypes
         int CopyTo(IStream pstm, long cb, out long pcbRead, out long pcbWritten);
         [PreserveSig]
         int Commit(int grfCommitFlags);
-        [PreserveSig]
-        int Revert();
-        [PreserveSig]
-        int LockRegion(long libOffset, long cb, int dwLockType);
-        [PreserveSig]
-        int UnlockRegion(long libOffset, long cb, int dwLockType);
-        [PreserveSig]
-        int Stat(IntPtr pstatstg, int grfStatFlag);
-        [PreserveSig]
-        int Clone(out IStream ppstm);
     }
 }
