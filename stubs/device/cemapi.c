@@ -280,7 +280,6 @@ static const struct { const char *name; ULONG tag; } names[] = {
 	{ "addrtype", 0x3002001F }, { "type", 0x0C150003 }, { "transport", PR_TRANSPORT_NAME },
 	{ "filename", 0x3704001F }, { "data", PR_ATTACH_DATA_BIN },
 };
-#define FT_UNIX 116444736000000000ULL  /* FILETIME of 1970-01-01 */
 
 static int parse_line(char *line, prop *p)
 {
@@ -297,36 +296,21 @@ static int parse_line(char *line, prop *p)
 		tag = strtoul(line, NULL, 16);
 	*p = (prop){ tag, 0, 0, NULL };
 	switch (PROP_TYPE(tag)) {
-	case 0x1E: case 0x1F: {
-		char *o = val;
-		for (char *s = val; *s; s++)
-			*o++ = *s != '\\' || !s[1] ? *s : *++s == 'n' ? '\n' : *s == 'r' ? '\r' : *s == 't' ? '\t' : *s;
-		*p = mkstr(tag, val, o - val);
+	case 0x1E: case 0x1F:
+		*p = mkstr(tag, val, device_unescape(val));
 		return 1;
-	}
-	case 0x102: {
+	case 0x102:
 		*p = mkbin(tag, "", 0);
 		p->p = realloc(p->p, strlen(val) / 2 + 2);
-		for (int b, used; sscanf(val, " %2x%n", &b, &used) == 1; val += used)
-			p->p[p->cb++] = b;
+		p->cb = device_parse_hex(val, p->p);
 		p->p[p->cb] = p->p[p->cb + 1] = 0;
 		return 1;
-	}
-	case 0x40: {
-		struct tm tm = { 0 };
-		char *frac = strchr(val, '.');
-		if (!strchr(val, '-')) {
+	case 0x40:
+		if (!strchr(val, '-'))
 			p->u = strtoull(val, NULL, 10);
-			return 1;
-		}
-		sscanf(val, "%d-%d-%d %d:%d:%d", &tm.tm_year, &tm.tm_mon, &tm.tm_mday, &tm.tm_hour, &tm.tm_min, &tm.tm_sec);
-		tm.tm_year -= 1900;
-		tm.tm_mon -= 1;
-		p->u = (uint64_t)timegm(&tm) * 10000000 + FT_UNIX;
-		for (int i = 0, d = 1000000; frac && i < 7 && frac[i + 1] >= '0' && frac[i + 1] <= '9'; i++, d /= 10)
-			p->u += (frac[i + 1] - '0') * d;
+		else
+			device_parse_time(val, &p->u);
 		return 1;
-	}
 	case 0x03: case 0x0B:
 		p->u = strtoll(val, NULL, 0);
 		return 1;
@@ -347,27 +331,16 @@ static void put_line(FILE *f, const prop *p)
 	switch (PROP_TYPE(p->tag)) {
 	case 0x1E: case 0x1F: {
 		char *s = PROP_TYPE(p->tag) == 0x1F ? device_utf16_to_utf8((WCHAR16 *)p->p, p->cb / 2) : strdup((char *)p->p);
-		for (char *c = s; *c; c++)
-			if (*c == '\\' || *c == '\n' || *c == '\r' || *c == '\t')
-				fprintf(f, "\\%c", *c == '\\' ? '\\' : *c == '\n' ? 'n' : *c == '\r' ? 'r' : 't');
-			else
-				fputc(*c, f);
+		device_put_text(f, s);
 		free(s);
 		break;
 	}
 	case 0x102:
-		for (ULONG i = 0; i < p->cb; i++)
-			fprintf(f, "%02x", p->p[i]);
+		device_put_hex(f, p->p, p->cb);
 		break;
-	case 0x40: {
-		time_t t = (time_t)(p->u / 10000000) - (time_t)(FT_UNIX / 10000000);
-		struct tm tm;
-		gmtime_r(&t, &tm);
-		fprintf(f, "%04d-%02d-%02d %02d:%02d:%02d", tm.tm_year + 1900, tm.tm_mon + 1, tm.tm_mday, tm.tm_hour, tm.tm_min, tm.tm_sec);
-		if (p->u % 10000000)
-			fprintf(f, ".%07u", (unsigned)(p->u % 10000000));
+	case 0x40:
+		device_put_time(f, p->u);
 		break;
-	}
 	case 0x03: fprintf(f, "%d", (int32_t)p->u); break;
 	default: fprintf(f, "%lld", (long long)p->u);
 	}

@@ -8,6 +8,7 @@
 #include <stdlib.h>
 #include <string.h>
 #include <sys/stat.h>
+#include <time.h>
 
 typedef uint16_t WCHAR16;
 typedef int32_t HRESULT;
@@ -78,5 +79,70 @@ static inline WCHAR16 *device_utf8_to_utf16(const char *str, size_t n, size_t *u
 	if (units)
 		*units = u;
 	return out;
+}
+
+/* ---- The plain text of the device files, shared by the stand-ins that keep values in them. ---- */
+
+/* Writes UTF-8 text with backslash, line feed, carriage return and tab escaped as \\, \n, \r, \t. */
+static inline void device_put_text(FILE *f, const char *s)
+{
+	for (; *s; s++)
+		if (*s == '\\' || *s == '\n' || *s == '\r' || *s == '\t')
+			fprintf(f, "\\%c", *s == '\\' ? '\\' : *s == '\n' ? 'n' : *s == '\r' ? 'r' : 't');
+		else
+			fputc(*s, f);
+}
+
+/* Undoes device_put_text's escapes in place; returns the text's new length. */
+static inline size_t device_unescape(char *val)
+{
+	char *o = val;
+	for (char *s = val; *s; s++)
+		*o++ = *s != '\\' || !s[1] ? *s : *++s == 'n' ? '\n' : *s == 'r' ? '\r' : *s == 't' ? '\t' : *s;
+	return o - val;
+}
+
+/* Writes bytes as hex digits. */
+static inline void device_put_hex(FILE *f, const uint8_t *p, size_t n)
+{
+	for (size_t i = 0; i < n; i++)
+		fprintf(f, "%02x", p[i]);
+}
+
+/* Reads hex digits into out, which has room for strlen(val) / 2 bytes; returns the count. */
+static inline size_t device_parse_hex(const char *val, uint8_t *out)
+{
+	size_t n = 0;
+	for (int b, used; sscanf(val, " %2x%n", &b, &used) == 1; val += used)
+		out[n++] = b;
+	return n;
+}
+
+#define DEVICE_FT_UNIX 11644473600LL  /* seconds from 1601-01-01, where FILETIMEs start, to 1970 */
+
+/* Writes a FILETIME as the UTC time "YYYY-MM-DD HH:MM:SS", with ".fffffff" when it has a fraction. */
+static inline void device_put_time(FILE *f, uint64_t ft)
+{
+	time_t t = (int64_t)(ft / 10000000) - DEVICE_FT_UNIX;
+	struct tm tm;
+	gmtime_r(&t, &tm);
+	fprintf(f, "%04d-%02d-%02d %02d:%02d:%02d", tm.tm_year + 1900, tm.tm_mon + 1, tm.tm_mday, tm.tm_hour, tm.tm_min, tm.tm_sec);
+	if (ft % 10000000)
+		fprintf(f, ".%07u", (unsigned)(ft % 10000000));
+}
+
+/* Reads the UTC time that device_put_time writes into *ft as a FILETIME; returns how many of the
+ * six date and time fields were there. */
+static inline int device_parse_time(const char *val, uint64_t *ft)
+{
+	struct tm tm = { 0 };
+	const char *frac = strchr(val, '.');
+	int fields = sscanf(val, "%d-%d-%d %d:%d:%d", &tm.tm_year, &tm.tm_mon, &tm.tm_mday, &tm.tm_hour, &tm.tm_min, &tm.tm_sec);
+	tm.tm_year -= 1900;
+	tm.tm_mon -= 1;
+	*ft = (uint64_t)((int64_t)timegm(&tm) + DEVICE_FT_UNIX) * 10000000;
+	for (int i = 0, d = 1000000; frac && i < 7 && frac[i + 1] >= '0' && frac[i + 1] <= '9'; i++, d /= 10)
+		*ft += (frac[i + 1] - '0') * d;
+	return fields;
 }
 #endif

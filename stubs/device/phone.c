@@ -89,15 +89,9 @@ HRESULT PhoneSeekCallLog(int32_t h, uint32_t seek, int32_t iRecord, int32_t *piR
 
 static void put_time(uint8_t *entry, size_t offset, const char *text)
 {
-	struct tm tm;
-	memset(&tm, 0, sizeof tm);
 	uint64_t ft = 0;
-	if (text != NULL && sscanf(text, "%d-%d-%d %d:%d:%d", &tm.tm_year, &tm.tm_mon, &tm.tm_mday, &tm.tm_hour,
-			&tm.tm_min, &tm.tm_sec) == 6) {
-		tm.tm_year -= 1900;
-		tm.tm_mon -= 1;
-		ft = ((uint64_t)timegm(&tm) + 11644473600ULL) * 10000000ULL;
-	}
+	if (text != NULL && device_parse_time(text, &ft) != 6)
+		ft = 0;
 	memcpy(entry + offset, &ft, 8);
 }
 

@@ -67,7 +67,6 @@ typedef uint32_t ULONG;
 #define FT_MINUTE 600000000LL
 #define NO_DATE 949998.0             /* DATE of 1 January 4501, the store's "no date" */
 #define FT_DAY 864000000000LL
-#define FT_UNIX 11644473600LL        /* seconds from 1601 to 1970 */
 
 /* ---- Property stores: values keyed by tag; strings (UTF-16) and bytes in p, the rest in u. ---- */
 typedef struct { ULONG tag, cb; uint64_t u; uint8_t *p; } prop;
@@ -193,28 +192,16 @@ static void put_value(FILE *f, const prop *p)
 	switch (PROP_TYPE(p->tag)) {
 	case 0x1F: {
 		char *s = device_utf16_to_utf8((WCHAR16 *)p->p, p->cb / 2);
-		for (char *c = s; *c; c++)
-			if (*c == '\\' || *c == '\n' || *c == '\r' || *c == '\t')
-				fprintf(f, "\\%c", *c == '\\' ? '\\' : *c == '\n' ? 'n' : *c == '\r' ? 'r' : 't');
-			else
-				fputc(*c, f);
+		device_put_text(f, s);
 		free(s);
 		break;
 	}
 	case 0x41: case 0x64:
-		for (ULONG i = 0; i < p->cb; i++)
-			fprintf(f, "%02x", p->p[i]);
+		device_put_hex(f, p->p, p->cb);
 		break;
-	case 0x40: {
-		int64_t s = (int64_t)(p->u / 10000000) - FT_UNIX;
-		time_t t = s;
-		struct tm tm;
-		gmtime_r(&t, &tm);
-		fprintf(f, "%04d-%02d-%02d %02d:%02d:%02d", tm.tm_year + 1900, tm.tm_mon + 1, tm.tm_mday, tm.tm_hour, tm.tm_min, tm.tm_sec);
-		if (p->u % 10000000)
-			fprintf(f, ".%07u", (unsigned)(p->u % 10000000));
+	case 0x40:
+		device_put_time(f, p->u);
 		break;
-	}
 	case 0x05: {
 		double d;
 		memcpy(&d, &p->u, 8);
@@ -236,31 +223,18 @@ static int parse_value(char *line, prop *p)
 		return 0;
 	switch (PROP_TYPE(tag)) {
 	case 0x1F: {
-		char *o = val;
-		for (char *s = val; *s; s++)
-			*o++ = *s != '\\' || !s[1] ? *s : *++s == 'n' ? '\n' : *s == 'r' ? '\r' : *s == 't' ? '\t' : *s;
 		size_t u;
-		WCHAR16 *w = device_utf8_to_utf16(val, o - val, &u);
+		WCHAR16 *w = device_utf8_to_utf16(val, device_unescape(val), &u);
 		*p = (prop){ tag, u * 2, 0, (uint8_t *)w };
 		break;
 	}
 	case 0x41: case 0x64:
 		*p = mkbytes(tag, "", strlen(val) / 2);
-		p->cb = 0;
-		for (int b, used; sscanf(val, " %2x%n", &b, &used) == 1; val += used)
-			p->p[p->cb++] = b;
+		p->cb = device_parse_hex(val, p->p);
 		break;
-	case 0x40: {
-		struct tm tm = { 0 };
-		char *frac = strchr(val, '.');
-		sscanf(val, "%d-%d-%d %d:%d:%d", &tm.tm_year, &tm.tm_mon, &tm.tm_mday, &tm.tm_hour, &tm.tm_min, &tm.tm_sec);
-		tm.tm_year -= 1900;
-		tm.tm_mon -= 1;
-		p->u = (uint64_t)((int64_t)timegm(&tm) + FT_UNIX) * 10000000;
-		for (int i = 0, d = 1000000; frac && i < 7 && frac[i + 1] >= '0' && frac[i + 1] <= '9'; i++, d /= 10)
-			p->u += (frac[i + 1] - '0') * d;
+	case 0x40:
+		device_parse_time(val, &p->u);
 		break;
-	}
 	case 0x05: {
 		double d = strtod(val, NULL);
 		memcpy(&p->u, &d, 8);
@@ -881,7 +855,7 @@ static char *text(obj *o, ULONG tag)
 static void ical_time(FILE *f, const char *name, obj *o, ULONG tag)
 {
 	prop *p = pl_find(&o->props, tag);
-	time_t t = p ? (int64_t)(p->u / 10000000) - FT_UNIX : 0;
+	time_t t = p ? (int64_t)(p->u / 10000000) - DEVICE_FT_UNIX : 0;
 	struct tm tm;
 	gmtime_r(&t, &tm);
 	fprintf(f, "%s:%04d%02d%02dT%02d%02d%02d\n", name, tm.tm_year + 1900, tm.tm_mon + 1, tm.tm_mday, tm.tm_hour, tm.tm_min, tm.tm_sec);
