@@ -13,23 +13,6 @@ namespace SmsSync.Tests
         private readonly ArrayList events = new ArrayList();
         private Recurrence pattern;
 
-        public AppointmentTests()
-        {
-            // The device's browser (iexplore.exe) is the stand-in of stubs/programs.
-            string bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/programs"));
-            if (!Environment.GetEnvironmentVariable("PATH").StartsWith(bin))
-                Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
-            foreach (string name in new string[] { "dialogs", "browser", "meetings" })
-                File.Delete(Path.Combine(Device.Folder, name));
-            foreach (string folder in new string[] { "Calendar", "Tasks" })
-            {
-                string path = Path.Combine(Device.Folder, "pim.vol", folder);
-                if (Directory.Exists(path))
-                    foreach (string file in Directory.GetFiles(path))
-                        File.Delete(file);
-            }
-        }
-
         public void Dispose()
         {
             device.Dispose();
@@ -51,14 +34,6 @@ namespace SmsSync.Tests
             appointment.End = new DateTime(2024, 5, 1, 10, 30, 0);
             OutlookSession.Appointments.Items.Add(appointment);
             return appointment;
-        }
-
-        private static string Recorded(string name, int lines)
-        {
-            string path = Path.Combine(Device.Folder, name);
-            for (int i = 0; i < 50 && (!File.Exists(path) || File.ReadAllLines(path).Length < lines); i++)
-                System.Threading.Thread.Sleep(100);
-            return File.Exists(path) ? File.ReadAllText(path) : "";
         }
 
         [Fact]
@@ -163,7 +138,7 @@ namespace SmsSync.Tests
             Assert.Equal((RecipientType)2, opened.Recipients[1].Type);
             Assert.Equal((RecipientStatus)3, opened.Recipients[1].Status);
             Assert.Equal(MeetingStatus.MeetingCanceled, opened.MeetingStatus);
-            string mail = Recorded("meetings", 1);
+            string mail = Device.Recorded("meetings", 1);
             Assert.StartsWith("To: \"Ann Lee\" <ann@example.org>, \"\" <bob@example.org>\nSubject: Planning\n", mail);
             Assert.Contains("METHOD:REQUEST\n", mail);
             Assert.Contains("LOCATION:Room 4\nDTSTART:20240501T090000\n", mail);
@@ -237,7 +212,7 @@ namespace SmsSync.Tests
 
             appointment.FindOnMap();
 
-            Assert.Contains("5%20Oak%20Rd%2C%20Town", Recorded("browser", 1));
+            Assert.Contains("5%20Oak%20Rd%2C%20Town", Device.Recorded("browser", 1));
         }
 
         [Fact]
@@ -263,7 +238,7 @@ namespace SmsSync.Tests
             Assert.Equal(902, left.ItemId.poomId);
             Assert.Equal("Pay rent", left.Properties[AppointmentProperty.Subject]);
             Assert.Equal(true, left.Properties[TaskProperty.Complete]);
-            Assert.Equal("display task 902\nedit task 902\n", Recorded("dialogs", 2));
+            Assert.Equal("display task 902\nedit task 902\n", Device.Recorded("dialogs", 2));
         }
 
         private void ItemAdded(object sender, PimItemEventArgs e)

@@ -11,20 +11,6 @@ namespace SmsSync.Tests
     {
         private readonly Device device = new Device();
 
-        public ContactTests()
-        {
-            // The device's programs (poutlook.exe, iexplore.exe) are the stand-ins of stubs/programs.
-            string bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/programs"));
-            if (!Environment.GetEnvironmentVariable("PATH").StartsWith(bin))
-                Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
-            foreach (string name in new string[] { "dialogs", "infrared", "poutlook", "browser" })
-                File.Delete(Path.Combine(Device.Folder, name));
-            string contacts = Path.Combine(Device.Folder, "pim.vol", "Contacts");
-            if (Directory.Exists(contacts))
-                foreach (string file in Directory.GetFiles(contacts))
-                    File.Delete(file);
-        }
-
         public void Dispose()
         {
             device.Dispose();
@@ -45,15 +31,6 @@ namespace SmsSync.Tests
             contact.LastName = last;
             OutlookSession.Contacts.Items.Add(contact);
             return contact;
-        }
-
-        /// <summary>What the stand-ins recorded in a device file, once it has the given lines.</summary>
-        private static string Recorded(string name, int lines)
-        {
-            string path = Path.Combine(Device.Folder, name);
-            for (int i = 0; i < 50 && (!File.Exists(path) || File.ReadAllLines(path).Length < lines); i++)
-                System.Threading.Thread.Sleep(100);
-            return File.Exists(path) ? File.ReadAllText(path) : "";
         }
 
         [Fact]
@@ -222,7 +199,7 @@ namespace SmsSync.Tests
             work.FindOnMap();
             home.FindOnMap();
 
-            string recorded = Recorded("browser", 2);
+            string recorded = Device.Recorded("browser", 2);
             Assert.Equal(2, recorded.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Length);
             Assert.Contains("1%20Main%20St%2C%20Town", recorded);
             Assert.DoesNotContain("2%20Side%20St", recorded);
@@ -240,9 +217,9 @@ namespace SmsSync.Tests
             contact.Beam();
             PimApplication.DisplayContacts();
 
-            Assert.Equal("display contact " + oid + "\nedit contact " + oid + "\n", Recorded("dialogs", 2));
-            Assert.StartsWith("beam contact " + oid + "\n0082001F Kim\n", Recorded("infrared", 1));
-            Assert.Equal("contacts\n", Recorded("poutlook", 1));
+            Assert.Equal("display contact " + oid + "\nedit contact " + oid + "\n", Device.Recorded("dialogs", 2));
+            Assert.StartsWith("beam contact " + oid + "\n0082001F Kim\n", Device.Recorded("infrared", 1));
+            Assert.Equal("contacts\n", Device.Recorded("poutlook", 1));
         }
     }
 }

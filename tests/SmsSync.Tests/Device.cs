@@ -21,6 +21,9 @@ namespace SmsSync.Tests
             // The device runs the program: its GetModuleFileName names SmsSync2.exe, whose
             // SmsSync2.exe.config the library's ConfigurationManager reads.
             Environment.SetEnvironmentVariable("SMSSYNC_PROGRAM", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SmsSync2.exe"));
+            // The device's programs (poutlook.exe, iexplore.exe) are the stand-ins of stubs/programs.
+            string programs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/programs"));
+            Environment.SetEnvironmentVariable("PATH", programs + ":" + Environment.GetEnvironmentVariable("PATH"));
         }
 
         internal Device()
@@ -39,8 +42,22 @@ namespace SmsSync.Tests
         {
             foreach (string file in Directory.GetFiles(Folder, "*.msg", SearchOption.AllDirectories))
                 File.Delete(file);
-            File.Delete(Path.Combine(Folder, "outgoing-sms"));
-            File.Delete(Path.Combine(Folder, "outgoing-email"));
+            foreach (string file in Directory.GetFiles(Folder, "*.item", SearchOption.AllDirectories))
+                File.Delete(file);
+            foreach (string name in new string[] { "outgoing-sms", "outgoing-email", "dialogs", "infrared", "poutlook", "browser", "meetings" })
+                File.Delete(Path.Combine(Folder, name));
+        }
+
+        /// <summary>
+        /// What the stand-ins recorded in a device file, once it has the given lines: the device's
+        /// programs record on their own time.
+        /// </summary>
+        internal static string Recorded(string name, int lines)
+        {
+            string path = Path.Combine(Folder, name);
+            for (int i = 0; i < 50 && (!File.Exists(path) || File.ReadAllLines(path).Length < lines); i++)
+                System.Threading.Thread.Sleep(100);
+            return File.Exists(path) ? File.ReadAllText(path) : "";
         }
 
         /// <summary>Puts a message file on the device the way the README tells a user to.</summary>
