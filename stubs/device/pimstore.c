@@ -24,8 +24,8 @@
  * 7000001F, address 7001001F, type 70020013 and status 70030013, each id plus 4 * i.
  * A folder's settings (its notifications, 10010013) last while the program runs. With the Local
  * bit (2) set, saving a new item, saving a changed one and deleting one post 0x8100, 0x8102 and
- * 0x8101 (item oid, folder 9, 10 or 13) to the window given to Logon, through the poster that the
- * Microsoft.WindowsCE.Forms stand-in registers (PimSetPoster).
+ * 0x8101 (item oid, folder 9, 10 or 13) to the window that each logged-on session gave to Logon,
+ * through the poster that the Microsoft.WindowsCE.Forms stand-in registers (PimSetPoster).
  *
  * The device's own UI is recorded: dialogs (Display, Edit) as lines "display|edit <type> <oid>"
  * in $SMSSYNC_DEVICE/dialogs; items beamed (AddItemToInfraredFolder, SendToInfrared) in
@@ -396,9 +396,9 @@ static obj *child(obj *o, int kind, size_t at)
 	return c;
 }
 
-/* Posts an item change to the Logon window when the folder asks for local changes. */
+/* Posts an item change to each session's Logon window when the folder asks for local changes. */
 static void (*poster)(uintptr_t hwnd, int32_t msg, uintptr_t wparam, uintptr_t lparam);
-static uintptr_t logon_window;
+static struct { obj *app; uintptr_t hwnd; } sessions[16];
 
 void PimSetPoster(void *f)
 {
@@ -409,8 +409,9 @@ static void notify(int itemtype, int msg, int oid)
 {
 	static const int folder_type[] = { 0, 9, 10, 13 };
 	prop *p = pl_find(&folder_props[itemtype], TAG_NOTIFICATION);
-	if (poster && logon_window && p && (p->u & 2))
-		poster(logon_window, msg, oid, folder_type[itemtype]);
+	for (int i = 0; i < 16; i++)
+		if (poster && sessions[i].hwnd && p && (p->u & 2))
+			poster(sessions[i].hwnd, msg, oid, folder_type[itemtype]);
 }
 
 static obj *load_item(int itemtype, int oid)
@@ -1005,16 +1006,23 @@ static HRESULT GetItemFromOid(obj *app, int32_t oid, uint8_t *v)
 	return S_OK;
 }
 
-static HRESULT Logon(obj *app, uintptr_t hwnd)
+/* The session's window gets no more notifications; the other sessions' windows still do. */
+static HRESULT Logoff(obj *app)
 {
-	logon_window = hwnd;
+	for (int i = 0; i < 16; i++)
+		if (sessions[i].app == app)
+			sessions[i].app = NULL, sessions[i].hwnd = 0;
 	return S_OK;
 }
 
-/* The session's window gets no more notifications. */
-static HRESULT Logoff(obj *app)
+static HRESULT Logon(obj *app, uintptr_t hwnd)
 {
-	logon_window = 0;
+	int i = 0;
+	Logoff(app);
+	while (i < 15 && sessions[i].app)
+		i++;
+	sessions[i].app = app;
+	sessions[i].hwnd = hwnd;
 	return S_OK;
 }
 
