@@ -12,7 +12,6 @@
 #define E_FAIL ((HRESULT)0x80004005)
 #define E_INVALIDARG ((HRESULT)0x80070057)
 #define CEDB_SEEK_BEGINNING 2
-#define CEDB_SEEK_CURRENT 8
 #define CEDB_SEEK_END 4
 #define MAX_LOGS 16
 
@@ -76,8 +75,7 @@ HRESULT PhoneSeekCallLog(int32_t h, uint32_t seek, int32_t iRecord, int32_t *piR
 	struct call_log *log = get_log(h);
 	if (log == NULL)
 		return E_INVALIDARG;
-	int to = seek == CEDB_SEEK_BEGINNING ? iRecord : seek == CEDB_SEEK_CURRENT ? log->cursor + iRecord
-		: seek == CEDB_SEEK_END ? log->count - 1 - iRecord : -1;
+	int to = seek == CEDB_SEEK_BEGINNING ? iRecord : seek == CEDB_SEEK_END ? log->count - 1 - iRecord : -1;
 	HRESULT res = E_FAIL;
 	if (to >= 0 && to < log->count) {
 		log->cursor = to;

@@ -5,9 +5,7 @@ namespace SmsSyncLib.Data.WindowsCE
     /// </summary>
     internal enum CEDB_SEEK
     {
-        CEOID = 0x00000001,
         BEGINNING = 0x00000002,
-        END = 0x00000004,
-        CURRENT = 0x00000008
+        END = 0x00000004
     }
 }
