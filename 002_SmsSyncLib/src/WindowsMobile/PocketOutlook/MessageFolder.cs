@@ -21,20 +21,28 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 		/// Opens the folder with this entry id in the account's store.
 		/// </summary>
 		internal MessageFolder(Account account, byte[] entryid)
+			: this(account, Open(account, entryid))
 		{
-			this.account = account;
-			int objectType;
-			IntPtr unknown;
-			// MAPI_BEST_ACCESS, so messages can be created in and moved out of the folder.
-			((IMsgStore)account.messageStore).OpenEntry(entryid.Length, entryid, 0, 0x10, out objectType, out unknown);
-			this.folder = (IMAPIFolder)Marshal.GetObjectForIUnknown(unknown);
-			Marshal.Release(unknown);
 		}
 
 		internal MessageFolder(Account account, IMAPIFolder folder)
 		{
 			this.account = account;
 			this.folder = folder;
+		}
+
+		/// <summary>
+		/// Opens the folder with this entry id in the account's store.
+		/// </summary>
+		internal static IMAPIFolder Open(Account account, byte[] entryid)
+		{
+			int objectType;
+			IntPtr unknown;
+			// MAPI_BEST_ACCESS, so messages can be created in and moved out of the folder.
+			((IMsgStore)account.messageStore).OpenEntry(entryid.Length, entryid, 0, 0x10, out objectType, out unknown);
+			IMAPIFolder folder = (IMAPIFolder)Marshal.GetObjectForIUnknown(unknown);
+			Marshal.Release(unknown);
+			return folder;
 		}
 
 		#endregion

@@ -26,12 +26,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 		internal MessageFolderCollection(Account account)
 		{
 			this.account = account;
-			byte[] entryid = (byte[])account.Properties[InternalProperty.IpmSubtreeEntryID];
-			int objectType;
-			IntPtr unknown;
-			((IMsgStore)account.messageStore).OpenEntry(entryid.Length, entryid, 0, 0x10, out objectType, out unknown);
-			this.folder = (IMAPIFolder)Marshal.GetObjectForIUnknown(unknown);
-			Marshal.Release(unknown);
+			this.folder = MessageFolder.Open(account, (byte[])account.Properties[InternalProperty.IpmSubtreeEntryID]);
 		}
 
 		internal MessageFolderCollection(Account account, MessageFolder parentFolder)
