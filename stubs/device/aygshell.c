@@ -11,25 +11,14 @@
 #define E_FAIL ((HRESULT)0x80004005)
 #define CFGFLAG_PROCESS 1
 
-static int append_line(const char *name, const char *text)
-{
-	char path[2048];
-	FILE *f = fopen(device_path(path, sizeof path, name), "a");
-	if (f == NULL)
-		return 0;
-	fprintf(f, "%s\n", text);
-	fclose(f);
-	return 1;
-}
-
 HRESULT ActiveSyncStart(void)
 {
-	return append_line("activesync", "start") ? 0 : E_FAIL;
+	return device_append_line("activesync", "start") ? 0 : E_FAIL;
 }
 
 HRESULT ActiveSyncStop(void)
 {
-	return append_line("activesync", "stop") ? 0 : E_FAIL;
+	return device_append_line("activesync", "stop") ? 0 : E_FAIL;
 }
 
 #define EWX_REBOOT 2
@@ -39,7 +28,7 @@ int32_t ExitWindowsEx(uint32_t uFlags, uint32_t dwReserved)
 {
 	if (uFlags != EWX_REBOOT && uFlags != EWX_POWEROFF)
 		return 0;
-	return append_line("power", uFlags == EWX_REBOOT ? "reboot" : "poweroff");
+	return device_append_line("power", "%s", uFlags == EWX_REBOOT ? "reboot" : "poweroff");
 }
 
 /* Reads a device file's lines; returns their count. */

@@ -191,12 +191,7 @@ void *LocalFree(void *hMem)
  * decimal virtual key, scan code and flags (KEYEVENTF_KEYUP 2 for a release), one event a line. */
 void keybd_event(uint8_t bVk, uint8_t bScan, uint32_t dwFlags, uint32_t dwExtraInfo)
 {
-	char path[2048];
-	FILE *f = fopen(device_path(path, sizeof path, "key-events"), "a");
-	if (f != NULL) {
-		fprintf(f, "%u %u %u\n", bVk, bScan, dwFlags);
-		fclose(f);
-	}
+	device_append_line("key-events", "%u %u %u", bVk, bScan, dwFlags);
 }
 
 #define SPI_GETPLATFORMVERSION 224

@@ -3,6 +3,7 @@
  * (default $HOME/.smssync-device). */
 #ifndef DEVICE_H
 #define DEVICE_H
+#include <stdarg.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -25,6 +26,23 @@ static inline const char *device_path(char *path, size_t size, const char *name)
 	mkdir(dir, 0755);
 	snprintf(path, size, "%s/%s", dir, name);
 	return path;
+}
+
+/* Appends a line, formatted as printf formats it, to the device file name; 0 when it can't be
+ * opened. */
+static inline int device_append_line(const char *name, const char *format, ...)
+{
+	char path[2048];
+	va_list args;
+	FILE *f = fopen(device_path(path, sizeof path, name), "a");
+	if (f == NULL)
+		return 0;
+	va_start(args, format);
+	vfprintf(f, format, args);
+	va_end(args);
+	fputc('\n', f);
+	fclose(f);
+	return 1;
 }
 
 static inline size_t wlen16(const WCHAR16 *s)

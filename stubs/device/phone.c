@@ -129,11 +129,5 @@ HRESULT PhoneGetCallLogEntry(int32_t h, uint8_t *entry)
 
 HRESULT PhoneShowCallLog(int32_t filter)
 {
-	char path[2048];
-	FILE *f = fopen(device_path(path, sizeof path, "call-log-screen"), "a");
-	if (f == NULL)
-		return E_FAIL;
-	fprintf(f, "%d\n", filter);
-	fclose(f);
-	return 0;
+	return device_append_line("call-log-screen", "%d", filter) ? 0 : E_FAIL;
 }
