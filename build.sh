@@ -18,7 +18,8 @@ dotnet build -nologo -v q 001_SmsSync2/SmsSync2.csproj
 [ "$1" = "--no-test" ] && exit 0
 export LD_LIBRARY_PATH="$PWD/stubs/device/lib${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}" MONO_IOMAP=all
 log="${SMSSYNC_TEST_LOG:-$(mktemp)}"
-timeout 1200 xvfb-run -a dotnet test tests/SmsSync.Tests/SmsSync.Tests.csproj --logger "console;verbosity=normal" 2>&1 | tee "$log"
+# -noreset: a display that resets when its last client leaves drops the next one that connects.
+timeout 1200 xvfb-run -a -s -noreset dotnet test tests/SmsSync.Tests/SmsSync.Tests.csproj --logger "console;verbosity=normal" 2>&1 | tee "$log"
 status=${PIPESTATUS[0]}
 grep -E "^\s*(Passed|Failed|Total tests|Skipped):?" "$log" | tail -4 >&2 || true
 exit $status

@@ -11,5 +11,5 @@ python3 stubs/server/server.py 8767 "${SMSSYNC_SERVER_DATA:-$PWD/stubs/server/da
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
 run=""
-[ -z "$DISPLAY" ] && run="xvfb-run -a"
+[ -z "$DISPLAY" ] && run="xvfb-run -a -s -noreset"
 $run mono 001_SmsSync2/bin/Debug/net48/SmsSync2.exe
