@@ -229,7 +229,7 @@ static int parse_value(char *line, prop *p)
 		break;
 	}
 	case 0x41: case 0x64:
-		*p = mkbytes(tag, "", strlen(val) / 2);
+		*p = (prop){ tag, 0, 0, calloc(1, strlen(val) / 2 + 2) };
 		p->cb = device_parse_hex(val, p->p);
 		break;
 	case 0x40:
