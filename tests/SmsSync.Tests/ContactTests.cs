@@ -130,6 +130,7 @@ namespace SmsSync.Tests
             Assert.Equal(true, opened.Properties["Flag"]);
             Assert.Equal(when, opened.Properties["When"]);
             Assert.Equal(new byte[] { 1, 2, 3 }, opened.Properties["Data"]);
+            Assert.False(opened.Properties.Contains("Nope"));
         }
 
         [Fact]
@@ -182,6 +183,7 @@ namespace SmsSync.Tests
             Assert.Contains("N:Ro;Hal", card);
             Assert.Contains("ORG:Acme;", card);
             Assert.Contains("TEL;HOME;VOICE:+15550004", card);
+            Assert.DoesNotContain("TITLE:", card);
         }
 
         [Fact]

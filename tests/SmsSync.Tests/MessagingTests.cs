@@ -125,6 +125,7 @@ namespace SmsSync.Tests
                 Names(new MessageFolder[] { Work.Inbox, Work.Outbox, Work.SentItems, Work.Drafts, Work.DeletedItems }));
 
             Work.Folders.AddNew("Projects");
+            Assert.Null(Work.Folders.AddNew("Inbox"));
             Assert.Equal(new string[] { "Deleted Items", "Drafts", "Inbox", "Outbox", "Projects", "Sent Items" },
                 Names(Work.Folders));
             Assert.Equal("Projects", Work.Folders[4].Name);

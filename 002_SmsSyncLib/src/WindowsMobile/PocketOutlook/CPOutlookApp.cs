@@ -28,8 +28,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 		extern void IPOutlookApp.get_VisitingCity();
 		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		extern void IPOutlookApp.GetDefaultFolder(FolderType olFolder, out IFolder ppIFolder);
-		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		extern Int32 IPOutlookApp.GetIDsFromNames(Int32 cPropNames, String rgszPropNames, Int32 ulFlags, out Int32 rgPropIDs);
+		[MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
+		extern Int32 IPOutlookApp.GetIDsFromNames(Int32 cPropNames, [MarshalAs(UnmanagedType.LPWStr)] String rgszPropNames, Int32 ulFlags, out Int32 rgPropIDs);
 		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		extern void IPOutlookApp.GetItemFromOid(Int32 oid, out Object ppPOutlookItem);
 		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]

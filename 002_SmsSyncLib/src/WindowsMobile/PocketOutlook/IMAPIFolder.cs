@@ -36,7 +36,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 		void CreateMessage(nint lpInterface, int ulFlags, out IMessage lppMessage);
 		void CopyMessages(IntPtr lpMsgList, nint lpInterface, IMAPIFolder lpDestFolder, nint ulUIParam, nint lpProgress, int ulFlags);
 		void DeleteMessages(IntPtr lpMsgList, nint ulUIParam, nint lpProgress, int ulFlags);
-		void CreateFolder(int ulFolderType, [MarshalAs(UnmanagedType.LPWStr)] string lpszFolderName, [MarshalAs(UnmanagedType.LPWStr)] string lpszFolderComment, nint lpInterface, uint ulFlags, out IMAPIFolder lppFolder);
+		[PreserveSig]
+		int CreateFolder(int ulFolderType, [MarshalAs(UnmanagedType.LPWStr)] string lpszFolderName, [MarshalAs(UnmanagedType.LPWStr)] string lpszFolderComment, nint lpInterface, uint ulFlags, out IMAPIFolder lppFolder);
 		void CopyFolder(int cbEntryID, [MarshalAs(UnmanagedType.LPArray)] byte[] lpEntryID, nint lpInterface, IMAPIFolder lpDestFolder, [MarshalAs(UnmanagedType.LPWStr)] string lpszNewFolderName, nint ulUIParam, nint lpProgress, int ulFlags);
 		void DeleteFolder(int cbEntryID, [MarshalAs(UnmanagedType.LPArray)] byte[] lpEntryID, nint ulUIParam, nint lpProgress, int ulFlags);
 	}	// interface

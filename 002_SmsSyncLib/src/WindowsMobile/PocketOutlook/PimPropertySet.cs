@@ -140,8 +140,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             else throw new ArgumentException("Error in type: " + type + ". This type is not supported");
         }
         /// <summary>
-        /// Default value returned when the item holds no value, or holds an array value. Blob and
-        /// Stream give null.
+        /// Default value returned when the item holds no value. Blob and Stream give null.
         /// </summary>
         private object ReturnEmpty(PropertyType propertyType)
         {
@@ -196,8 +195,9 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                     parent.GetProps(new int[] { intProp }, 1, 1, ref ppPropVals, ref dwCount, NativeMethods.GetProcessHeap());
                     if (ppPropVals != IntPtr.Zero)
                     {
-                        // We cant handle variant array types yet.
-                        if (Marshal.ReadInt16(ppPropVals,6) == 0x100)
+                        // The store marks a property the item does not hold with
+                        // CEDB_PROPNOTFOUND (0x400) in wFlags.
+                        if ((Marshal.ReadInt16(ppPropVals,6) & 0x400) != 0)
                             return (this.ReturnEmpty(type));
                         PimPropertySet.PropertyType type2 = (PimPropertySet.PropertyType)(intProp & 0xFFFF);
                         // The value starts 8 bytes into the returned structure, after the header
