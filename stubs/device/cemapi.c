@@ -14,6 +14,7 @@
  *   <store>/<Folder>/<id>.msg   a message; <id> names it uniquely across the store's folders (new
  *                               messages get the next free number) and gives its entry id, which
  *                               therefore stays the same when the message moves to another folder
+ *                               of its store; moved into another store, it takes a free number there
  *   outgoing-email              SubmitMessage's record of each e-mail sent: "account <name>",
  *                               "id <id>", then the message's lines; an empty line ends it. The
  *                               message itself moves to its store's Sent Items.
@@ -982,15 +983,21 @@ static HRESULT GetHierarchyTable(obj *f, ULONG flags, obj **out)
 	return S_OK;
 }
 
-/* The new message gets its id now and exists in the folder once SaveChanges is called. */
-static HRESULT CreateMessage(obj *f, const void *iid, ULONG flags, obj **out)
+/* A number free in the store of folder rel: above its messages' and those handed out before. */
+static uint64_t next_id(const char *rel)
 {
 	static uint64_t last;
 	char root[1024];
-	uint64_t m = max_id(store_root(root, f->name));
+	uint64_t m = max_id(store_root(root, rel));
 	last = m > last ? m : last;
+	return ++last;
+}
+
+/* The new message gets its id now and exists in the folder once SaveChanges is called. */
+static HRESULT CreateMessage(obj *f, const void *iid, ULONG flags, obj **out)
+{
 	obj *msg = new_obj(K_MESSAGE);
-	snprintf(msg->name, sizeof msg->name, "%llu", (unsigned long long)++last);
+	snprintf(msg->name, sizeof msg->name, "%llu", (unsigned long long)next_id(f->name));
 	strcpy(msg->home, f->name);
 	*out = msg;
 	return S_OK;
@@ -1012,17 +1019,21 @@ static int locate(const SBinary *b, char *rel, char *file)
 	return find_msg(root, id, rel);
 }
 
-/* Moves messages into dest, keeping their ids (the library always passes MESSAGE_MOVE). */
+/* Moves messages into dest (the library always passes MESSAGE_MOVE), keeping their ids within a
+ * store; a message moved into another store takes a number free there. */
 static HRESULT CopyMessages(obj *f, const ENTRYLIST *l, const void *iid, obj *dest, uintptr_t ui, void *progress, ULONG flags)
 {
-	char rel[1024], from[4096], to[4096], file[1100];
+	char rel[1024], from[4096], to[4096], file[1100], moved[1100], root[1024], dest_root[1024];
 	ULONG failed = 0;
 	for (ULONG i = 0; i < l->n; i++) {
 		if (!locate(&l->bins[i], rel, file)) {
 			failed++;
 			continue;
 		}
-		failed += rename(fpath(from, rel, file), fpath(to, dest->name, file)) != 0;
+		strcpy(moved, file);
+		if (strcmp(store_root(root, rel), store_root(dest_root, dest->name)))
+			snprintf(moved, sizeof moved, "%llu.msg", (unsigned long long)next_id(dest->name));
+		failed += rename(fpath(from, rel, file), fpath(to, dest->name, moved)) != 0;
 	}
 	return outcome(failed, l->n);
 }

@@ -251,32 +251,36 @@ int32_t SystemParametersInfo(uint32_t uiAction, uint32_t uiParam, void *pvParam,
 
 #define ROL(x, n) (((x) << (n)) | ((x) >> (32 - (n))))
 
-/* SHA-1 of n bytes (n < 56), one block, into 20 bytes. */
+/* SHA-1 of n bytes into 20 bytes. */
 static void sha1(const uint8_t *data, size_t n, uint8_t *out)
 {
 	uint32_t h[5] = { 0x67452301, 0xEFCDAB89, 0x98BADCFE, 0x10325476, 0xC3D2E1F0 }, w[80], a, b, c, d, e, f, k, t;
-	uint8_t block[64] = { 0 };
-	memcpy(block, data, n);
-	block[n] = 0x80;
-	block[62] = (uint8_t)(n * 8 >> 8);
-	block[63] = (uint8_t)(n * 8);
-	for (int i = 0; i < 80; i++)
-		w[i] = i < 16 ? (uint32_t)block[4 * i] << 24 | block[4 * i + 1] << 16 | block[4 * i + 2] << 8 | block[4 * i + 3]
-			: ROL(w[i - 3] ^ w[i - 8] ^ w[i - 14] ^ w[i - 16], 1);
-	a = h[0], b = h[1], c = h[2], d = h[3], e = h[4];
-	for (int i = 0; i < 80; i++) {
-		if (i < 20)
-			f = (b & c) | (~b & d), k = 0x5A827999;
-		else if (i < 40)
-			f = b ^ c ^ d, k = 0x6ED9EBA1;
-		else if (i < 60)
-			f = (b & c) | (b & d) | (c & d), k = 0x8F1BBCDC;
-		else
-			f = b ^ c ^ d, k = 0xCA62C1D6;
-		t = ROL(a, 5) + f + e + k + w[i];
-		e = d, d = c, c = ROL(b, 30), b = a, a = t;
+	size_t size = (n + 8) / 64 * 64 + 64;
+	uint8_t *msg = calloc(1, size), *block;
+	memcpy(msg, data, n);
+	msg[n] = 0x80;
+	for (int i = 0; i < 8; i++)
+		msg[size - 1 - i] = (uint8_t)((uint64_t)n * 8 >> 8 * i);
+	for (block = msg; block < msg + size; block += 64) {
+		for (int i = 0; i < 80; i++)
+			w[i] = i < 16 ? (uint32_t)block[4 * i] << 24 | block[4 * i + 1] << 16 | block[4 * i + 2] << 8 | block[4 * i + 3]
+				: ROL(w[i - 3] ^ w[i - 8] ^ w[i - 14] ^ w[i - 16], 1);
+		a = h[0], b = h[1], c = h[2], d = h[3], e = h[4];
+		for (int i = 0; i < 80; i++) {
+			if (i < 20)
+				f = (b & c) | (~b & d), k = 0x5A827999;
+			else if (i < 40)
+				f = b ^ c ^ d, k = 0x6ED9EBA1;
+			else if (i < 60)
+				f = (b & c) | (b & d) | (c & d), k = 0x8F1BBCDC;
+			else
+				f = b ^ c ^ d, k = 0xCA62C1D6;
+			t = ROL(a, 5) + f + e + k + w[i];
+			e = d, d = c, c = ROL(b, 30), b = a, a = t;
+		}
+		h[0] += a, h[1] += b, h[2] += c, h[3] += d, h[4] += e;
 	}
-	h[0] += a, h[1] += b, h[2] += c, h[3] += d, h[4] += e;
+	free(msg);
 	for (int i = 0; i < 20; i++)
 		out[i] = (uint8_t)(h[i / 4] >> (24 - 8 * (i % 4)));
 }
@@ -285,14 +289,14 @@ static void sha1(const uint8_t *data, size_t n, uint8_t *out)
 #define E_INSUFFICIENT_BUFFER ((int32_t)0x8007007A)
 
 /* The SHA-1 hash of the device's own identity (16 bytes, kept in the device file "device-id" and
- * made at random on first use) followed by the application data (up to 39 bytes here). */
+ * made at random on first use) followed by the application data (8 bytes or more). */
 int32_t GetDeviceUniqueID(const uint8_t *pbApplicationData, uint32_t cbApplicationData, uint32_t dwDeviceIDVersion,
 	uint8_t *pbDeviceIDOutput, uint32_t *pcbDeviceIDOutput)
 {
 	char path[2048];
-	uint8_t data[55];
+	uint8_t data[16];
 	size_t n = 0;
-	if (cbApplicationData < 8 || cbApplicationData > sizeof data - 16 || dwDeviceIDVersion != 1)
+	if (cbApplicationData < 8 || dwDeviceIDVersion != 1)
 		return E_INVALIDARG;
 	FILE *f = fopen(device_path(path, sizeof path, "device-id"), "rb");
 	if (f != NULL) {
@@ -316,8 +320,11 @@ int32_t GetDeviceUniqueID(const uint8_t *pbApplicationData, uint32_t cbApplicati
 		*pcbDeviceIDOutput = 20;
 		return E_INSUFFICIENT_BUFFER;
 	}
-	memcpy(data + 16, pbApplicationData, cbApplicationData);
-	sha1(data, 16 + cbApplicationData, pbDeviceIDOutput);
+	uint8_t *all = malloc(16 + cbApplicationData);
+	memcpy(all, data, 16);
+	memcpy(all + 16, pbApplicationData, cbApplicationData);
+	sha1(all, 16 + cbApplicationData, pbDeviceIDOutput);
+	free(all);
 	*pcbDeviceIDOutput = 20;
 	return 0;
 }

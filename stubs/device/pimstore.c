@@ -9,8 +9,9 @@
  *
  * State: plain files under the device folder ($SMSSYNC_DEVICE), in the volume pim.vol:
  *   pim.vol/Contacts/<oid>.item   a contact; <oid> (a number unique across the folders) is its
- *   pim.vol/Calendar/<oid>.item   ItemId; new items get the next free number when first saved
- *   pim.vol/Tasks/<oid>.item
+ *   pim.vol/Calendar/<oid>.item   ItemId; a new item gets, when first saved, the number after
+ *   pim.vol/Tasks/<oid>.item      the highest held or ever given, so no oid is given twice
+ *   pim.vol/last-oid              the last oid given
  *   pim.vol/names                 named properties (GetIDsFromNames): "<tag> <name>" a line
  * An item file is UTF-8 text, one property a line, "<tag> <value>", as in cemapi.c: <tag> is the
  * property id of pimstore.h as 8 hex digits (the library's ContactProperty gives them), e.g.
@@ -20,7 +21,8 @@
  * 0064 hex bytes; 0005 a number; other types integers.
  * Each item keeps one property store keyed by tag: the dedicated accessors (get_FirstName ...) and
  * IItem::GetProps/SetProps read and write the same values. An appointment keeps its recurrence
- * there (the Recurring* tags, 10300013 ...) and its attendees: attendee i (from 0) as name
+ * there (the Recurring* tags, 10300013 ...; of Occurrences and PatternEndDate the one set last is
+ * kept and the other worked out from the pattern) and its attendees: attendee i (from 0) as name
  * 7000001F, address 7001001F, type 70020013 and status 70030013, each id plus 4 * i.
  * A folder's settings (its notifications, 10010013) last while the program runs. With the Local
  * bit (2) set, saving a new item, saving a changed one and deleting one post 0x8100, 0x8102 and
@@ -31,7 +33,9 @@
  * in $SMSSYNC_DEVICE/dialogs; items beamed (AddItemToInfraredFolder, SendToInfrared) in
  * $SMSSYNC_DEVICE/infrared, each as "beam <type> <oid>" followed by its item file's lines. Meeting
  * requests and cancellations (Send, Cancel) are appended to $SMSSYNC_DEVICE/meetings as the
- * outgoing mail carries them: a To: line of the attendees, the subject, and the iCalendar text.
+ * outgoing mail carries them: a To: line of the attendees, the subject, and the iCalendar text;
+ * a cancelled meeting leaves the calendar. A contact saved without File As is filed under its
+ * names, "Last, First" or the one that is set.
  *
  * Accessors: a table of rows (interface, slot, tag, kind) says what each accessor slot reads or
  * writes; slot_fn[n] is a generated function for vtable slot n that looks its row up, and fill()
@@ -57,12 +61,16 @@ typedef uint32_t ULONG;
 #define CEDB_PROPDELETE 0x0800
 #define PIM_CREATE 0x10000
 #define TAG_CATEGORIES 0x101D001F
+#define TAG_FILE_AS 0x0080001F
 #define TAG_NOTIFICATION 0x10010013  /* a folder's: which changes it posts */
 #define TAG_START 0x10420040
 #define TAG_END 0x10430040
 #define TAG_MEETING 0x00500013       /* meeting status */
 #define TAG_RECURRING 0x0022000B     /* IsRecurring; the pattern is 1030xxxx-103Cxxxx */
 #define TAG_RECTYPE 0x10300013
+#define TAG_PATTERN_START 0x10310040
+#define TAG_PATTERN_END 0x10320040
+#define TAG_OCCURRENCES 0x10360013
 #define TAG_ATTENDEE 0x7000001F      /* attendee 0's name; its address, type, status follow */
 #define FT_MINUTE 600000000LL
 #define NO_DATE 949998.0             /* DATE of 1 January 4501, the store's "no date" */
@@ -426,21 +434,50 @@ static obj *load_item(int itemtype, int oid)
 	return o;
 }
 
+/* "Last, First", or the one of them that is set, as the File As of a contact that has none. */
+static void file_as(plist *l)
+{
+	prop *as = pl_find(l, TAG_FILE_AS), *first = pl_find(l, 0x0082001F), *last = pl_find(l, 0x0084001F);
+	size_t nf = first ? first->cb / 2 : 0, nl = last ? last->cb / 2 : 0;
+	if ((as && as->cb) || !(nf + nl))
+		return;
+	WCHAR16 *w = calloc(nf + nl + 3, 2);
+	if (nl)
+		memcpy(w, last->p, 2 * nl);
+	if (nl && nf)
+		w[nl++] = ',', w[nl++] = ' ';
+	if (nf)
+		memcpy(w + nl, first->p, 2 * nf);
+	pl_put(l, (prop){ TAG_FILE_AS, 2 * (nl + nf), 0, (uint8_t *)w });
+}
 
-/* Writes the item's file; a new item first gets the next free oid. */
+/* Writes the item's file; a new item first gets the next oid. A contact without File As is filed
+ * under its names. */
 static HRESULT Save(obj *o)
 {
 	char path[4096], tmp[4096], file[32];
 	int created = !o->oid;
 	make_dirs();
-	if (created) {  /* the number after the highest oid of all folders */
+	if (o->type == 2)
+		file_as(&o->props);
+	if (created) {  /* the number after the highest oid ever given (pim.vol/last-oid) or held */
 		int top = 0;
+		FILE *last = fopen(vol_path(path, NULL, "last-oid"), "r");
+		if (last && fscanf(last, "%d", &top) != 1)
+			top = 0;
+		if (last)
+			fclose(last);
 		for (int t = 1; t <= 3; t++) {
 			int *v, n = list_oids(t, &v);
 			top = n && v[n - 1] > top ? v[n - 1] : top;
 			free(v);
 		}
 		o->oid = top + 1;
+		last = fopen(path, "w");
+		if (last) {
+			fprintf(last, "%d\n", o->oid);
+			fclose(last);
+		}
 	}
 	snprintf(file, sizeof file, ".%d.tmp", o->oid);
 	FILE *f = fopen(vol_path(tmp, folder_dir(o->type), file), "w");
@@ -714,7 +751,7 @@ static const row rows[] = {
 	C(40, 0x00C2001F, S), /* BusinessAddressCity */ C(41, 0x00C3001F, S), /* BusinessAddressState */
 	C(42, 0x00C4001F, S), /* BusinessAddressPostalCode */
 	C(43, 0x00C5001F, S), /* BusinessAddressCountry */ C(44, 0x009F001F, S), /* RadioTelephoneNumber */
-	C(45, 0x0080001F, S), /* FileAs */ C(46, 0x101F001F, S), /* Body */
+	C(45, TAG_FILE_AS, S), /* FileAs */ C(46, 0x101F001F, S), /* Body */
 	C(47, 0x0089001F, S), /* YomiCompanyName */ C(48, 0x0087001F, S), /* YomiFirstName */
 	C(49, 0x0088001F, S), /* YomiLastName */
 	/* IAppointment: getters from slot 9, setters from 26 */
@@ -728,10 +765,10 @@ static const row rows[] = {
 	AP(24, 38, 0x00460013, I), /* ReminderMinutesBeforeStart */
 	AP(25, 39, 0x002A0013, I), /* ReminderOptions */
 	/* IRecurrencePattern: 13 getters from slot 7, then the setters in the same order */
-	RP(0, TAG_RECTYPE, I), RP(1, 0x10310040, D), /* PatternStartDate */
+	RP(0, TAG_RECTYPE, I), RP(1, TAG_PATTERN_START, D), /* PatternStartDate */
 	RP(2, 0x10330040, D), /* StartTime */ RP(3, 0x10340040, D), /* EndTime */
-	RP(4, 0x10320040, D), /* PatternEndDate */ RP(5, 0x1035000B, B), /* NoEndDate */
-	RP(6, 0x10360013, I), /* Occurrences */ RP(7, 0x10370013, I), /* Interval */
+	RP(4, TAG_PATTERN_END, D), RP(5, 0x1035000B, B), /* NoEndDate */
+	RP(6, TAG_OCCURRENCES, I), RP(7, 0x10370013, I), /* Interval */
 	RP(8, 0x10380013, I), /* DayOfWeekMask */ RP(9, 0x10390013, I), /* DayOfMonth */
 	RP(10, 0x103A0013, I), /* Instance */ RP(11, 0x103B0013, I), /* Duration */
 	RP(12, 0x103C0013, I), /* MonthOfYear */
@@ -741,6 +778,59 @@ static const row rows[] = {
 	{ I_RECIPIENT, 13, 0x70030013, PI }, { I_RECIPIENT, 14, 0x70020013, GI },
 	{ I_RECIPIENT, 15, 0x70030013, GI },
 };
+
+/* ---- Recurrence: the days a pattern falls on, from its start (PatternStartDate, else the
+ * appointment's Start); days count from 1 January 1601. ---- */
+static int pattern_value(plist *l, ULONG tag, int unset)
+{
+	prop *p = pl_find(l, tag);
+	return p && p->u ? (int32_t)p->u : unset;
+}
+
+static struct tm day_tm(int64_t day)
+{
+	time_t t = (time_t)(day - DEVICE_FT_UNIX / 86400) * 86400;
+	struct tm tm;
+	gmtime_r(&t, &tm);
+	return tm;
+}
+
+/* Whether the pattern of l, starting on day start, falls on day. Fields not set follow the start
+ * (its weekday, day of the month, month); Interval and Instance default to 1. */
+static int occurs(plist *l, int64_t start, int64_t day)
+{
+	static const int month_days[] = { 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
+	struct tm s = day_tm(start), d = day_tm(day);
+	int year = d.tm_year + 1900, interval = pattern_value(l, 0x10370013, 1), instance = pattern_value(l, 0x103A0013, 1);
+	int on_weekday = pattern_value(l, 0x10380013, 1 << s.tm_wday) >> d.tm_wday & 1;
+	int months = (d.tm_year - s.tm_year) * 12 + d.tm_mon - s.tm_mon, mday = pattern_value(l, 0x10390013, s.tm_mday);
+	int dim = month_days[d.tm_mon] + (d.tm_mon == 1 && year % 4 == 0 && (year % 100 || year % 400 == 0));
+	int on_mday = d.tm_mday == (mday < dim ? mday : dim), in_month = d.tm_mon + 1 == pattern_value(l, 0x103C0013, s.tm_mon + 1);
+	int nth = instance == 5 ? d.tm_mday + 7 > dim : (d.tm_mday - 1) / 7 + 1 == instance;
+	switch (pattern_value(l, TAG_RECTYPE, 0)) {
+	case 0: return (day - start) % interval == 0;
+	case 1: return on_weekday && (day - d.tm_wday - (start - s.tm_wday)) / 7 % interval == 0;
+	case 2: return on_mday && months % interval == 0;
+	case 3: return on_weekday && nth && months % interval == 0;
+	case 5: return on_mday && in_month;
+	case 6: return on_weekday && nth && in_month;
+	}
+	return 0;
+}
+
+/* Walks the pattern's days up to until, or until its n-th occurrence when n is given: gives the
+ * number of occurrences met and returns the last day walked. */
+static int64_t walk(plist *l, int64_t until, int32_t n, int32_t *count)
+{
+	prop *p = pl_find(l, TAG_PATTERN_START);
+	if (!p)
+		p = pl_find(l, TAG_START);
+	int64_t start = p ? (int64_t)p->u / FT_DAY : 0, day;
+	*count = 0;
+	for (day = start; day <= until && (!n || *count < n); day++)
+		*count += occurs(l, start, day);
+	return day - 1;
+}
 
 /* A BSTR: the length in the 4 bytes before the characters (Mono frees p - 4). */
 static WCHAR16 *bstr(const prop *p)
@@ -761,19 +851,34 @@ static HRESULT accessor(obj *o, int slot, uintptr_t a, double d)
 			continue;
 		ULONG tag = rows[i].tag + (o->kind == K_RECIPIENT ? (ULONG)o->at << 18 : 0);
 		plist *l = props(o);
-		prop *p = pl_find(l, tag), *end = pl_find(l, TAG_END);
+		prop *p = pl_find(l, tag), *end = pl_find(l, TAG_END), *occurrences = pl_find(l, TAG_OCCURRENCES);
+		prop *until = pl_find(l, TAG_PATTERN_END);
+		int32_t n;
 		switch (rows[i].kind) {
 		case GS: *(WCHAR16 **)a = bstr(p); break;
 		case PS: pl_put(l, mkstr(tag, (const WCHAR16 *)a)); break;
-		case GD: *(double *)a = p ? (double)(int64_t)p->u / FT_DAY - 109205.0 : NO_DATE; break;
-		case PD:  /* whole milliseconds, as a DATE holds them */
-			pl_put(l, (prop){ tag, 0, (uint64_t)((d + 109205.0) * 86400000.0 + 0.5) * 10000, NULL });
+		case GD:  /* a pattern's end after its Occurrences is the day of the last one */
+			if (tag == TAG_PATTERN_END && !p && occurrences)
+				*(double *)a = walk(l, (int64_t)(NO_DATE + 109205.0), occurrences->u, &n) - 109205.0;
+			else
+				*(double *)a = p ? (double)(int64_t)p->u / FT_DAY - 109205.0 : NO_DATE;
 			break;
-		case GI: *(int32_t *)a = p ? (int32_t)p->u : 0; break;
+		case PD:  /* whole milliseconds, as a DATE holds them; the end set replaces Occurrences */
+			pl_put(l, (prop){ tag, 0, (uint64_t)((d + 109205.0) * 86400000.0 + 0.5) * 10000, NULL });
+			if (tag == TAG_PATTERN_END)
+				pl_del(l, TAG_OCCURRENCES);
+			break;
+		case GI:  /* no pattern type is NoRecurrence; Occurrences after an end are counted to it */
+			if (tag == TAG_OCCURRENCES && !p && until)
+				walk(l, (int64_t)until->u / FT_DAY, 0, &n);
+			*(int32_t *)a = p ? (int32_t)p->u : tag == TAG_RECTYPE ? -1 : tag == TAG_OCCURRENCES && until ? n : 0;
+			break;
 		case PI:
 			pl_put(l, (prop){ tag, 0, (uint32_t)a, NULL });
 			if (tag == TAG_RECTYPE)
 				pl_put(l, (prop){ TAG_RECURRING, 0, 1, NULL });
+			if (tag == TAG_OCCURRENCES)
+				pl_del(l, TAG_PATTERN_END);
 			break;
 		case GB: *(int16_t *)a = p && p->u ? -1 : 0; break;
 		case PB: pl_put(l, (prop){ tag, 0, (int16_t)a != 0, NULL }); break;
@@ -897,7 +1002,8 @@ static HRESULT mail_meeting(obj *o, int status, const char *method)
 }
 
 static HRESULT Send(obj *o) { return mail_meeting(o, 1, "REQUEST"); }
-static HRESULT Cancel(obj *o) { return mail_meeting(o, 7, "CANCEL"); }
+/* The cancelled meeting leaves the calendar. */
+static HRESULT Cancel(obj *o) { return mail_meeting(o, 7, "CANCEL") ? E_FAIL : Delete(o); }
 
 /* ---- Folders and item collections. ---- */
 static obj *load_any(int oid)

@@ -127,7 +127,6 @@ namespace SmsSync.Tests
             meeting.Recipients[1].Type = (RecipientType)2;
             meeting.Recipients[1].Status = (RecipientStatus)3;
             meeting.Send();
-            meeting.Cancel();
 
             Appointment opened = new Appointment(meeting.ItemId);
             Assert.Equal(2, opened.Recipients.Count);
@@ -137,7 +136,9 @@ namespace SmsSync.Tests
             Assert.Equal("bob@example.org", opened.Recipients[1].Address);
             Assert.Equal((RecipientType)2, opened.Recipients[1].Type);
             Assert.Equal((RecipientStatus)3, opened.Recipients[1].Status);
-            Assert.Equal(MeetingStatus.MeetingCanceled, opened.MeetingStatus);
+            Assert.Equal(MeetingStatus.Meeting, opened.MeetingStatus);
+            opened.Cancel();
+            Assert.Empty(Listed(OutlookSession.Appointments.Items));
             string mail = Device.Recorded("meetings", 1);
             Assert.StartsWith("To: \"Ann Lee\" <ann@example.org>, \"\" <bob@example.org>\nSubject: Planning\n", mail);
             Assert.Contains("METHOD:REQUEST\n", mail);
