@@ -45,6 +45,32 @@ static inline int device_append_line(const char *name, const char *format, ...)
 	return 1;
 }
 
+/* The number the device file name starts with; fallback when the file is missing or holds none. */
+static inline int device_read_number(const char *name, int fallback)
+{
+	char path[2048];
+	int n;
+	FILE *f = fopen(device_path(path, sizeof path, name), "r");
+	if (f == NULL)
+		return fallback;
+	if (fscanf(f, "%d", &n) != 1)
+		n = fallback;
+	fclose(f);
+	return n;
+}
+
+/* Writes n as the one line of the device file name; 0 when it can't be opened. */
+static inline int device_write_number(const char *name, int n)
+{
+	char path[2048];
+	FILE *f = fopen(device_path(path, sizeof path, name), "w");
+	if (f == NULL)
+		return 0;
+	fprintf(f, "%d\n", n);
+	fclose(f);
+	return 1;
+}
+
 static inline size_t wlen16(const WCHAR16 *s)
 {
 	size_t n = 0;

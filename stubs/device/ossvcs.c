@@ -11,26 +11,13 @@
 
 HRESULT GetSpeakerMode(int32_t *mode)
 {
-	char path[2048];
-	FILE *f = fopen(device_path(path, sizeof path, "speaker"), "r");
-	*mode = 0;
-	if (f != NULL) {
-		if (fscanf(f, "%d", mode) != 1)
-			*mode = 0;
-		fclose(f);
-	}
+	*mode = device_read_number("speaker", 0);
 	return 0;
 }
 
 HRESULT SetSpeakerMode(int32_t mode)
 {
-	char path[2048];
-	FILE *f = fopen(device_path(path, sizeof path, "speaker"), "w");
-	if (f == NULL)
-		return E_FAIL;
-	fprintf(f, "%d\n", mode);
-	fclose(f);
-	return 0;
+	return device_write_number("speaker", mode) ? 0 : E_FAIL;
 }
 
 struct rdd {

@@ -461,23 +461,14 @@ static HRESULT Save(obj *o)
 	if (o->type == 2)
 		file_as(&o->props);
 	if (created) {  /* the number after the highest oid ever given (pim.vol/last-oid) or held */
-		int top = 0;
-		FILE *last = fopen(vol_path(path, NULL, "last-oid"), "r");
-		if (last && fscanf(last, "%d", &top) != 1)
-			top = 0;
-		if (last)
-			fclose(last);
+		int top = device_read_number("pim.vol/last-oid", 0);
 		for (int t = 1; t <= 3; t++) {
 			int *v, n = list_oids(t, &v);
 			top = n && v[n - 1] > top ? v[n - 1] : top;
 			free(v);
 		}
 		o->oid = top + 1;
-		last = fopen(path, "w");
-		if (last) {
-			fprintf(last, "%d\n", o->oid);
-			fclose(last);
-		}
+		device_write_number("pim.vol/last-oid", o->oid);
 	}
 	snprintf(file, sizeof file, ".%d.tmp", o->oid);
 	FILE *f = fopen(vol_path(tmp, folder_dir(o->type), file), "w");
@@ -869,9 +860,9 @@ static HRESULT accessor(obj *o, int slot, uintptr_t a, double d)
 				pl_del(l, TAG_OCCURRENCES);
 			break;
 		case GI:  /* no pattern type is NoRecurrence; Occurrences after an end are counted to it */
+			*(int32_t *)a = p ? (int32_t)p->u : tag == TAG_RECTYPE ? -1 : 0;
 			if (tag == TAG_OCCURRENCES && !p && until)
-				walk(l, (int64_t)until->u / FT_DAY, 0, &n);
-			*(int32_t *)a = p ? (int32_t)p->u : tag == TAG_RECTYPE ? -1 : tag == TAG_OCCURRENCES && until ? n : 0;
+				walk(l, (int64_t)until->u / FT_DAY, 0, (int32_t *)a);
 			break;
 		case PI:
 			pl_put(l, (prop){ tag, 0, (uint32_t)a, NULL });
