@@ -77,6 +77,7 @@ namespace SmsSync.Tests
         {
             Appointment appointment = Added("Review");
             DateTime when = new DateTime(2024, 4, 30, 8, 0, 0, DateTimeKind.Utc);
+            Assert.False(appointment.DoNotSynchronize);
             appointment.DoNotSynchronize = true;
             appointment.Recent = true;
             appointment.MeetingOrganizerName = "Ann";

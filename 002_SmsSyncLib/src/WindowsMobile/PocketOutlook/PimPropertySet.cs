@@ -163,7 +163,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 case PropertyType.UInt16:
                     return (UInt16)0;
                 case PropertyType.UInt32:
-                    return 0;
+                    return (UInt32)0;
                 case PropertyType.DateTime:
                     return DateTime.MinValue;
                 default:
