@@ -231,11 +231,7 @@ namespace SmsSync.Tests
             typeof(SmsSyncForm).GetField("onlineAccount", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new OnlineStorageAccount());
             Ui.Get<ComboBox>(form, "backupLocationCombo").SelectedIndex = 0;
             Ui.Get<ComboBox>(form, "backupLocationCombo").SelectedIndex = 2;
-            Assert.Equal("<Not Logged In>", Ui.Get<TextBox>(form, "newFileTextBox").Text);
-            Assert.False(Action.Enabled);
-            Ui.Get<ComboBox>(form, "actionComboBox").SelectedIndex = 1;
-            Assert.Equal("<Not Logged In>", Files.Text);
-            Assert.False(Action.Enabled);
+            Ui.AssertLocationRefused(form, "<Not Logged In>");
         }
     }
 }

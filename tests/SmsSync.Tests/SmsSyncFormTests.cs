@@ -113,11 +113,7 @@ namespace SmsSync.Tests
         {
             RequireNoStorageCard();
             Ui.Get<ComboBox>(form, "backupLocationCombo").SelectedIndex = 1;
-            Assert.Equal("<No Storage Card>", Ui.Get<TextBox>(form, "newFileTextBox").Text);
-            Assert.False(Action.Enabled);
-            Ui.Get<ComboBox>(form, "actionComboBox").SelectedIndex = 1;
-            Assert.Equal("<No Storage Card>", Files.Text);
-            Assert.False(Action.Enabled);
+            Ui.AssertLocationRefused(form, "<No Storage Card>");
 
             MakeStorageCard();
 

@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using System.Windows.Forms;
+using Xunit;
 
 namespace SmsSync.Tests
 {
@@ -15,6 +16,19 @@ namespace SmsSync.Tests
         internal static void Call(object form, string handler)
         {
             form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// The chosen location can't be had: backing up and restoring both show its placeholder,
+        /// and neither can be started.
+        /// </summary>
+        internal static void AssertLocationRefused(object form, string placeholder)
+        {
+            Assert.Equal(placeholder, Get<TextBox>(form, "newFileTextBox").Text);
+            Assert.False(Get<MenuItem>(form, "actionItemMenu").Enabled);
+            Get<ComboBox>(form, "actionComboBox").SelectedIndex = 1;
+            Assert.Equal(placeholder, Get<ComboBox>(form, "filesComboBox").Text);
+            Assert.False(Get<MenuItem>(form, "actionItemMenu").Enabled);
         }
     }
 
