@@ -1073,9 +1073,9 @@ static HRESULT GetDefaultFolder(obj *app, int16_t type, obj **out)
 }
 
 /* Named properties get ids from 0x8000 up, kept with their types in pim.vol/names. */
-static HRESULT GetIDsFromNames(obj *app, int32_t n, const WCHAR16 *name, int32_t flags, int32_t *id)
+static HRESULT GetIDsFromNames(obj *app, int32_t n, const WCHAR16 *const *names, int32_t flags, int32_t *id)
 {
-	char path[4096], line[1024], *s = device_utf16_to_utf8(name, (size_t)-1);
+	char path[4096], line[1024], *s = device_utf16_to_utf8(names[0], (size_t)-1);
 	ULONG next = 0x8000, tag;
 	make_dirs();
 	FILE *f = fopen(vol_path(path, NULL, "names"), "a+");
@@ -1124,7 +1124,7 @@ static HRESULT Logon(obj *app, uintptr_t hwnd)
 }
 
 /* ---- Vtables. ---- */
-static void *vt_app[19], *vt_folder[13], *vt_items[19], *vt_contact[115], *vt_stream[14], *vt_appointment[50],
+static void *vt_app[28], *vt_folder[13], *vt_items[19], *vt_contact[115], *vt_stream[14], *vt_appointment[50],
 	*vt_task[46], *vt_recipients[13], *vt_recipient[16], *vt_recurrence[36];
 
 /* Unknown slots E_NOTIMPL, IUnknown's three, and the accessor slots of iface from rows. */
@@ -1145,13 +1145,13 @@ static void make_vtables(void)
 	void *qi = (void *)QueryInterface, *addref = (void *)AddRef, *release = (void *)Release;
 	if (vt_of[K_APP])
 		return;
-	fill(vt_app, 19, I_APP, qi, addref, release);
-	vt_app[3] = (void *)CreateItem;
-	vt_app[9] = (void *)GetDefaultFolder;
-	vt_app[10] = (void *)GetIDsFromNames;
-	vt_app[11] = (void *)GetItemFromOid;
-	vt_app[13] = (void *)Logoff;
-	vt_app[14] = (void *)Logon;
+	fill(vt_app, 28, I_APP, qi, addref, release);  /* dual: IDispatch's four slots from 3 */
+	vt_app[7] = (void *)Logon;
+	vt_app[8] = (void *)Logoff;
+	vt_app[10] = (void *)GetDefaultFolder;
+	vt_app[11] = (void *)CreateItem;
+	vt_app[12] = (void *)GetItemFromOid;
+	vt_app[27] = (void *)GetIDsFromNames;  /* IPOutlookApp2's first */
 	fill(vt_folder, 13, I_FOLDER, qi, addref, release);
 	vt_folder[7] = (void *)get_Items;
 	vt_folder[10] = (void *)AddItemToInfraredFolder;

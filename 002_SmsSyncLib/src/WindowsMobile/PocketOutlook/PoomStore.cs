@@ -124,7 +124,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 
         public int GetIDFromName(string name, int flags, out int propId)
         {
-            return this.outlookApplication.GetIDsFromNames(1, name, flags, out propId);
+            return this.outlookApplication.GetIDsFromNames(1, new string[] { name }, flags, out propId);
         }
 
         public object GetItemFromOid(int oid)
