@@ -259,6 +259,7 @@ namespace SmsSync2
                 onlineAccountLabel.Text = SmsSyncForm.onlineAccount.Username;
                 UpdateFilesCombo();
             }
+            form.Dispose();
         }
 
         private void createLink_Click(object sender, EventArgs e)
@@ -271,6 +272,7 @@ namespace SmsSync2
                 onlineAccountLabel.Text = SmsSyncForm.onlineAccount.Username;
                 UpdateFilesCombo();
             }
+            form.Dispose();
         }
 
         private void actionItemMenu_Click(object sender, EventArgs e)
