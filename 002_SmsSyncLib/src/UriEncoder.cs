@@ -21,10 +21,13 @@ namespace SmsSyncLib
 
             StringBuilder builder = new StringBuilder();
             int index = 0;
-            // The loop leaves a final remainder of 1 to 30000 characters for the call after it.
-            for (; value.Length > index + ChunkSize; index += ChunkSize)
+            int length;
+            // The loop leaves a final remainder of 1 to 30000 characters for the call after it. A
+            // piece that would end inside a surrogate pair ends one character earlier.
+            for (; value.Length > index + ChunkSize; index += length)
             {
-                builder.Append(Uri.EscapeDataString(value.Substring(index, ChunkSize)));
+                length = char.IsHighSurrogate(value[index + ChunkSize - 1]) ? ChunkSize - 1 : ChunkSize;
+                builder.Append(Uri.EscapeDataString(value.Substring(index, length)));
             }
             builder.Append(Uri.EscapeDataString(value.Substring(index)));
             return builder.ToString();

@@ -1,10 +1,12 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Threading;
 using SmsSyncLib.WindowsCE.Forms;
 using SmsSyncLib.WindowsMobile.Configuration.Providers;
 using SmsSyncLib.WindowsMobile.Forms;
 using SmsSyncLib.WindowsMobile.Net;
+using SmsSyncLib.WindowsMobile.Status;
 using SmsSyncLib.WindowsMobile.Telephony;
 using Xunit;
 
@@ -103,6 +105,20 @@ namespace SmsSync.Tests
             MobileDevice.EndCall();
             MobileDevice.VoiceDial();
             Assert.Equal(new string[] { "114 0 0", "114 0 2", "115 0 0", "115 0 2", "135 0 0", "135 0 2" }, File.ReadAllLines(DeviceFile("key-events")));
+            // The hardware buttons are keys of their own, told apart from Enter and from each other.
+            Assert.NotEqual(System.Windows.Forms.Keys.Return, MobileKeys.App1);
+            Assert.NotEqual(MobileKeys.App1, MobileKeys.App5);
+        }
+
+        [Fact]
+        public void NotificationPumpEndsWhenItsQueueQuits()
+        {
+            // The device's queue holds only WM_QUIT, so the pump ends at once and Dispose returns.
+            NotificationWindow window = NotificationWindow.Create(true);
+            Thread dispose = new Thread(new ThreadStart(window.Dispose));
+            dispose.IsBackground = true;
+            dispose.Start();
+            Assert.True(dispose.Join(5000));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using SmsSyncLib;
+using SmsSyncLib.Data.WindowsCE;
 using SmsSyncLib.Runtime.InteropServices;
 using SmsSyncLib.WindowsMobile.PocketOutlook;
 using Xunit;
@@ -31,6 +32,30 @@ namespace SmsSync.Tests
             app.GetDefaultFolder(FolderType.Contact, out contacts);
             Assert.NotNull(contacts);
             app.Logoff();
+        }
+
+        [Fact]
+        public void ReleasedComObjectKeepsNoMoreReferencesThanTheRuntimeLeaves()
+        {
+            object first = ActivatorHelper.CreateInstance(typeof(CPOutlookApp));
+            object second = ActivatorHelper.CreateInstance(typeof(CPOutlookApp));
+            IntPtr firstUnknown = Marshal.GetIUnknownForObject(first);
+            IntPtr secondUnknown = Marshal.GetIUnknownForObject(second);
+            MarshalHelper.ReleaseComObject(first);
+            Marshal.ReleaseComObject(second);
+            Assert.Equal(Marshal.Release(secondUnknown), Marshal.Release(firstUnknown));
+        }
+
+        [Fact]
+        public void RecordColumnsKeepTheirTypeAndBlobsTheirSize()
+        {
+            Assert.Equal(0x00020005u, CEUpdatableRecord.GetPropIdFromType(2, typeof(double)));
+            CEUpdatableRecord record = new CEUpdatableRecord(null, 1);
+            record.values[0] = new byte[] { 1, 2, 3 };
+            Assert.Equal(3, record.GetBytes(0, 0, null, 0, 0));
+            byte[] buffer = new byte[10];
+            Assert.Equal(2, record.GetBytes(0, 1, buffer, 0, buffer.Length));
+            Assert.Equal(new byte[] { 2, 3, 0 }, new byte[] { buffer[0], buffer[1], buffer[2] });
         }
 
         [Fact]

@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using Microsoft.Win32;
 using SmsSyncLib.WindowsMobile.PocketOutlook;
+using SmsSyncLib.WindowsMobile.PocketOutlook.MessageInterception;
 using Xunit;
 
 namespace SmsSync.Tests
@@ -225,6 +226,47 @@ namespace SmsSync.Tests
             File.Delete(copy);
             stored.Attachments[0].Save(copy);
             Assert.Equal(data, File.ReadAllBytes(copy));
+            Assert.Null(new Attachment(DeviceFile("notes.txt")).Properties);
+        }
+
+        /// <summary>A received e-mail kept only as MIME text, its lines in hex.</summary>
+        private static EmailMessage MimeMessage(int id, byte[] mime)
+        {
+            Directory.CreateDirectory(DeviceFile("mail/Work/Inbox"));
+            File.WriteAllText(DeviceFile("mail/Work/Inbox/" + id + ".msg"), "81030102 " + BitConverter.ToString(mime).Replace("-", "") + "\n");
+            return new EmailMessage(new ItemId(Encoding.UTF8.GetBytes("\0\0\0\0SMSMmail/Work/" + id)));
+        }
+
+        [Fact]
+        public void MimeTextGivesTheBodyInItsCharsetAndTheCopyRecipients()
+        {
+            // "Grüße" in UTF-8, its ü split between two base64 lines.
+            EmailMessage base64 = MimeMessage(7, Encoding.ASCII.GetBytes("To: ann@example.com\r\nCc: bob@example.com\r\n"
+                + "Content-Type: text/plain; charset=utf-8\r\nContent-Transfer-Encoding: base64\r\n\r\nR3LD\r\nvMOf\r\nZQ==\r\n"));
+            Assert.Equal("Grüße", base64.BodyText);
+            Assert.Equal(1, base64.CC.Count);
+            Assert.Equal("bob@example.com", base64.CC[0].Address);
+
+            byte[] latin1 = Encoding.GetEncoding(28591).GetBytes("Content-Type: text/plain; charset=iso-8859-1\r\n\r\nCafé crème\r\n");
+            Assert.Equal("Café crème\r\n", MimeMessage(8, latin1).BodyText);
+        }
+
+        [Fact]
+        public void RegisteredConditionIsReadBackOnItsProperty()
+        {
+            RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\SmsSyncTests\Condition");
+            try
+            {
+                new MessageCondition(MessageProperty.Subject, "Hi").Register(key);
+                MessageCondition read = new MessageCondition();
+                read.Read(key);
+                Assert.Equal(MessageProperty.Subject, read.Property);
+            }
+            finally
+            {
+                key.Close();
+                Registry.CurrentUser.DeleteSubKeyTree(@"Software\SmsSyncTests");
+            }
         }
 
         [Fact]

@@ -31,7 +31,11 @@ namespace SmsSyncLib.Configuration
                 {
                     lock (typeof(ConfigurationManager))
                     {
-                        appSettings = new ReadOnlyNameValueCollection();
+                        // Another thread may have loaded the settings while this one waited. The
+                        // shared field is set only once they are loaded and locked.
+                        if (appSettings != null)
+                            return appSettings;
+                        ReadOnlyNameValueCollection settings = new ReadOnlyNameValueCollection();
                         string appConfigFilePath = new System.Uri(AssemblyHelper.GetEntryAssembly().GetName().CodeBase).LocalPath + ".config";
                         if (File.Exists(appConfigFilePath))
                         {
@@ -51,7 +55,7 @@ namespace SmsSyncLib.Configuration
                                     {
                                         string key = setting.Attributes["key"].Value;
                                         string value = setting.Attributes["value"].Value;
-                                        appSettings.Add(key, value);
+                                        settings.Add(key, value);
                                     }
                                     catch
                                     {
@@ -63,7 +67,8 @@ namespace SmsSyncLib.Configuration
                             }
                         }
                         // Locked after loading, so callers cannot change the shared settings.
-                        appSettings.IsReadOnly = true;
+                        settings.IsReadOnly = true;
+                        appSettings = settings;
                     }
                 }
                 return appSettings;

@@ -159,11 +159,15 @@ namespace SmsSyncLib.Data.WindowsCE
         }
 
         /// <summary>
-        /// fieldOffset is narrowed to int, and length is returned exactly as passed.
+        /// fieldOffset is narrowed to int. A null buffer gives the field's length; otherwise at most
+        /// the bytes left after fieldOffset are copied, and their count is returned.
         /// </summary>
         public long GetBytes(int i, long fieldOffset, byte[] buffer, int bufferoffset, int length)
         {
             Byte[] vblob = values[i] as Byte[];
+            if (buffer == null)
+                return vblob.Length;
+            length = Math.Min(length, vblob.Length - (int)fieldOffset);
             Buffer.BlockCopy(vblob, (int)fieldOffset, buffer, bufferoffset, length);
             return length;
         }
@@ -247,6 +251,8 @@ namespace SmsSyncLib.Data.WindowsCE
                 return pi | NativeMethods.CEVT_UI2;
             if (columnType == typeof(uint))
                 return pi | CEVT_UI4;
+            if (columnType == typeof(double))
+                return pi | NativeMethods.CEVT_R8;
             if (columnType == typeof(String))
                 return pi | NativeMethods.CEVT_LPWSTR;
             if (columnType == typeof(DateTime))

@@ -321,6 +321,8 @@ namespace SmsSyncLib.Runtime.InteropServices
                     modifiedInterfaces.Remove(pUnk);
                 }
             }
+            // The reference that GetIUnknownForObject added above.
+            Marshal.Release(pUnk);
 
             return Marshal.ReleaseComObject(o);            
         }

@@ -101,7 +101,7 @@ namespace SmsSyncLib.WindowsMobile.Forms
 				// On Smartphone the name is passed to autoprof.exe unchecked. Elsewhere it is
 				// mapped to a sound type, and unknown names fall back to ON. On that path a null
 				// profile throws when ToLower is called.
-				System.Diagnostics.Process.Start("autoprof.exe", "-s " + profile);            }
+				using (System.Diagnostics.Process.Start("autoprof.exe", "-s " + profile)) { }            }
             else
             {
                 NativeMethods.SNDFILEINFO sndInfo = new NativeMethods.SNDFILEINFO();
@@ -154,7 +154,7 @@ namespace SmsSyncLib.WindowsMobile.Forms
             get
             {
                 // A missing value reads as an empty string and gives 0.0.
-                string version = Registry.GetValue("HKEY_LOCAL_MACHINE\\System\\Versions", "Aku", "").ToString();
+                string version = Convert.ToString(Registry.GetValue("HKEY_LOCAL_MACHINE\\System\\Versions", "Aku", ""));
                 if (string.IsNullOrEmpty(version))
                     return new Version(0, 0);
 

@@ -10,25 +10,24 @@ namespace SmsSyncLib.WindowsMobile.Forms
     {
         public const Keys Action         = Keys.F23;
         /// <summary>
-        /// The fifteen App constants cycle through only four values: Keys.Clear (12), Keys.Return
-        /// (13), RButton|MButton|Back (2|4|8 = 14) and LButton|RButton|MButton|Back (15). App1,
-        /// App5, App9 and App13 are therefore equal, and a switch cannot hold two of them as cases.
+        /// The fifteen hardware application buttons have the key codes 0xC1 to 0xCF, which no
+        /// other key uses, so a handler can tell each of them apart.
         /// </summary>
-        public const Keys App1           = Keys.Return;
-        public const Keys App2           = Keys.RButton | Keys.MButton | Keys.Back;
-        public const Keys App3           = Keys.LButton | Keys.RButton | Keys.MButton | Keys.Back;
-        public const Keys App4           = Keys.Clear;
-        public const Keys App5           = Keys.Return;
-        public const Keys App6           = Keys.RButton | Keys.MButton | Keys.Back;
-        public const Keys App7           = Keys.LButton | Keys.RButton | Keys.MButton | Keys.Back;
-        public const Keys App8           = Keys.Clear;
-        public const Keys App9           = Keys.Return;
-        public const Keys App10          = Keys.RButton | Keys.MButton | Keys.Back;
-        public const Keys App11          = Keys.LButton | Keys.RButton | Keys.MButton | Keys.Back;
-        public const Keys App12          = Keys.Clear;
-        public const Keys App13          = Keys.Return;
-        public const Keys App14          = Keys.RButton | Keys.MButton | Keys.Back;
-        public const Keys App15          = Keys.LButton | Keys.RButton | Keys.MButton | Keys.Back;
+        public const Keys App1           = (Keys)0xC1;
+        public const Keys App2           = (Keys)0xC2;
+        public const Keys App3           = (Keys)0xC3;
+        public const Keys App4           = (Keys)0xC4;
+        public const Keys App5           = (Keys)0xC5;
+        public const Keys App6           = (Keys)0xC6;
+        public const Keys App7           = (Keys)0xC7;
+        public const Keys App8           = (Keys)0xC8;
+        public const Keys App9           = (Keys)0xC9;
+        public const Keys App10          = (Keys)0xCA;
+        public const Keys App11          = (Keys)0xCB;
+        public const Keys App12          = (Keys)0xCC;
+        public const Keys App13          = (Keys)0xCD;
+        public const Keys App14          = (Keys)0xCE;
+        public const Keys App15          = (Keys)0xCF;
         public const Keys Back           = Keys.Escape;
         /// <summary>
         /// Done and VolumeUp both equal Keys.F6, and Moji and VolumeDown both equal Keys.F7, so a

@@ -118,17 +118,26 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             else
             {
                 BinaryWriter w = new BinaryWriter(new FileStream(path, FileMode.CreateNew, FileAccess.Write));
-                // The native stream is copied in 128-byte chunks until Read returns 0.
+                // The native stream is copied in 128-byte chunks until Read returns 0. Both streams
+                // are closed also when the copy fails.
                 byte[] buffer = new byte[0x80];
-                Stream attachmentData = this.AttachmentData;
-                int count = attachmentData.Read(buffer, 0, buffer.Length);
-                while (count > 0)
+                Stream attachmentData = null;
+                try
                 {
-                    w.Write(buffer, 0, count);
-                    count = attachmentData.Read(buffer, 0, buffer.Length);
+                    attachmentData = this.AttachmentData;
+                    int count = attachmentData.Read(buffer, 0, buffer.Length);
+                    while (count > 0)
+                    {
+                        w.Write(buffer, 0, count);
+                        count = attachmentData.Read(buffer, 0, buffer.Length);
+                    }
                 }
-                w.Close();
-                attachmentData.Close();
+                finally
+                {
+                    w.Close();
+                    if (attachmentData != null)
+                        attachmentData.Close();
+                }
             }
         }
 
@@ -140,7 +149,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 // Without a native attachment the data is read from the file at Name.
                 if (this.attachment == null)
                 {
-                    return new FileStream(this.filename, FileMode.Open);
+                    return new FileStream(this.filename, FileMode.Open, FileAccess.Read);
                 }
                 IStream ppUnk = null;
                 this.OpenNativeAttachment();
@@ -190,6 +199,9 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 {
                     if (this.attachment == null)
                     {
+                        // A file not yet stored on a message has no native attachment.
+                        if (this.message == null)
+                            return null;
                         this.OpenNativeAttachment();
                     }
                     this.properties = new MailPropertySet(this.attachment);

@@ -2581,7 +2581,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                     {
                         // The bytes are gathered into a MemoryStream before decoding. A 2000-byte
                         // picture takes reads of 512, 512, 512 and 464 bytes, then a zero-length
-                        // read that ends the loop.
+                        // read that ends the loop. The bitmap reads the stream from its start and
+                        // keeps it open for as long as it lives.
                         System.IO.MemoryStream stream2 = new System.IO.MemoryStream();
                         byte[] data = new byte[512];
                         int num = win32Stream.Read(data, 0, data.Length);
@@ -2590,8 +2591,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                             stream2.Write(data, 0, num);
                             num = win32Stream.Read(data, 0, data.Length);
                         }
+                        stream2.Position = 0;
                         bitmap = new Bitmap(stream2);
-                        stream2.Close();
                     }
                     // The COM stream is closed whether or not a bitmap was built.
                     win32Stream.Close();

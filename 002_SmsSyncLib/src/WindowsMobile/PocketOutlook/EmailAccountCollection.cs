@@ -111,13 +111,13 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
         }
 
         /// <summary>
-        /// No synchronisation object is offered, matching IsSynchronized being false.
+        /// The inner list's, which callers lock on themselves, as IsSynchronized is false.
         /// </summary>
         object ICollection.SyncRoot
         {
             get
             {
-                return null;
+                return this.InnerList.SyncRoot;
             }
         }
     }

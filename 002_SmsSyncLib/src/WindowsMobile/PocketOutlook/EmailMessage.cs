@@ -206,7 +206,10 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 try
                 {
                     stream = new ComStream(iStream, false);
-                    StreamReader sr = new StreamReader(stream, Encoding.UTF8);
+                    // ISO-8859-1 maps each byte to one char, so a body line gives its bytes back
+                    // unchanged for decoding in the part's charset.
+                    Encoding bytesAsChars = Encoding.GetEncoding(28591);
+                    StreamReader sr = new StreamReader(stream, bytesAsChars);
 
                     TransferEncoding bodyTransferEncoding = TransferEncoding.Unknown;
                     string charset = null, mimeBoundary = null;
@@ -220,6 +223,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                     //Parse header
                     while ((line != null) && (line != ""))
                     {
+                        // Header lines are read as UTF-8 text.
+                        line = Encoding.UTF8.GetString(bytesAsChars.GetBytes(line));
                         if (line.StartsWith("To:"))
                         {
                             // The offset assumes exactly one space after the colon, so "To: a@b"
@@ -230,7 +235,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                         }
                         else if (line.StartsWith("Delivered-To:"))
                             deliveredTo = Utilities.ParseEncodedMimeHeader(line.Substring("Delivered-To: ".Length, line.Length - "Delivered-To: ".Length));
-                        else if (line.StartsWith("CC:"))
+                        else if (line.StartsWith("CC:", StringComparison.OrdinalIgnoreCase))
                         {
                             string temp = Utilities.ParseEncodedMimeHeader(line.Substring("CC: ".Length, line.Length - "CC: ".Length));
                             if (!string.IsNullOrEmpty(temp))
@@ -387,7 +392,9 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                         line = sr.ReadLine();
 
                         // Body lines are collected until the current boundary or the end of the
-                        // stream.
+                        // stream. One decoder serves every line, so a character whose bytes
+                        // straddle two base64 lines is decoded whole.
+                        Decoder decoder = enc.GetDecoder();
                         while (line != null)
                         {
                             if (mimeBoundary != null && line.IndexOf(mimeBoundary) > -1)
@@ -397,17 +404,16 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                             {
                             case TransferEncoding.Unknown:
                             case TransferEncoding.SevenBit:
-                                // The stream was read as UTF-8. For any other charset, each line
-                                // is turned back into UTF-8 bytes and decoded again with that
-                                // charset.
+                                // The stream was read byte for byte. Each line is turned back into
+                                // its bytes and decoded with the charset; UTF-8 text is cleaned too.
+                                byte[] bytes = bytesAsChars.GetBytes(line);
+                                string s = enc.GetString(bytes, 0, bytes.Length);
                                 if (enc as UTF8Encoding == null)
                                 {
-                                    byte[] bytes = Encoding.UTF8.GetBytes(line);
-                                    string s = enc.GetString(bytes, 0, bytes.Length);
                                     stringBuilder.Append(s);
                                 }
                                 else
-                                    stringBuilder.Append(Utilities.CleanText(line));
+                                    stringBuilder.Append(Utilities.CleanText(s));
                                 stringBuilder.Append("\r\n");
                                 break;
                             // No CRLF is appended here, unlike in the 7-bit case.
@@ -419,7 +425,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                             // parse through the catch below.
                             case TransferEncoding.Base64:
                                 byte[] decode = Convert.FromBase64String(line);
-                                stringBuilder.Append(enc.GetString(decode, 0, decode.Length));
+                                char[] chars = new char[decoder.GetCharCount(decode, 0, decode.Length)];
+                                stringBuilder.Append(chars, 0, decoder.GetChars(decode, 0, decode.Length, chars, 0));
                                 break;
                             }
                             line = sr.ReadLine();
@@ -580,22 +587,30 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                                                              System.IO.FileShare.ReadWrite));
                                 IStream iStream = null;
 
-                                attachmentProp.OpenProperty(0x37010102, 0, 0, 3, out iStream);
-
-                                if (iStream != null)
+                                try
                                 {
-                                    ComStream comStream = new ComStream(iStream, true);
+                                    attachmentProp.OpenProperty(0x37010102, 0, 0, 3, out iStream);
 
-                                    // The file is copied into the attachment stream in blocks of
-                                    // 512 bytes.
-                                    bytesRead = reader.Read(buffer, 0, buffer.Length);
-                                    while (bytesRead > 0)
+                                    if (iStream != null)
                                     {
-                                        comStream.Write(buffer, 0, bytesRead);
-                                        bytesRead = reader.Read(buffer, 0, buffer.Length);
-                                    }
+                                        ComStream comStream = new ComStream(iStream, true);
 
-                                    comStream.Close();
+                                        // The file is copied into the attachment stream in blocks of
+                                        // 512 bytes.
+                                        bytesRead = reader.Read(buffer, 0, buffer.Length);
+                                        while (bytesRead > 0)
+                                        {
+                                            comStream.Write(buffer, 0, bytesRead);
+                                            bytesRead = reader.Read(buffer, 0, buffer.Length);
+                                        }
+
+                                        comStream.Close();
+                                    }
+                                }
+                                finally
+                                {
+                                    // The file is closed also when the copy fails.
+                                    reader.Close();
                                 }
 
                                 attachment.createdNew = false;

@@ -90,9 +90,9 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
         {
             get
             {
-                // When the store returns no value, the last value read is returned instead. Before
-                // any read, that is the enum default.
-                object notificationRaw = this.Properties[ContactProperty.Notification];
+                // When the store returns no value, or the device keeps no folder properties, the
+                // last value read is returned instead. Before any read, that is the enum default.
+                object notificationRaw = this.Properties == null ? null : this.Properties[ContactProperty.Notification];
                 if (notificationRaw != null)
 
                 {
@@ -104,8 +104,9 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             set
             {
 
-                // Setting notifications on the Infrared folder is silently ignored.
-                if (this.folderType == FolderType.Infrared)
+                // Setting notifications on the Infrared folder, or where the device keeps no folder
+                // properties, is silently ignored.
+                if (this.folderType == FolderType.Infrared || this.Properties == null)
 
                     return;
                 this.Properties[ContactProperty.Notification] = (uint)value;

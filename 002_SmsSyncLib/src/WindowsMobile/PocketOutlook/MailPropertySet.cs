@@ -108,12 +108,12 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             {
                 IntPtr buffer = NativeMethods.AllocMapi(PropertyValueSize);
 
-                PropertyValue property = new PropertyValue((int)propertyName, value);
-
-                property.ToHGlobal(buffer, buffer);
-
                 try
                 {
+                    PropertyValue property = new PropertyValue((int)propertyName, value);
+
+                    property.ToHGlobal(buffer, buffer);
+
                     item.SetProps(1, buffer, 0);
                 }
                 finally

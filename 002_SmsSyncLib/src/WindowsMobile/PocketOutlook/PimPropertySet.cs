@@ -304,7 +304,9 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 }
                 finally
                 {
-                    // Freed even when SetProps throws.
+                    // Freed even when SetProps throws, with the string the variant holds.
+                    if (value is string)
+                        Marshal.FreeBSTR(Marshal.ReadIntPtr(pProp, 8));
                     Marshal.FreeHGlobal(pProp);
                     Marshal.FreeHGlobal(blob);
                 }

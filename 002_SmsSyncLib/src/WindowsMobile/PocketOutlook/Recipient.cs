@@ -116,7 +116,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 {
                     return this.Address;
                 }
-                if (this.address.IndexOf('<') > -1)
+                if (this.address != null && this.address.IndexOf('<') > -1)
                 {
                     return this.Address;
                 }

@@ -139,8 +139,14 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 					// The line collection is needed only for the cellular line's address and is
 					// disposed right after.
 					TelephonyLineCollection lines = new TelephonyLineCollection();
-					phoneNumber = lines.CellularLine.Address;
-					lines.Dispose();
+					try
+					{
+						phoneNumber = lines.CellularLine.Address;
+					}
+					finally
+					{
+						lines.Dispose();
+					}
 				}
 
 				return phoneNumber;

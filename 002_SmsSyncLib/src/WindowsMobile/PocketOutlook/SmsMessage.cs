@@ -259,27 +259,30 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 
                 // Each recipient gets a separate send with the same text, delivery-report flag and
                 // class. A result of 0 counts as success; any other value is passed to
-                // ThrowCorrectSmsException.
-                foreach (Recipient recip in To)
+                // ThrowCorrectSmsException. The handle is closed also when a send fails.
+                try
                 {
-                    int hResult = sms.SendMessage(recip.Address, Body, requestDeliveryReport, (int)messageClass,
-
-
-
-
-
-                        out messageId);
-                    if (hResult != 0)
+                    foreach (Recipient recip in To)
                     {
+                        int hResult = sms.SendMessage(recip.Address, Body, requestDeliveryReport, (int)messageClass,
 
 
-                        Utilities.ThrowCorrectSmsException(hResult);
+
+
+
+                            out messageId);
+                        if (hResult != 0)
+                        {
+
+
+                            Utilities.ThrowCorrectSmsException(hResult);
+                        }
                     }
                 }
-
-
-
-                sms.Close();
+                finally
+                {
+                    sms.Close();
+                }
 
 
 

@@ -96,7 +96,7 @@ namespace SmsSyncLib.WindowsMobile.Status
             windows.Add(newWindow.Hwnd);
             pumping = true;
             WindowsCE.Forms.NativeMethods.MSG msg;
-            while (!WindowsCE.Forms.NativeMethods.GetMessage(out msg, IntPtr.Zero, 0, 0))
+            while (WindowsCE.Forms.NativeMethods.GetMessage(out msg, IntPtr.Zero, 0, 0))
             {
                 // Windows are created here, on the pump thread, so that thread receives their
                 // messages.

@@ -193,7 +193,7 @@ namespace SmsSyncLib.WindowsMobile.Telephony
 
 		int IList.IndexOf(object value)
 		{
-			return 0;
+			return -1;
 		}
 
 		void IList.Insert(int index, object value)

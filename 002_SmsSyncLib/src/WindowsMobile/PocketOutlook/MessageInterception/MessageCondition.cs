@@ -87,7 +87,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook.MessageInterception
 
 
                     case "Subject":
-                        this.property = MessageProperty.Body;
+                        this.property = MessageProperty.Subject;
                         break;
 
 
