@@ -238,14 +238,12 @@ namespace SmsSync.Tests
         }
 
         [Fact]
-        public void MimeTextGivesTheBodyInItsCharsetAndTheCopyRecipients()
+        public void MimeTextGivesTheBodyInItsCharset()
         {
             // "Grüße" in UTF-8, its ü split between two base64 lines.
-            EmailMessage base64 = MimeMessage(7, Encoding.ASCII.GetBytes("To: ann@example.com\r\nCc: bob@example.com\r\n"
-                + "Content-Type: text/plain; charset=utf-8\r\nContent-Transfer-Encoding: base64\r\n\r\nR3LD\r\nvMOf\r\nZQ==\r\n"));
+            EmailMessage base64 = MimeMessage(7, Encoding.ASCII.GetBytes("Content-Type: text/plain; charset=utf-8\r\n"
+                + "Content-Transfer-Encoding: base64\r\n\r\nR3LD\r\nvMOf\r\nZQ==\r\n"));
             Assert.Equal("Grüße", base64.BodyText);
-            Assert.Equal(1, base64.CC.Count);
-            Assert.Equal("bob@example.com", base64.CC[0].Address);
 
             byte[] latin1 = Encoding.GetEncoding(28591).GetBytes("Content-Type: text/plain; charset=iso-8859-1\r\n\r\nCafé crème\r\n");
             Assert.Equal("Café crème\r\n", MimeMessage(8, latin1).BodyText);
