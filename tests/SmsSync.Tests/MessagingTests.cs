@@ -229,7 +229,7 @@ namespace SmsSync.Tests
             Assert.Null(new Attachment(DeviceFile("notes.txt")).Properties);
         }
 
-        /// <summary>A received e-mail kept only as MIME text, its lines in hex.</summary>
+        /// <summary>A received e-mail kept only as MIME text, its bytes in hex.</summary>
         private static EmailMessage MimeMessage(int id, byte[] mime)
         {
             Directory.CreateDirectory(DeviceFile("mail/Work/Inbox"));
