@@ -21,25 +21,25 @@ namespace SmsSync2
             this.actionItemMenu = new System.Windows.Forms.MenuItem();
             this.exitMenu = new System.Windows.Forms.MenuItem();
             this.TopMargin = new System.Windows.Forms.Label();
-            this.panel1 = new System.Windows.Forms.Panel();
+            this.settingsPanel = new System.Windows.Forms.Panel();
             this.filePanel = new System.Windows.Forms.Panel();
             this.newFileTextBox = new System.Windows.Forms.TextBox();
             this.filesComboBox = new System.Windows.Forms.ComboBox();
-            this.label3 = new System.Windows.Forms.Label();
+            this.filenameLabel = new System.Windows.Forms.Label();
             this.onlinePanel = new System.Windows.Forms.Panel();
             this.createLink = new System.Windows.Forms.LinkLabel();
             this.loginLink = new System.Windows.Forms.LinkLabel();
             this.onlineAccountLabel = new System.Windows.Forms.Label();
-            this.label5 = new System.Windows.Forms.Label();
-            this.label4 = new System.Windows.Forms.Label();
+            this.onlineHeadingLabel = new System.Windows.Forms.Label();
+            this.onlineMargin = new System.Windows.Forms.Label();
             this.backupLocationCombo = new System.Windows.Forms.ComboBox();
-            this.label2 = new System.Windows.Forms.Label();
+            this.backupLocationLabel = new System.Windows.Forms.Label();
             this.actionComboBox = new System.Windows.Forms.ComboBox();
-            this.label1 = new System.Windows.Forms.Label();
-            this.progressPanel1 = new ProgressPanel();
+            this.actionLabel = new System.Windows.Forms.Label();
+            this.progressPanel = new ProgressPanel();
             LeftMargin = new System.Windows.Forms.Label();
             RightMargin = new System.Windows.Forms.Label();
-            this.panel1.SuspendLayout();
+            this.settingsPanel.SuspendLayout();
             this.filePanel.SuspendLayout();
             this.onlinePanel.SuspendLayout();
             this.SuspendLayout();
@@ -80,24 +80,24 @@ namespace SmsSync2
             this.TopMargin.Name = "TopMargin";
             this.TopMargin.Size = new System.Drawing.Size(232, 4);
             // 
-            // panel1
+            // settingsPanel
             // 
-            this.panel1.Controls.Add(this.filePanel);
-            this.panel1.Controls.Add(this.onlinePanel);
-            this.panel1.Controls.Add(this.backupLocationCombo);
-            this.panel1.Controls.Add(this.label2);
-            this.panel1.Controls.Add(this.actionComboBox);
-            this.panel1.Controls.Add(this.label1);
-            this.panel1.Dock = System.Windows.Forms.DockStyle.Top;
-            this.panel1.Location = new System.Drawing.Point(4, 4);
-            this.panel1.Name = "panel1";
-            this.panel1.Size = new System.Drawing.Size(232, 240);
+            this.settingsPanel.Controls.Add(this.filePanel);
+            this.settingsPanel.Controls.Add(this.onlinePanel);
+            this.settingsPanel.Controls.Add(this.backupLocationCombo);
+            this.settingsPanel.Controls.Add(this.backupLocationLabel);
+            this.settingsPanel.Controls.Add(this.actionComboBox);
+            this.settingsPanel.Controls.Add(this.actionLabel);
+            this.settingsPanel.Dock = System.Windows.Forms.DockStyle.Top;
+            this.settingsPanel.Location = new System.Drawing.Point(4, 4);
+            this.settingsPanel.Name = "settingsPanel";
+            this.settingsPanel.Size = new System.Drawing.Size(232, 240);
             // 
             // filePanel
             // 
             this.filePanel.Controls.Add(this.newFileTextBox);
             this.filePanel.Controls.Add(this.filesComboBox);
-            this.filePanel.Controls.Add(this.label3);
+            this.filePanel.Controls.Add(this.filenameLabel);
             this.filePanel.Dock = System.Windows.Forms.DockStyle.Top;
             this.filePanel.Location = new System.Drawing.Point(0, 185);
             this.filePanel.Name = "filePanel";
@@ -123,21 +123,21 @@ namespace SmsSync2
             this.filesComboBox.Size = new System.Drawing.Size(232, 30);
             this.filesComboBox.TabIndex = 0;
             // 
-            // label3
+            // filenameLabel
             // 
-            this.label3.Dock = System.Windows.Forms.DockStyle.Top;
-            this.label3.Location = new System.Drawing.Point(0, 0);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(232, 20);
-            this.label3.Text = "Filename:";
+            this.filenameLabel.Dock = System.Windows.Forms.DockStyle.Top;
+            this.filenameLabel.Location = new System.Drawing.Point(0, 0);
+            this.filenameLabel.Name = "filenameLabel";
+            this.filenameLabel.Size = new System.Drawing.Size(232, 20);
+            this.filenameLabel.Text = "Filename:";
             // 
             // onlinePanel
             // 
             this.onlinePanel.Controls.Add(this.createLink);
             this.onlinePanel.Controls.Add(this.loginLink);
             this.onlinePanel.Controls.Add(this.onlineAccountLabel);
-            this.onlinePanel.Controls.Add(this.label5);
-            this.onlinePanel.Controls.Add(this.label4);
+            this.onlinePanel.Controls.Add(this.onlineHeadingLabel);
+            this.onlinePanel.Controls.Add(this.onlineMargin);
             this.onlinePanel.Dock = System.Windows.Forms.DockStyle.Top;
             this.onlinePanel.Location = new System.Drawing.Point(0, 100);
             this.onlinePanel.Name = "onlinePanel";
@@ -176,21 +176,21 @@ namespace SmsSync2
             this.onlineAccountLabel.Size = new System.Drawing.Size(222, 25);
             this.onlineAccountLabel.Text = "<Not Logged In>";
             // 
-            // label5
+            // onlineHeadingLabel
             // 
-            this.label5.Dock = System.Windows.Forms.DockStyle.Top;
-            this.label5.Location = new System.Drawing.Point(10, 0);
-            this.label5.Name = "label5";
-            this.label5.Size = new System.Drawing.Size(222, 20);
-            this.label5.Text = "Online Account:";
+            this.onlineHeadingLabel.Dock = System.Windows.Forms.DockStyle.Top;
+            this.onlineHeadingLabel.Location = new System.Drawing.Point(10, 0);
+            this.onlineHeadingLabel.Name = "onlineHeadingLabel";
+            this.onlineHeadingLabel.Size = new System.Drawing.Size(222, 20);
+            this.onlineHeadingLabel.Text = "Online Account:";
             // 
-            // label4
+            // onlineMargin
             // 
-            this.label4.BackColor = System.Drawing.Color.FromArgb(192, 224, 255);
-            this.label4.Dock = System.Windows.Forms.DockStyle.Left;
-            this.label4.Location = new System.Drawing.Point(0, 0);
-            this.label4.Name = "label4";
-            this.label4.Size = new System.Drawing.Size(10, 85);
+            this.onlineMargin.BackColor = System.Drawing.Color.FromArgb(192, 224, 255);
+            this.onlineMargin.Dock = System.Windows.Forms.DockStyle.Left;
+            this.onlineMargin.Location = new System.Drawing.Point(0, 0);
+            this.onlineMargin.Name = "onlineMargin";
+            this.onlineMargin.Size = new System.Drawing.Size(10, 85);
             // 
             // backupLocationCombo
             // 
@@ -205,13 +205,13 @@ namespace SmsSync2
             this.backupLocationCombo.TabIndex = 1;
             this.backupLocationCombo.SelectedIndexChanged += new System.EventHandler(this.backupLocationCombo_SelectedIndexChanged);
             // 
-            // label2
+            // backupLocationLabel
             // 
-            this.label2.Dock = System.Windows.Forms.DockStyle.Top;
-            this.label2.Location = new System.Drawing.Point(0, 50);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(232, 20);
-            this.label2.Text = "Backup Location:";
+            this.backupLocationLabel.Dock = System.Windows.Forms.DockStyle.Top;
+            this.backupLocationLabel.Location = new System.Drawing.Point(0, 50);
+            this.backupLocationLabel.Name = "backupLocationLabel";
+            this.backupLocationLabel.Size = new System.Drawing.Size(232, 20);
+            this.backupLocationLabel.Text = "Backup Location:";
             // 
             // actionComboBox
             // 
@@ -225,23 +225,23 @@ namespace SmsSync2
             this.actionComboBox.TabIndex = 0;
             this.actionComboBox.SelectedIndexChanged += new System.EventHandler(this.actionComboBox_SelectedIndexChanged);
             // 
-            // label1
+            // actionLabel
             // 
-            this.label1.Dock = System.Windows.Forms.DockStyle.Top;
-            this.label1.Location = new System.Drawing.Point(0, 0);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(232, 20);
-            this.label1.Text = "Action:";
+            this.actionLabel.Dock = System.Windows.Forms.DockStyle.Top;
+            this.actionLabel.Location = new System.Drawing.Point(0, 0);
+            this.actionLabel.Name = "actionLabel";
+            this.actionLabel.Size = new System.Drawing.Size(232, 20);
+            this.actionLabel.Text = "Action:";
             // 
-            // progressPanel1
+            // progressPanel
             // 
-            this.progressPanel1.BackColor = System.Drawing.SystemColors.Window;
-            this.progressPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.progressPanel1.Location = new System.Drawing.Point(4, 4);
-            this.progressPanel1.Name = "progressPanel1";
-            this.progressPanel1.Size = new System.Drawing.Size(232, 262);
-            this.progressPanel1.TabIndex = 6;
-            this.progressPanel1.Visible = false;
+            this.progressPanel.BackColor = System.Drawing.SystemColors.Window;
+            this.progressPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.progressPanel.Location = new System.Drawing.Point(4, 4);
+            this.progressPanel.Name = "progressPanel";
+            this.progressPanel.Size = new System.Drawing.Size(232, 262);
+            this.progressPanel.TabIndex = 6;
+            this.progressPanel.Visible = false;
             // 
             // SmsSyncForm
             // 
@@ -249,8 +249,8 @@ namespace SmsSync2
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.AutoScroll = true;
             this.ClientSize = new System.Drawing.Size(240, 266);
-            this.Controls.Add(this.panel1);
-            this.Controls.Add(this.progressPanel1);
+            this.Controls.Add(this.settingsPanel);
+            this.Controls.Add(this.progressPanel);
             this.Controls.Add(this.TopMargin);
             this.Controls.Add(RightMargin);
             this.Controls.Add(LeftMargin);
@@ -260,7 +260,7 @@ namespace SmsSync2
             this.Text = "Mobile SMS Sync 2.0";
             this.Load += new System.EventHandler(this.SmsSyncForm_Load);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.SmsSyncForm_KeyDown);
-            this.panel1.ResumeLayout(false);
+            this.settingsPanel.ResumeLayout(false);
             this.filePanel.ResumeLayout(false);
             this.onlinePanel.ResumeLayout(false);
             this.ResumeLayout(false);
@@ -268,23 +268,23 @@ namespace SmsSync2
 
         private System.Windows.Forms.MainMenu actionMenu;
         private System.Windows.Forms.Label TopMargin;
-        private System.Windows.Forms.Panel panel1;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Panel settingsPanel;
+        private System.Windows.Forms.Label backupLocationLabel;
         private System.Windows.Forms.ComboBox actionComboBox;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label actionLabel;
         private System.Windows.Forms.ComboBox backupLocationCombo;
         private System.Windows.Forms.MenuItem actionItemMenu;
         private System.Windows.Forms.MenuItem exitMenu;
         private System.Windows.Forms.Panel onlinePanel;
         private System.Windows.Forms.Label onlineAccountLabel;
-        private System.Windows.Forms.Label label5;
+        private System.Windows.Forms.Label onlineHeadingLabel;
         private System.Windows.Forms.LinkLabel createLink;
         private System.Windows.Forms.LinkLabel loginLink;
         private System.Windows.Forms.Panel filePanel;
         private System.Windows.Forms.TextBox newFileTextBox;
         private System.Windows.Forms.ComboBox filesComboBox;
-        private System.Windows.Forms.Label label3;
-        private System.Windows.Forms.Label label4;
-        private ProgressPanel progressPanel1;
+        private System.Windows.Forms.Label filenameLabel;
+        private System.Windows.Forms.Label onlineMargin;
+        private ProgressPanel progressPanel;
     }
 }

@@ -48,7 +48,7 @@ namespace SmsSync2
                 actionItemMenu.Text = "OK";
             }
 
-            progressPanel1.UpdateProgress(e);
+            progressPanel.UpdateProgress(e);
         }
 
         private void SmsSyncForm_KeyDown(object sender, KeyEventArgs e)
@@ -281,19 +281,19 @@ namespace SmsSync2
             // UpdateActionSelection restores the Backup/Restore label.
             if (actionItemMenu.Text == "OK")
             {
-                panel1.Visible = true;
-                progressPanel1.Visible = false;
+                settingsPanel.Visible = true;
+                progressPanel.Visible = false;
                 UpdateActionSelection();
                 return;
             }
 
             // The menu is disabled so a second run cannot start until completion is reported.
             actionItemMenu.Enabled = false;
-            panel1.Visible = false;
-            progressPanel1.Visible = true;
+            settingsPanel.Visible = false;
+            progressPanel.Visible = true;
             if (actionComboBox.SelectedIndex == 0)
             {
-                progressPanel1.Action = "Backup";
+                progressPanel.Action = "Backup";
                 // Lets the panel swap paint before the backup call, which may hold this thread.
                 Application.DoEvents();
                 if (backupLocationCombo.SelectedIndex == 0 || backupLocationCombo.SelectedIndex == 1)
@@ -317,7 +317,7 @@ namespace SmsSync2
             }
             else
             {
-                progressPanel1.Action = "Restore";
+                progressPanel.Action = "Restore";
                 Application.DoEvents();
                 if (backupLocationCombo.SelectedIndex == 0 || backupLocationCombo.SelectedIndex == 1)
                 {

@@ -100,11 +100,11 @@ namespace SmsSync.Tests
             Assert.Contains("Inbox,+15550001," + Local(2024, 5, 1, 18, 30) + ",True,\"Dinner, at \"\"Luigi's\"\"?\nSay yes\"\r\n", csv);
             Assert.Contains("Inbox,+15550002," + Local(2024, 5, 2, 8, 0) + ",False,Unread\r\n", csv);
             Assert.Contains("Sent Items,+15550001," + Local(2024, 5, 1, 18, 31) + ",True,Yes\r\n", csv);
-            Assert.True(Ui.Get<ProgressPanel>(form, "progressPanel1").Visible);
+            Assert.True(Ui.Get<ProgressPanel>(form, "progressPanel").Visible);
             Assert.Equal("OK", Action.Text);
 
             Action.PerformClick();
-            Assert.True(Ui.Get<Panel>(form, "panel1").Visible);
+            Assert.True(Ui.Get<Panel>(form, "settingsPanel").Visible);
             Assert.Equal("Backup", Action.Text);
         }
 
