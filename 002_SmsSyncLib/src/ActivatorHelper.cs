@@ -20,23 +20,22 @@ namespace SmsSyncLib
             // otherwise it falls back to Activator.CreateInstance.
             if (type.IsClass && type.IsCOMObject)
             {
-                object[] cga = type.GetCustomAttributes(typeof(System.Runtime.InteropServices.GuidAttribute), false);
-                if (cga.Length > 0)
+                object[] classGuids = type.GetCustomAttributes(typeof(System.Runtime.InteropServices.GuidAttribute), false);
+                if (classGuids.Length > 0)
                 {
-                    Guid rclsid = new Guid(((System.Runtime.InteropServices.GuidAttribute)cga[0]).Value);
-                    Type[] ift = type.GetInterfaces();
-                    if (ift.Length > 0)
+                    Guid rclsid = new Guid(((System.Runtime.InteropServices.GuidAttribute)classGuids[0]).Value);
+                    Type[] interfaces = type.GetInterfaces();
+                    if (interfaces.Length > 0)
                     {
-                        object[] igac = ift[0].GetCustomAttributes(typeof(System.Runtime.InteropServices.GuidAttribute), false);
-                        if (igac.Length > 0)
+                        object[] interfaceGuids = interfaces[0].GetCustomAttributes(typeof(System.Runtime.InteropServices.GuidAttribute), false);
+                        if (interfaceGuids.Length > 0)
                         {
-                            System.Runtime.InteropServices.GuidAttribute igacv = (System.Runtime.InteropServices.GuidAttribute)igac[0];
-                            IntPtr val;
+                            IntPtr unknown;
                             Guid iid = MarshalHelper.IUnknown;
                             // A failed HRESULT is thrown as an exception before the pointer is
                             // used.
-                            System.Runtime.InteropServices.Marshal.ThrowExceptionForHR(NativeMethods.CoCreateInstance(ref rclsid, IntPtr.Zero, NativeMethods.CLSCTX_INPROC_SERVER, ref iid, out val));
-                            return MarshalHelper.GetTypedObjectForIUnknown(val, ift[0]);
+                            System.Runtime.InteropServices.Marshal.ThrowExceptionForHR(NativeMethods.CoCreateInstance(ref rclsid, IntPtr.Zero, NativeMethods.CLSCTX_INPROC_SERVER, ref iid, out unknown));
+                            return MarshalHelper.GetTypedObjectForIUnknown(unknown, interfaces[0]);
                         }
                     }
                 }

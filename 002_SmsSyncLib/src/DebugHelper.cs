@@ -50,11 +50,11 @@ namespace SmsSyncLib
                 {
 
                     // Opens in append mode and creates the file when it does not exist.
-                    using (System.IO.StreamWriter sr = new System.IO.StreamWriter(LogPath, true))
+                    using (System.IO.StreamWriter writer = new System.IO.StreamWriter(LogPath, true))
                     {
-                        sr.WriteLine(obj);
+                        writer.WriteLine(obj);
 
-                        sr.Close();
+                        writer.Close();
                     }
                 }
             }
