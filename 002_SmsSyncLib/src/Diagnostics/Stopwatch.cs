@@ -40,11 +40,11 @@ namespace SmsSyncLib.Diagnostics
         {
             if (IsHighResolution)
             {
-                long num;
-                NativeMethods.QueryPerformanceCounter(out num);
-                return num;
+                long counter;
+                NativeMethods.QueryPerformanceCounter(out counter);
+                return counter;
             }
-            return (long) DateTime.Now.Ticks;
+            return DateTime.Now.Ticks;
         }
         
         public void Reset()
@@ -87,7 +87,7 @@ namespace SmsSyncLib.Diagnostics
             {
                 // Built from whole milliseconds times 10,000 ticks, so anything below a
                 // millisecond is dropped.
-                return new TimeSpan(this.ElapsedMilliseconds * 0x2710L);
+                return new TimeSpan(this.ElapsedMilliseconds * TimeSpan.TicksPerMillisecond);
             }
         }
         

@@ -95,8 +95,7 @@ namespace SmsSyncLib.Data.WindowsCE
                 }
 
                 // On failure the state stays as it was and the Win32 error is thrown.
-                bool ret = NativeMethods.CeMountDBVol(ref this.guid, this.path, flags);
-                if (!ret)
+                if (!NativeMethods.CeMountDBVol(ref this.guid, this.path, flags))
                 {
                     throw new Win32Exception(Marshal.GetLastWin32Error(), "Error mounting DB volume");
                 }
@@ -167,7 +166,7 @@ namespace SmsSyncLib.Data.WindowsCE
         /// </summary>
         internal static string ParseConnectionString(string connectionString, out bool edb)
         {
-            string mstrDB = "";
+            string database = "";
             edb = false;
             int index;
 
@@ -175,13 +174,13 @@ namespace SmsSyncLib.Data.WindowsCE
 
             if (index != -1) {    
                 index += 12;
-                int index1;
-                index1 = connectionString.ToLower().IndexOf(";", index);
-                if (index1 != -1) {
-                    mstrDB = connectionString.Substring(index, index1 - index);
+                int end;
+                end = connectionString.ToLower().IndexOf(";", index);
+                if (end != -1) {
+                    database = connectionString.Substring(index, end - index);
                 }
                 else {
-                    mstrDB = connectionString.Substring(index, connectionString.Length - index);
+                    database = connectionString.Substring(index, connectionString.Length - index);
                 }
                 if (connectionString.ToLower().IndexOf("provider=edb") != -1) {
                     edb = true;
@@ -191,10 +190,10 @@ namespace SmsSyncLib.Data.WindowsCE
                 }
             }
             else {
-                mstrDB = connectionString;
+                database = connectionString;
             }            
             // Surrounding single quotes are stripped from the path.
-            return mstrDB.Trim('\'');            
+            return database.Trim('\'');            
         }
     }
 

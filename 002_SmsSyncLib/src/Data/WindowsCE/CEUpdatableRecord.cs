@@ -89,7 +89,7 @@ namespace SmsSyncLib.Data.WindowsCE
                                 Int32 size = Marshal.ReadInt32(buffer, (i * CEPropValStruct.Size) + ((int)CEPropValStruct.DataOffset));
                                 IntPtr vbuffer = (IntPtr)Marshal.ReadInt32(buffer, (i * CEPropValStruct.Size) + ((int)CEPropValStruct.DataOffset + 4));
                                 Byte[] blob = new Byte[size];
-                                System.Runtime.InteropServices.Marshal.Copy(vbuffer, blob, 0, (int)size);
+                                System.Runtime.InteropServices.Marshal.Copy(vbuffer, blob, 0, size);
                                 values[i] = blob;
                                 break;
                             case NativeMethods.CEVT_LPWSTR:
@@ -164,11 +164,11 @@ namespace SmsSyncLib.Data.WindowsCE
         /// </summary>
         public long GetBytes(int i, long fieldOffset, byte[] buffer, int bufferoffset, int length)
         {
-            Byte[] vblob = values[i] as Byte[];
+            Byte[] blob = values[i] as Byte[];
             if (buffer == null)
-                return vblob.Length;
-            length = Math.Min(length, vblob.Length - (int)fieldOffset);
-            Buffer.BlockCopy(vblob, (int)fieldOffset, buffer, bufferoffset, length);
+                return blob.Length;
+            length = Math.Min(length, blob.Length - (int)fieldOffset);
+            Buffer.BlockCopy(blob, (int)fieldOffset, buffer, bufferoffset, length);
             return length;
         }
 
@@ -238,30 +238,30 @@ namespace SmsSyncLib.Data.WindowsCE
         internal static uint GetPropIdFromType(int index, Type columnType)
         {
             // Example: index 2 with typeof(int) gives 0x00020000 | CEVT_I4.
-            uint pi = (uint)(index << 16); // 16, not 17 because we can return an errorCode in the low WORD
+            uint propid = (uint)(index << 16); // 16, not 17 because we can return an errorCode in the low WORD
             if (columnType == typeof(short))
-                return pi | NativeMethods.CEVT_I2;
+                return propid | NativeMethods.CEVT_I2;
             if (columnType == typeof(long))
-                return pi | CEVT_AUTO_I8;
+                return propid | CEVT_AUTO_I8;
             if (columnType == typeof(int))
-                return pi | NativeMethods.CEVT_I4;
+                return propid | NativeMethods.CEVT_I4;
             if (columnType == typeof(bool))
-                return pi | NativeMethods.CEVT_BOOL;
+                return propid | NativeMethods.CEVT_BOOL;
             if (columnType == typeof(ushort))
-                return pi | NativeMethods.CEVT_UI2;
+                return propid | NativeMethods.CEVT_UI2;
             if (columnType == typeof(uint))
-                return pi | CEVT_UI4;
+                return propid | CEVT_UI4;
             if (columnType == typeof(double))
-                return pi | NativeMethods.CEVT_R8;
+                return propid | NativeMethods.CEVT_R8;
             if (columnType == typeof(String))
-                return pi | NativeMethods.CEVT_LPWSTR;
+                return propid | NativeMethods.CEVT_LPWSTR;
             if (columnType == typeof(DateTime))
-                return pi | NativeMethods.CEVT_FILETIME;
+                return propid | NativeMethods.CEVT_FILETIME;
             if (columnType == typeof(byte[]))
-                return pi | NativeMethods.CEVT_BLOB;
+                return propid | NativeMethods.CEVT_BLOB;
             if (columnType == typeof(Stream))
-                return pi | NativeMethods.CEVT_STREAM;
-            return pi; // VT_EMPTY == NOT PRESENT
+                return propid | NativeMethods.CEVT_STREAM;
+            return propid; // VT_EMPTY == NOT PRESENT
         }
 
         public string GetString(int i)

@@ -42,8 +42,7 @@ namespace SmsSyncLib.Runtime.InteropServices
 
             // LMEM_ZEROINIT zero-fills the block, and StringToHGlobalUni relies on that for its
             // terminator.
-            IntPtr pMem = LocalAlloc(LMEM_ZEROINIT, cb);
-            return pMem;
+            return LocalAlloc(LMEM_ZEROINIT, cb);
         }
         
         private const uint LMEM_ZEROINIT = 0x40;   
@@ -220,11 +219,11 @@ namespace SmsSyncLib.Runtime.InteropServices
                     }
                     
                     // Figure out if the interface even implements the queried interface.
-                    IntPtr staPtr;
-                    if (Marshal.QueryInterface(pUnk, ref g, out staPtr) == 0)
+                    IntPtr queried;
+                    if (Marshal.QueryInterface(pUnk, ref g, out queried) == 0)
                     {
                         // Yes, it supports it, release the pointer and return
-                        Marshal.Release(staPtr);
+                        Marshal.Release(queried);
                     }
                     else
                     {
