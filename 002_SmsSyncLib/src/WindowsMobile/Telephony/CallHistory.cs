@@ -161,9 +161,9 @@ namespace SmsSyncLib.WindowsMobile.Telephony
 			// Seek and GetEntry share one cursor in the log, so it is reset to the start before
 			// enumerating.
 			Seek(CEDB_SEEK.BEGINNING, 0);
-			foreach (CallDetails _details in this)
+			foreach (CallDetails details in this)
 			{
-				array.SetValue(_details, i);
+				array.SetValue(details, i);
 				i++;
 			}
 		}

@@ -31,7 +31,7 @@ namespace SmsSyncLib.WindowsMobile.Telephony
         internal static extern int lineGetCurrentSystemType(nint hLine, out LineSystemType lpdwCurrentSystemType);
 
         [DllImport("coredll.dll", EntryPoint = "lineGetDevCaps", SetLastError = true)]
-        internal static extern int lineGetDevCaps(nint m_hLineApp, int dwDeviceID, int dwAPIVersion, int dwExtVersion, byte[] lpLineDevCaps);
+        internal static extern int lineGetDevCaps(nint hLineApp, int dwDeviceID, int dwAPIVersion, int dwExtVersion, byte[] lpLineDevCaps);
 
         [DllImport("cellcore.dll", EntryPoint = "lineGetEquipmentState", SetLastError = true)]
         internal static extern int lineGetEquipmentState(nint hLine, out LineEquipmentState lpdwState, out int lpdwRadioSupport);
@@ -63,10 +63,10 @@ namespace SmsSyncLib.WindowsMobile.Telephony
         /// the version TAPI supports.
         /// </summary>
         [DllImport("coredll.dll", EntryPoint = "lineInitializeEx", SetLastError = true)]
-        internal static extern int lineInitializeEx(out IntPtr lpm_hLineApp, IntPtr hInstance, IntPtr lpfnCallback, IntPtr lpszFriendlyAppName, out int lpdwNumDevs, ref int lpdwAPIVersion, LINEINITIALIZEEXPARAMS lpLineInitializeExParams);
+        internal static extern int lineInitializeEx(out IntPtr lphLineApp, IntPtr hInstance, IntPtr lpfnCallback, IntPtr lpszFriendlyAppName, out int lpdwNumDevs, ref int lpdwAPIVersion, LINEINITIALIZEEXPARAMS lpLineInitializeExParams);
 
         [DllImport("coredll.dll", EntryPoint = "lineOpen", SetLastError = true)]
-        internal static extern int lineOpen(nint m_hLineApp, int dwDeviceID, out nint lphLine, int dwAPIVersion, int dwExtVersion, nint dwCallbackInstance, int dwPrivileges, int dwMediaModes, nint lpCallParams);
+        internal static extern int lineOpen(nint hLineApp, int dwDeviceID, out nint lphLine, int dwAPIVersion, int dwExtVersion, nint dwCallbackInstance, int dwPrivileges, int dwMediaModes, nint lpCallParams);
 
         [DllImport("cellcore.dll", EntryPoint = "lineRegister", SetLastError = true)]
         internal static extern int lineRegister(nint hLine, int dwRegisterMode, string lpszOperator, int dwOperatorFormat);
