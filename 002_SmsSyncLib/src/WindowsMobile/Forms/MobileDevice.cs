@@ -67,18 +67,18 @@ namespace SmsSyncLib.WindowsMobile.Forms
             byte[] bKey = System.Text.Encoding.Unicode.GetBytes(key);
             // The id comes back in a 20-byte buffer. Only its first 16 bytes are used to build the
             // Guid.
-            byte[] gKey = new byte[20];
+            byte[] deviceId = new byte[20];
             int pcbBuff = 20;
 
             int ret = NativeMethods.GetDeviceUniqueID(bKey, bKey.Length,
                 1,
-                gKey, ref pcbBuff);
+                deviceId, ref pcbBuff);
             // Only negative results count as errors, and they are reported in hex.
             if (ret < 0)
                 throw new SystemException("Error retrieving device id: " + ret.ToString("X"));
 
             byte[] pGuid = new byte[16];
-            Buffer.BlockCopy(gKey, 0, pGuid, 0, 16);
+            Buffer.BlockCopy(deviceId, 0, pGuid, 0, 16);
 
             return new Guid(pGuid);
         }
