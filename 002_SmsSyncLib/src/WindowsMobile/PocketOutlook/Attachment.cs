@@ -44,7 +44,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             this.createdNew = true;
             this.Name = fileName;
             FileInfo info = new FileInfo(fileName);
-            this.length = Convert.ToInt32((long) info.Length);
+            this.length = Convert.ToInt32(info.Length);
         }
 
         internal Attachment(EmailMessage message, int number)
@@ -117,7 +117,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             }
             else
             {
-                BinaryWriter w = new BinaryWriter(new FileStream(path, FileMode.CreateNew, FileAccess.Write));
+                BinaryWriter writer = new BinaryWriter(new FileStream(path, FileMode.CreateNew, FileAccess.Write));
                 // The native stream is copied in 128-byte chunks until Read returns 0. Both streams
                 // are closed also when the copy fails.
                 byte[] buffer = new byte[0x80];
@@ -128,13 +128,13 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                     int count = attachmentData.Read(buffer, 0, buffer.Length);
                     while (count > 0)
                     {
-                        w.Write(buffer, 0, count);
+                        writer.Write(buffer, 0, count);
                         count = attachmentData.Read(buffer, 0, buffer.Length);
                     }
                 }
                 finally
                 {
-                    w.Close();
+                    writer.Close();
                     if (attachmentData != null)
                         attachmentData.Close();
                 }
@@ -151,12 +151,12 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 {
                     return new FileStream(this.filename, FileMode.Open, FileAccess.Read);
                 }
-                IStream ppUnk = null;
+                IStream stream = null;
                 this.OpenNativeAttachment();
-                this.attachment.OpenProperty(0x37010102, 0, 0, 1, out ppUnk);
-                if (ppUnk != null)
+                this.attachment.OpenProperty((int) AttachmentProperty.AttachmentDataBin, 0, 0, 1, out stream);
+                if (stream != null)
                 {
-                    return new ComStream(ppUnk, false);
+                    return new ComStream(stream, false);
                 }
                 // Null is returned when the native property yields no stream.
                 return null;

@@ -77,7 +77,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             // UTF-16 one, then an 8-bit one read as UTF-8, then an HTML one. The HTML property is
             // tried only when the status says it is present.
             bool success = Utilities.GetStringFromStreamProperty(
-                message, 0x1000001F,
+                message, (int)MessageProperty.Body,
                 Encoding.Unicode, out bodyText);
 
             if (!success)
@@ -105,7 +105,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
         /// &lt;j@x&gt;" and " b@y". Leading spaces are kept. An empty string adds nothing. A
         /// trailing comma produces an empty final entry.
         /// </summary>
-        private static void AddRecipients(RecipientCollection rc, string recipients)
+        private static void AddRecipients(RecipientCollection collection, string recipients)
         {
             StringBuilder recipientBuilder = new StringBuilder();
             List<string> splitStrings =
@@ -139,14 +139,13 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 if (i == chars.Length - 1)
                     splitStrings.Add(recipientBuilder.ToString());
             }
-            string[] split = splitStrings.ToArray();
 
-            foreach (string recipient in split)
+            foreach (string recipient in splitStrings)
             {
                 // ignore the exception to allow the other addresses to be parsed
                 try
                 {
-                    rc.Add(new Recipient(recipient));
+                    collection.Add(new Recipient(recipient));
                 }
                 catch { }
             }
@@ -589,7 +588,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 
                                 try
                                 {
-                                    attachmentProp.OpenProperty(0x37010102, 0, 0, 3, out iStream);
+                                    attachmentProp.OpenProperty((int)AttachmentProperty.AttachmentDataBin, 0, 0, 3, out iStream);
 
                                     if (iStream != null)
                                     {
