@@ -116,8 +116,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             {
                 // A missing column comes back as an error value: no name, or no address (skipped).
                 string address = row[1].Value as string;
-                int type = row[2].Value is int ? (int)row[2].Value : 1;
-                RecipientCollection target = type == 2 ? cc : type == 3 ? bcc : toRecipients;
+                RecipientCollectionType type = row[2].Value is int ? (RecipientCollectionType)(int)row[2].Value : RecipientCollectionType.To;
+                RecipientCollection target = type == RecipientCollectionType.Cc ? cc : type == RecipientCollectionType.Bcc ? bcc : toRecipients;
                 if (!string.IsNullOrEmpty(address) && target != null)
                     target.Add(new Recipient(row[0].Value as string, address));
             }

@@ -12,9 +12,9 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
         private IRecipient pimRecipient;
         private bool poom;
 
-        internal Recipient(IRecipient p)
+        internal Recipient(IRecipient recipient)
         {
-            this.pimRecipient = p;
+            this.pimRecipient = recipient;
             this.poom = true;
         }
 
@@ -52,12 +52,12 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 throw new ArgumentException("Invalid address.");
             }
             // In angle form the name found here replaces any name given to the constructor.
-            int num = addr.IndexOf("<", 0x0, addr.Length);
-            int num2 = addr.LastIndexOf(">");
-            if (num != -1 && num2 != -1)
+            int start = addr.IndexOf("<", 0x0, addr.Length);
+            int end = addr.LastIndexOf(">");
+            if (start != -1 && end != -1)
             {                
-                this.name = addr.Substring(0, num).Trim('"', '\'', ' ');
-                this.address = addr.Substring(num + 1, (num2 - num) - 1);
+                this.name = addr.Substring(0, start).Trim('"', '\'', ' ');
+                this.address = addr.Substring(start + 1, (end - start) - 1);
             }
             else
             {
@@ -72,32 +72,32 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
         internal IntPtr ToHGlobal(IntPtr parentBuffer, RecipientCollectionType type, out int count, string addresstype)
         {
             count = 0;
-            IntPtr pMoreMem = IntPtr.Zero;
+            IntPtr block = IntPtr.Zero;
             // The first recipient allocates a new block; later ones use AllocMoreMapi with
             // parentBuffer.
             if (parentBuffer == IntPtr.Zero)
             {
-                pMoreMem = NativeMethods.AllocMapi(64);
+                block = NativeMethods.AllocMapi(64);
             }
             else
             {
-                pMoreMem = NativeMethods.AllocMoreMapi(64, parentBuffer);
+                block = NativeMethods.AllocMoreMapi(64, parentBuffer);
             }
             if (!string.IsNullOrEmpty(this.name))
             {
-                new PropertyValue(0x3001001f, this.name).ToHGlobal((IntPtr) (((long) pMoreMem) + (count * 0x10)), pMoreMem);
+                new PropertyValue(0x3001001f, this.name).ToHGlobal((IntPtr) (((long) block) + (count * 0x10)), block);
                 count++;
             }
             
-            PropertyValue value2 = new PropertyValue(0xc150003, (int) type);
-            PropertyValue value3 = new PropertyValue(0x3002001f, addresstype);
-            new PropertyValue(0x3003001f, this.address).ToHGlobal((IntPtr) (((long) pMoreMem) + (count * 0x10)), pMoreMem);
+            PropertyValue typeValue = new PropertyValue(0xc150003, (int) type);
+            PropertyValue addressTypeValue = new PropertyValue(0x3002001f, addresstype);
+            new PropertyValue(0x3003001f, this.address).ToHGlobal((IntPtr) (((long) block) + (count * 0x10)), block);
             count++;
-            value3.ToHGlobal((IntPtr) (((long) pMoreMem) + (count * 0x10)), pMoreMem);
+            addressTypeValue.ToHGlobal((IntPtr) (((long) block) + (count * 0x10)), block);
             count++;
-            value2.ToHGlobal((IntPtr) (((long) pMoreMem) + (count * 0x10)), pMoreMem);
+            typeValue.ToHGlobal((IntPtr) (((long) block) + (count * 0x10)), block);
             count++;
-            return pMoreMem;
+            return block;
         }
 
         /// <summary>
