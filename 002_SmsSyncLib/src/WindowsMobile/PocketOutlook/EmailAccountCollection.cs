@@ -21,9 +21,9 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             : base()
         {
         }
-        internal void Add(EmailAccount ea)
+        internal void Add(EmailAccount account)
         {
-            InnerList.Add(ea);
+            InnerList.Add(account);
         }
         /// <summary>
         /// Releases resources used by this instance.

@@ -73,13 +73,13 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 
 
                 // A missing subject property gives an empty string, never null.
-                object o = this.Properties[MessageProperty.Subject];
+                object value = this.Properties[MessageProperty.Subject];
 
-                if (o != null)
+                if (value != null)
 
                 {
 
-                    return o.ToString();
+                    return value.ToString();
 
                 }
 

@@ -67,14 +67,14 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook.MessageInterception
             base.Read(key);
 
 
-            object subject = key.GetValue("");
+            object value = key.GetValue("");
 
-            if (subject != null)
+            if (value != null)
 
             {
 
 
-                string propertyString = (string)subject;
+                string propertyString = (string)value;
 
                 switch (propertyString)
                 {
