@@ -294,8 +294,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 // new item is first saved, each read calls GetOid again.
                 if (this.id == null || this.id.poomId == 0)
                 {
-                    int poomId = GetOid();
-                    this.id = new ItemId(poomId);
+                    this.id = new ItemId(GetOid());
                 }
                 return this.id;
             }

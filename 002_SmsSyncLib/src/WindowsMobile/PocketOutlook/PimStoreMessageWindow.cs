@@ -98,7 +98,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 
         protected override void WndProc(ref Microsoft.WindowsCE.Forms.Message m)
         {
-            int s;
+            int databaseId;
             PimItemEventArgs pimeventargs;
 
             // Only messages above 0x400 are examined; every message is still forwarded at the end.
@@ -112,7 +112,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 {
                     // WParam is the item id, and the low 16 bits of LParam give the folder. For
                     // example, LParam 0x00010009 gives folder 9.
-                    PimItemEventArgs e = new PimItemEventArgs((int)m.WParam, (FolderType)(short)((IntPtr)m.LParam).ToInt32());
+                    PimItemEventArgs e = new PimItemEventArgs((int)m.WParam, (FolderType)(short)m.LParam.ToInt32());
 
                     switch (m.Msg)
                     {
@@ -151,10 +151,10 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 else 
                 {
                     // Here LParam is the database id used as the tables key.
-                    s = ((IntPtr)m.LParam).ToInt32();
-                    if (tables.ContainsKey(s))
+                    databaseId = m.LParam.ToInt32();
+                    if (tables.ContainsKey(databaseId))
                     {
-                        pimeventargs = new PimItemEventArgs((int)m.WParam, (FolderType)tables[s]);
+                        pimeventargs = new PimItemEventArgs((int)m.WParam, (FolderType)tables[databaseId]);
                         switch (m.Msg)
                         {
                             case DB_CEOID_CREATED:

@@ -59,9 +59,9 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 
         public object CreateItem(ItemType type)
         {
-            object obj2;
-            this.outlookApplication.CreateItem(type, out obj2);
-            return obj2;
+            object item;
+            this.outlookApplication.CreateItem(type, out item);
+            return item;
         }
 
         public void Dispose()
@@ -129,9 +129,9 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 
         public object GetItemFromOid(int oid)
         {
-            object obj2;
-            this.outlookApplication.GetItemFromOid(oid, out obj2);
-            return obj2;
+            object item;
+            this.outlookApplication.GetItemFromOid(oid, out item);
+            return item;
         }
 
         public ITimeZone GetTimeZoneFromIndex(int index)
