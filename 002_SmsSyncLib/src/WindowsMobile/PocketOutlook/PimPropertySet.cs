@@ -67,11 +67,11 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             // differs.
             if (!propertyIdTable.Contains(propertyName))
             {
-                PropertyType Type = GetPropertyType(type);
+                PropertyType propertyType = GetPropertyType(type);
                 // Flags, the create bit and the type code are combined into one value. For a
                 // string with no flags: 0x10000 | 0x1F = 0x1001F.
-                int DbId = (int)flags | 0x10000/*PIM_CREATE*/ | (int)Type;
-                hr = Utilities.PoomStore.GetIDFromName(propertyName, DbId, out id);
+                int createFlags = (int)flags | 0x10000/*PIM_CREATE*/ | (int)propertyType;
+                hr = Utilities.PoomStore.GetIDFromName(propertyName, createFlags, out id);
                 switch (hr)
                 {
                     // This result is reported as false, and no id is cached.
@@ -98,14 +98,14 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
         /// <returns></returns>
         public bool Contains(string propertyName)
         {
-            int preId = 0;
+            int propertyId = 0;
             //If the property already exists in this collection, don't process
             if (propertyIdTable.Contains(propertyName))
                 return true;
             //Otherwise, look the property up in the Pim Database
-            else if (Utilities.PoomStore.GetIDFromName(propertyName, 0, out preId) == 0)
+            else if (Utilities.PoomStore.GetIDFromName(propertyName, 0, out propertyId) == 0)
             {
-                propertyIdTable[propertyName] = preId;
+                propertyIdTable[propertyName] = propertyId;
                 return (true);
             }
             else
@@ -184,7 +184,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
         {
             get
             {
-                int dwCount = 0;
+                int bufferSize = 0;
                 IntPtr ppPropVals = new IntPtr(0);
                 int intProp = (int)propertyName;
                 // The low 16 bits of the tag hold the PropertyType. For example, tag 0x8001001F
@@ -192,18 +192,17 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 PimPropertySet.PropertyType type = (PimPropertySet.PropertyType)(intProp & 0xFFFF);
                 try
                 {
-                    parent.GetProps(new int[] { intProp }, 1, 1, ref ppPropVals, ref dwCount, NativeMethods.GetProcessHeap());
+                    parent.GetProps(new int[] { intProp }, SmsSyncLib.Data.WindowsCE.NativeMethods.CEDB_ALLOWREALLOC, 1, ref ppPropVals, ref bufferSize, NativeMethods.GetProcessHeap());
                     if (ppPropVals != IntPtr.Zero)
                     {
                         // The store marks a property the item does not hold with
                         // CEDB_PROPNOTFOUND (0x400) in wFlags.
                         if ((Marshal.ReadInt16(ppPropVals,6) & 0x400) != 0)
                             return (this.ReturnEmpty(type));
-                        PimPropertySet.PropertyType type2 = (PimPropertySet.PropertyType)(intProp & 0xFFFF);
                         // The value starts 8 bytes into the returned structure, after the header
                         // that starts with the 4-byte tag.
                         IntPtr ptr = new IntPtr((ppPropVals.ToInt64() + 8));
-                        switch (type2)
+                        switch (type)
                         {
                             case PimPropertySet.PropertyType.AutoI4:
                             case PimPropertySet.PropertyType.Int32:
@@ -219,8 +218,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                                 else
                                 {
                                     byte[] destination = new byte[count];
-                                    IntPtr ptr3 = Marshal.ReadIntPtr(ptr, 8);
-                                    Marshal.Copy(ptr3, destination, 0, count);
+                                    IntPtr source = Marshal.ReadIntPtr(ptr, 8);
+                                    Marshal.Copy(source, destination, 0, count);
                                     return (destination);
                                 }
                             case PimPropertySet.PropertyType.Double:
@@ -229,11 +228,11 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                                 return (Marshal.PtrToStringUni(Marshal.ReadIntPtr(ptr)));
                             case PimPropertySet.PropertyType.DateTime:
                                 // The FILETIME is stored as a low and a high 32-bit part.
-                                int num2 = Marshal.ReadInt32(ptr);
+                                int lowPart = Marshal.ReadInt32(ptr);
                                 // The cast to uint stops the low half from being sign-extended. A
                                 // low part of 0xFFFFFFFF would otherwise set all 32 high bits.
-                                long num3 = ((long)Marshal.ReadInt32(ptr, 4) << 32) | (uint)num2;
-                                return (DateTime.SpecifyKind(DateTime.FromFileTimeUtc(num3), DateTimeKind.Utc));
+                                long fileTime = ((long)Marshal.ReadInt32(ptr, 4) << 32) | (uint)lowPart;
+                                return (DateTime.SpecifyKind(DateTime.FromFileTimeUtc(fileTime), DateTimeKind.Utc));
                             case PimPropertySet.PropertyType.Bool:
                                 // Booleans are stored as 16-bit values. Any non-zero value is
                                 // true.
