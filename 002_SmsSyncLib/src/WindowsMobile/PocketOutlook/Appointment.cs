@@ -331,9 +331,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 
         internal override void GetItem()
         {
-            // The cast goes through object so the runtime queries the COM object for IItem, not a
-            // managed conversion.
-            item = (IItem)(object)appointment;
+            // The cast queries the COM object for IItem.
+            item = (IItem)appointment;
         }
 
         internal override int GetOid()

@@ -945,7 +945,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
         /// Initializes a new instance of the Contact class.
         /// </summary>
         public Contact()
-            : this((Folder)(Utilities.PoomStore.Contacts))
+            : this(Utilities.PoomStore.Contacts)
         {
             // Set after both chained constructors have run. A contact made this way is only in
             // memory, and Update skips the Save call while this flag is false.
@@ -959,7 +959,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
 		}
 
         internal Contact(IContact pIContact)
-            : base((Folder)(Utilities.PoomStore.Contacts))
+            : base(Utilities.PoomStore.Contacts)
         {
             // Wraps an item that already exists without creating another. This instance then owns
             // the reference and releases it in Dispose. Copy uses it to wrap the duplicate.
@@ -998,9 +998,9 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
         {
             // The copy is a separate store item in a separate Contact. The caller disposes it
             // independently of this one. Null is returned when the COM call gives no copy.
-            IContact c;
-            this.contact.Copy(out c);
-            if (c != null) return new Contact(c);
+            IContact copy;
+            this.contact.Copy(out copy);
+            if (copy != null) return new Contact(copy);
             return null;
         }
 
@@ -1214,7 +1214,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 // property id with a different flag value. This needs this.item, which GetItem
                 // fills from the wrapped contact.
                 if (this.item == null) this.GetItem();
-                this.item.OpenProperty(16711780, 0x40000000, out stream);
+                this.item.OpenProperty((int)ContactProperty.Picture, 0x40000000, out stream);
                 // A null stream means the property could not be opened, and the file is then left
                 // unread.
                 if (stream != null)
@@ -2570,7 +2570,7 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                     // Same property id as SetPicture, opened with the flag value used for reading
                     // here.
                     if (this.item == null) this.GetItem();
-                    this.item.OpenProperty(16711780, 0x80000000u, out stream);
+                    this.item.OpenProperty((int)ContactProperty.Picture, 0x80000000u, out stream);
                     if (stream == null)
                     {
                         return bitmap;
@@ -2583,16 +2583,16 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                         // picture takes reads of 512, 512, 512 and 464 bytes, then a zero-length
                         // read that ends the loop. The bitmap reads the stream from its start and
                         // keeps it open for as long as it lives.
-                        System.IO.MemoryStream stream2 = new System.IO.MemoryStream();
+                        System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
                         byte[] data = new byte[512];
-                        int num = win32Stream.Read(data, 0, data.Length);
-                        while (num > 0)
+                        int bytesRead = win32Stream.Read(data, 0, data.Length);
+                        while (bytesRead > 0)
                         {
-                            stream2.Write(data, 0, num);
-                            num = win32Stream.Read(data, 0, data.Length);
+                            memoryStream.Write(data, 0, bytesRead);
+                            bytesRead = win32Stream.Read(data, 0, data.Length);
                         }
-                        stream2.Position = 0;
-                        bitmap = new Bitmap(stream2);
+                        memoryStream.Position = 0;
+                        bitmap = new Bitmap(memoryStream);
                     }
                     // The COM stream is closed whether or not a bitmap was built.
                     win32Stream.Close();
