@@ -50,11 +50,7 @@ HRESULT SmsSendMessage(sms_handle *h, void *smsc, const uint8_t *destination, vo
 	text = device_utf16_to_utf8((const WCHAR16 *)data, size / 2);
 	*id = last + 1;
 	fprintf(f, "id %d\nto %s\nclass %d\nreport %d\ntext ", *id, to, cls, (opts & PS_MESSAGE_OPTION_STATUSREPORT) != 0);
-	for (char *c = text; *c; c++)
-		if (*c == '\\' || *c == '\n' || *c == '\r' || *c == '\t')
-			fprintf(f, "\\%c", *c == '\\' ? '\\' : *c == '\n' ? 'n' : *c == '\r' ? 'r' : 't');
-		else
-			fputc(*c, f);
+	device_put_text(f, text);
 	fputs("\n\n", f);
 	fclose(f);
 	free(to);
