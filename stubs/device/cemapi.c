@@ -1234,7 +1234,7 @@ static HRESULT OpenMsgStore(obj *s, uintptr_t ui, ULONG cb, const uint8_t *eid, 
 }
 
 static void *session_vt[] = { (void *)QueryInterface, (void *)AddRef, (void *)Release,
-	NS, (void *)GetMsgStoresTable, (void *)OpenMsgStore, /* GetLastError */
+	NS /* GetLastError */, (void *)GetMsgStoresTable, (void *)OpenMsgStore,
 	NS, NS, NS, /* OpenAddressBook, OpenProfileSection, GetStatusTable */
 	(void *)OpenEntry };
 

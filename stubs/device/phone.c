@@ -39,10 +39,9 @@ HRESULT PhoneOpenCallLog(int32_t *ph)
 	struct call_log *log = &logs[i];
 	char path[2048], *line = NULL;
 	size_t size = 0;
-	ssize_t n;
 	memset(log, 0, sizeof *log);
 	FILE *f = fopen(device_path(path, sizeof path, "calls"), "r");
-	while (f != NULL && (n = getline(&line, &size, f)) > 0) {
+	while (f != NULL && getline(&line, &size, f) > 0) {
 		line[strcspn(line, "\r\n")] = 0;
 		if (line[0] == 0)
 			continue;
