@@ -39,41 +39,41 @@ def hashed(password, salt):
     return hashlib.sha256((salt + password).encode()).hexdigest()
 
 
-def logged_in(f):
+def logged_in(fields):
     """The account's folder when e-mail and password match, else None."""
-    folder = account_dir(f["email"])
+    folder = account_dir(fields["email"])
     try:
         account = json.loads(read(os.path.join(folder, "account.json")))
     except FileNotFoundError:
         return None
-    return folder if hashed(f["pass"], account["salt"]) == account["hash"] else None
+    return folder if hashed(fields["pass"], account["salt"]) == account["hash"] else None
 
 
-def handle(f):
-    action = f["action"]
+def handle(fields):
+    action = fields["action"]
     if action == "2":
-        folder = account_dir(f["email"])
-        if not f["email"] or not f["pass"] or os.path.exists(folder):
+        folder = account_dir(fields["email"])
+        if not fields["email"] or not fields["pass"] or os.path.exists(folder):
             return "-1"
         os.makedirs(os.path.join(folder, "backups"))
         salt = os.urandom(16).hex()
         write(os.path.join(folder, "account.json"),
-              json.dumps({"email": f["email"], "salt": salt, "hash": hashed(f["pass"], salt)}))
+              json.dumps({"email": fields["email"], "salt": salt, "hash": hashed(fields["pass"], salt)}))
         return "1"
     if action == "5":
         with open(os.path.join(DATA, "forgotten.txt"), "a", encoding="utf-8") as out:
-            out.write(f["email"] + "\n")
+            out.write(fields["email"] + "\n")
         return "1"
-    folder = logged_in(f)
+    folder = logged_in(fields)
     if folder is None:
         return "-1"
     # Titles are stored under their escaped form: a safe file name, and what login lists.
     backups = os.path.join(folder, "backups")
     if action == "1":
         return ",".join(sorted(os.listdir(backups)))
-    path = os.path.join(backups, escape(f["title"]))
+    path = os.path.join(backups, escape(fields["title"]))
     if action == "3":
-        write(path, f["content"])
+        write(path, fields["content"])
         return "1"
     if action == "4":
         return escape(read(path)) if os.path.exists(path) else "-1"
