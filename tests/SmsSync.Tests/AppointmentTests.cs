@@ -165,15 +165,15 @@ namespace SmsSync.Tests
             weekly.Update();
             yearly.Update();
 
-            Recurrence w = new Appointment(weekly.ItemId).RecurrencePattern;
-            Recurrence y = new Appointment(yearly.ItemId).RecurrencePattern;
+            Recurrence storedWeekly = new Appointment(weekly.ItemId).RecurrencePattern;
+            Recurrence storedYearly = new Appointment(yearly.ItemId).RecurrencePattern;
             Assert.True(new Appointment(weekly.ItemId).IsRecurring);
-            Assert.Equal(DaysOfWeek.Monday | DaysOfWeek.Friday, w.DaysOfWeekMask);
-            Assert.Equal(2, w.Interval);
-            Assert.Equal(10, w.Occurrences);
-            Assert.Equal(Month.June, y.MonthOfYear);
-            Assert.Equal(3, y.DayOfMonth);
-            Assert.Equal(new DateTime(2030, 6, 3), y.PatternEndDate);
+            Assert.Equal(DaysOfWeek.Monday | DaysOfWeek.Friday, storedWeekly.DaysOfWeekMask);
+            Assert.Equal(2, storedWeekly.Interval);
+            Assert.Equal(10, storedWeekly.Occurrences);
+            Assert.Equal(Month.June, storedYearly.MonthOfYear);
+            Assert.Equal(3, storedYearly.DayOfMonth);
+            Assert.Equal(new DateTime(2030, 6, 3), storedYearly.PatternEndDate);
             weekly.RecurrencePattern.Clear();
             weekly.Update();
             Assert.False(new Appointment(weekly.ItemId).IsRecurring);
