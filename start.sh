@@ -5,7 +5,7 @@ set -e
 cd "$(dirname "$0")"
 ./build.sh --no-test
 export LD_LIBRARY_PATH="$PWD/stubs/device/lib${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}" MONO_IOMAP=all
-export PATH="$PWD/stubs/programs:$PATH"  # the device's programs: poutlook.exe, iexplore.exe
+export PATH="$PWD/stubs/programs:$PATH"  # the device's programs: poutlook.exe, iexplore.exe, autoprof.exe
 export SMSSYNC_DEVICE="${SMSSYNC_DEVICE:-$HOME/.smssync-device}"
 python3 stubs/server/server.py 8767 "${SMSSYNC_SERVER_DATA:-$PWD/stubs/server/data}" &
 server=$!

@@ -21,7 +21,7 @@ namespace SmsSync.Tests
             // The device runs the program: its GetModuleFileName names SmsSync2.exe, whose
             // SmsSync2.exe.config the library's ConfigurationManager reads.
             Environment.SetEnvironmentVariable("SMSSYNC_PROGRAM", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SmsSync2.exe"));
-            // The device's programs (poutlook.exe, iexplore.exe) are the stand-ins of stubs/programs.
+            // The device's programs (poutlook.exe, iexplore.exe, autoprof.exe) are the stand-ins of stubs/programs.
             string programs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/programs"));
             Environment.SetEnvironmentVariable("PATH", programs + ":" + Environment.GetEnvironmentVariable("PATH"));
         }
