@@ -6,7 +6,6 @@ using SmsSyncLib.WindowsCE.Forms;
 using System.Reflection;
 using System.IO;
 
-using UInt32 = System.UInt32;
 
 
 namespace SmsSyncLib.Reflection

@@ -394,8 +394,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 // no event. It fires on every set, even when the value is unchanged; the other
                 // setters follow the same pattern.
                 appointment.put_AllDayEvent(value);
-                if (EventList[("AllDayEventChanged")] != null)
-                    ((EventHandler)EventList[("AllDayEventChanged")])(this, EventArgs.Empty);
+                if (EventList["AllDayEventChanged"] != null)
+                    ((EventHandler)EventList["AllDayEventChanged"])(this, EventArgs.Empty);
             }
         }
 
@@ -445,8 +445,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             set
             {
                 appointment.put_Body(value);
-                if (EventList[("BodyChanged")] != null)
-                    ((EventHandler)EventList[("BodyChanged")])(this, EventArgs.Empty);
+                if (EventList["BodyChanged"] != null)
+                    ((EventHandler)EventList["BodyChanged"])(this, EventArgs.Empty);
             }
         }
 
@@ -497,8 +497,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             set
             {
                 appointment.put_BusyStatus(value);
-                if (EventList[("BusyStatusChanged")] != null)
-                    ((EventHandler)EventList[("BusyStatusChanged")])(this, EventArgs.Empty);
+                if (EventList["BusyStatusChanged"] != null)
+                    ((EventHandler)EventList["BusyStatusChanged"])(this, EventArgs.Empty);
             }
         }
 
@@ -517,8 +517,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             set
             {
                 appointment.put_Categories(value);
-                if (EventList[("CategoriesChanged")] != null)
-                    ((EventHandler)EventList[("CategoriesChanged")])(this, EventArgs.Empty);
+                if (EventList["CategoriesChanged"] != null)
+                    ((EventHandler)EventList["CategoriesChanged"])(this, EventArgs.Empty);
             }
         }
 
@@ -572,8 +572,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                     throw new ArgumentOutOfRangeException("Duration property must be less than 31 days.");
                 // The cast truncates fractional minutes, e.g. 90.8 minutes is stored as 90.
                 appointment.put_Duration((int)value.TotalMinutes);
-                if (EventList[("DurationChanged")] != null)
-                    ((EventHandler)EventList[("DurationChanged")])(this, EventArgs.Empty);
+                if (EventList["DurationChanged"] != null)
+                    ((EventHandler)EventList["DurationChanged"])(this, EventArgs.Empty);
             }
         }
 
@@ -608,8 +608,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 // store.
                 value = DateTime.SpecifyKind(value, DateTimeKind.Unspecified);
                 appointment.put_End(value);
-                if (EventList[("EndChanged")] != null)
-                    ((EventHandler)EventList[("EndChanged")])(this, EventArgs.Empty);
+                if (EventList["EndChanged"] != null)
+                    ((EventHandler)EventList["EndChanged"])(this, EventArgs.Empty);
             }
         }
 
@@ -697,8 +697,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             set
             {
                 appointment.put_Location(value);
-                if (EventList[("LocationChanged")] != null)
-                    ((EventHandler)EventList[("LocationChanged")])(this, EventArgs.Empty);
+                if (EventList["LocationChanged"] != null)
+                    ((EventHandler)EventList["LocationChanged"])(this, EventArgs.Empty);
             }
         }
 
@@ -859,8 +859,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 // writes Dialog|Sound|Led.
                 if (value) ReminderOptions |= ReminderOptions.Dialog;
                 else ReminderOptions &= (~ReminderOptions.Dialog);
-                if (EventList[("ReminderDialogChanged")] != null)
-                    ((EventHandler)EventList[("ReminderDialogChanged")])(this, EventArgs.Empty);
+                if (EventList["ReminderDialogChanged"] != null)
+                    ((EventHandler)EventList["ReminderDialogChanged"])(this, EventArgs.Empty);
             }
         }
 
@@ -876,8 +876,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             {
                 if (value) ReminderOptions |= ReminderOptions.Led;
                 else ReminderOptions &= (~ReminderOptions.Led);
-                if (EventList[("ReminderLedChanged")] != null)
-                    ((EventHandler)EventList[("ReminderLedChanged")])(this, EventArgs.Empty);
+                if (EventList["ReminderLedChanged"] != null)
+                    ((EventHandler)EventList["ReminderLedChanged"])(this, EventArgs.Empty);
             }
         }
 
@@ -896,8 +896,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             set
             {
                 appointment.put_ReminderMinutesBeforeStart(value);
-                if (EventList[("ReminderMinutesBeforeStartChanged")] != null)
-                    ((EventHandler)EventList[("ReminderMinutesBeforeStartChanged")])(this, EventArgs.Empty);
+                if (EventList["ReminderMinutesBeforeStartChanged"] != null)
+                    ((EventHandler)EventList["ReminderMinutesBeforeStartChanged"])(this, EventArgs.Empty);
             }
         }
 
@@ -931,8 +931,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             {
                 if (value) ReminderOptions |= ReminderOptions.Repeat;
                 else ReminderOptions &= (~ReminderOptions.Repeat);
-                if (EventList[("ReminderRepeatChanged")] != null)
-                    ((EventHandler)EventList[("ReminderRepeatChanged")])(this, EventArgs.Empty);
+                if (EventList["ReminderRepeatChanged"] != null)
+                    ((EventHandler)EventList["ReminderRepeatChanged"])(this, EventArgs.Empty);
             }
         }
 
@@ -951,8 +951,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             set
             {
                 appointment.put_ReminderSet(value);
-                if (EventList[("ReminderSetChanged")] != null)
-                    ((EventHandler)EventList[("ReminderSetChanged")])(this, EventArgs.Empty);
+                if (EventList["ReminderSetChanged"] != null)
+                    ((EventHandler)EventList["ReminderSetChanged"])(this, EventArgs.Empty);
             }
         }
 
@@ -967,8 +967,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             {
                 if (value) ReminderOptions |= ReminderOptions.Sound;
                 else ReminderOptions &= (~ReminderOptions.Sound);
-                if (EventList[("ReminderSoundChanged")] != null)
-                    ((EventHandler)EventList[("ReminderSoundChanged")])(this, EventArgs.Empty);
+                if (EventList["ReminderSoundChanged"] != null)
+                    ((EventHandler)EventList["ReminderSoundChanged"])(this, EventArgs.Empty);
             }
         }
 
@@ -987,8 +987,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             set
             {
                 appointment.put_ReminderSoundFile(value);
-                if (EventList[("ReminderSoundFileChanged")] != null)
-                    ((EventHandler)EventList[("ReminderSoundFileChanged")])(this, EventArgs.Empty);
+                if (EventList["ReminderSoundFileChanged"] != null)
+                    ((EventHandler)EventList["ReminderSoundFileChanged"])(this, EventArgs.Empty);
             }
         }
 
@@ -1004,8 +1004,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             {
                 if (value) ReminderOptions |= ReminderOptions.Vibrate;
                 else ReminderOptions &= (~ReminderOptions.Vibrate);
-                if (EventList[("ReminderVibrateChanged")] != null)
-                    ((EventHandler)EventList[("ReminderVibrateChanged")])(this, EventArgs.Empty);
+                if (EventList["ReminderVibrateChanged"] != null)
+                    ((EventHandler)EventList["ReminderVibrateChanged"])(this, EventArgs.Empty);
             }
         }
 
@@ -1024,8 +1024,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             set
             {
                 appointment.put_Sensitivity(value);
-                if (EventList[("SensitivityChanged")] != null)
-                    ((EventHandler)EventList[("SensitivityChanged")])(this, EventArgs.Empty);
+                if (EventList["SensitivityChanged"] != null)
+                    ((EventHandler)EventList["SensitivityChanged"])(this, EventArgs.Empty);
             }
         }
 
@@ -1054,8 +1054,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 }
                 value = DateTime.SpecifyKind(value, DateTimeKind.Unspecified);
                 appointment.put_Start(value);
-                if (EventList[("StartChanged")] != null)
-                    ((EventHandler)EventList[("StartChanged")])(this, EventArgs.Empty);
+                if (EventList["StartChanged"] != null)
+                    ((EventHandler)EventList["StartChanged"])(this, EventArgs.Empty);
             }
         }
 
@@ -1074,8 +1074,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
             set
             {
                 appointment.put_Subject(value);
-                if (EventList[("SubjectChanged")] != null)
-                    ((EventHandler)EventList[("SubjectChanged")])(this, EventArgs.Empty);
+                if (EventList["SubjectChanged"] != null)
+                    ((EventHandler)EventList["SubjectChanged"])(this, EventArgs.Empty);
             }
         }
         #endregion

@@ -347,8 +347,8 @@ namespace SmsSyncLib.WindowsMobile.PocketOutlook
                 if (Utilities.IsMagneto)
                 {
                     this.Properties[ContactProperty.SourceId] = (uint)value;
-                    if (EventList[("SourceIdChanged")] != null)
-                        ((EventHandler)EventList[("SourceIdChanged")])(this, EventArgs.Empty);
+                    if (EventList["SourceIdChanged"] != null)
+                        ((EventHandler)EventList["SourceIdChanged"])(this, EventArgs.Empty);
                 }
             }
         }
